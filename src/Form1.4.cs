@@ -74,7 +74,7 @@ namespace LaserDraw
                                     Form1.CadData.RemoveAt(index);
                                     // Copies put into the chain have Grp 0, RL 0 and both flags
                                     // cleared. cadLoopChkAdd sets the real group and role later.
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, cadData.Patern, (short)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, cadData.Patern, (byte)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
                                     num1 = cadData.Xe;
                                     num2 = cadData.Ye;
                                     flag = true;
@@ -88,7 +88,7 @@ namespace LaserDraw
                                     Form1.CadData.RemoveAt(index);
                                     // Cx, Cy and R are passed through for lines as well, even
                                     // though lines ignore them.
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, cadData.Patern, (short)0, cadData.Xe, cadData.Ye, cadData.Xs, cadData.Ys, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, cadData.Patern, (byte)0, cadData.Xe, cadData.Ye, cadData.Xs, cadData.Ys, cadData.Cx, cadData.Cy, cadData.R, false, false));
                                     num1 = cadData.Xs;
                                     num2 = cadData.Ys;
                                     flag = true;
@@ -102,7 +102,7 @@ namespace LaserDraw
                                 if (ClassCall.chkEps(num1, num2, cadData.Xe, cadData.Ye))
                                 {
                                     Form1.CadData.RemoveAt(index);
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, (short)2, (short)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, (byte)2, (byte)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
                                     num1 = cadData.Xs;
                                     num2 = cadData.Ys;
                                     flag = true;
@@ -114,7 +114,7 @@ namespace LaserDraw
                                 if (ClassCall.chkEps(num1, num2, cadData.Xs, cadData.Ys))
                                 {
                                     Form1.CadData.RemoveAt(index);
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, (short)3, (short)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, (byte)3, (byte)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
                                     num1 = cadData.Xe;
                                     num2 = cadData.Ye;
                                     flag = true;
@@ -214,7 +214,7 @@ namespace LaserDraw
                     for (int index = 0; index < LaserDraw.Form1.WakuDat2.Count; ++index)
                     {
                         MojiCadRecord cadRecord = (MojiCadRecord)LaserDraw.Form1.WakuDat2[index];
-                        cadRecord.RL = (short)0;
+                        cadRecord.RL = (byte)0;
                         cadRecord.Grp = 0U;
                         Form1.CadData.Add((object)cadRecord);
                     }
@@ -234,13 +234,13 @@ namespace LaserDraw
                 // the other winding, 4 means open path, and 0 means unmarked. cadView picks the
                 // pen color from these codes.
                 if (flag1)
-                    cadRecord.RL = (short)2;
+                    cadRecord.RL = (byte)2;
                 else if (flag3 && !flag4)
-                    cadRecord.RL = (short)2;
+                    cadRecord.RL = (byte)2;
                 else if (flag3 && flag4)
-                    cadRecord.RL = (short)3;
+                    cadRecord.RL = (byte)3;
                 else
-                    cadRecord.RL = (short)4;
+                    cadRecord.RL = (byte)4;
                 cadRecord.Grp = this.maxID;
                 // Only a closed Shift chain goes to WakuDat2. Everything else is added back to
                 // CadData, at its end.
@@ -269,7 +269,7 @@ namespace LaserDraw
                 if ((int)cadData.Grp == (int)grp)
                 {
                     cadData.Grp = 0U;
-                    cadData.RL = (short)0;
+                    cadData.RL = (byte)0;
                     cadData.TopFlag = false;
                     Form1.CadData[index] = (object)cadData;
                 }
@@ -330,9 +330,9 @@ namespace LaserDraw
                     else
                         cadRecord.TopFlag = false;
                     if ((int)cadRecord.RL == 2)
-                        cadRecord.RL = (short)3;
+                        cadRecord.RL = (byte)3;
                     else if ((int)cadRecord.RL == 3)
-                        cadRecord.RL = (short)2;
+                        cadRecord.RL = (byte)2;
                     // A line is reversed by swapping its ends. An arc is reversed by swapping
                     // Patern 2 and 3, which is the same way setRootNot does it.
                     if ((int)cadRecord.Patern == 1)
@@ -341,9 +341,9 @@ namespace LaserDraw
                         ClassCall.swapDouble(ref cadRecord.Ys, ref cadRecord.Ye);
                     }
                     else if ((int)cadRecord.Patern == 2)
-                        cadRecord.Patern = (short)3;
+                        cadRecord.Patern = (byte)3;
                     else if ((int)cadRecord.Patern == 3)
-                        cadRecord.Patern = (short)2;
+                        cadRecord.Patern = (byte)2;
                     Form1.CadData[num1 + index1++] = (object)cadRecord;
                 }
             }
@@ -444,9 +444,9 @@ namespace LaserDraw
                     ClassCall.swapDouble(ref cadRecord.Ys, ref cadRecord.Ye);
                 }
                 else if ((int)cadRecord.Patern == 2)
-                    cadRecord.Patern = (short)3;
+                    cadRecord.Patern = (byte)3;
                 else if ((int)cadRecord.Patern == 3)
-                    cadRecord.Patern = (short)2;
+                    cadRecord.Patern = (byte)2;
                 lineData[index2] = (object)cadRecord;
             }
         }
@@ -757,26 +757,26 @@ namespace LaserDraw
                             // from (40,30) to (-40,30).
                             if ((double)num3 >= 0.0)
                             {
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1 - (double)num3, num2, -num1 + (double)num3, num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)3, -num1 + (double)num3, num2, -num1, num2 - (double)num3, -num1 + (double)num3, num2 - (double)num3, (double)num3, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1, num2 - (double)num3, -num1, -num2 + (double)num3, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)3, -num1, -num2 + (double)num3, -num1 + (double)num3, -num2, -num1 + (double)num3, -num2 + (double)num3, (double)num3, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1 + (double)num3, -num2, num1 - (double)num3, -num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)3, num1 - (double)num3, -num2, num1, -num2 + (double)num3, num1 - (double)num3, -num2 + (double)num3, (double)num3, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1, -num2 + (double)num3, num1, num2 - (double)num3, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)3, num1, num2 - (double)num3, num1 - (double)num3, num2, num1 - (double)num3, num2 - (double)num3, (double)num3, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1 - (double)num3, num2, -num1 + (double)num3, num2, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, -num1 + (double)num3, num2, -num1, num2 - (double)num3, -num1 + (double)num3, num2 - (double)num3, (double)num3, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2 - (double)num3, -num1, -num2 + (double)num3, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, -num1, -num2 + (double)num3, -num1 + (double)num3, -num2, -num1 + (double)num3, -num2 + (double)num3, (double)num3, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1 + (double)num3, -num2, num1 - (double)num3, -num2, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, num1 - (double)num3, -num2, num1, -num2 + (double)num3, num1 - (double)num3, -num2 + (double)num3, (double)num3, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2 + (double)num3, num1, num2 - (double)num3, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, num1, num2 - (double)num3, num1 - (double)num3, num2, num1 - (double)num3, num2 - (double)num3, (double)num3, true));
                             }
                             else
                             {
                                 double num4 = (double)-num3;
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1 - num4, num2, -num1 + num4, num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)2, -num1, num2 - num4, -num1 + num4, num2, -num1, num2, num4, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1, num2 - num4, -num1, -num2 + num4, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)2, -num1 + num4, -num2, -num1, -num2 + num4, -num1, -num2, num4, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1 + num4, -num2, num1 - num4, -num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)2, num1, -num2 + num4, num1 - num4, -num2, num1, -num2, num4, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1, -num2 + num4, num1, num2 - num4, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((short)2, num1 - num4, num2, num1, num2 - num4, num1, num2, num4, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1 - num4, num2, -num1 + num4, num2, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, -num1, num2 - num4, -num1 + num4, num2, -num1, num2, num4, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2 - num4, -num1, -num2 + num4, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, -num1 + num4, -num2, -num1, -num2 + num4, -num1, -num2, num4, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1 + num4, -num2, num1 - num4, -num2, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, num1, -num2 + num4, num1 - num4, -num2, num1, -num2, num4, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2 + num4, num1, num2 - num4, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, num1 - num4, num2, num1, num2 - num4, num1, num2, num4, true));
                             }
                         }
                         else if (this.comboBoxWaku.SelectedIndex == 3)
@@ -787,10 +787,10 @@ namespace LaserDraw
                             Form1.outSizeY = Convert.ToSingle(this.textBoxMY.Text);
                             double num3 = num1;
                             ClassCad.WakuDat.Clear();
-                            ClassCad.WakuDat.Add((object)new WakuRecord((short)3, 0.0, num3, -num1, 0.0, 0.0, 0.0, num1, true));
-                            ClassCad.WakuDat.Add((object)new WakuRecord((short)3, -num1, 0.0, 0.0, -num3, 0.0, 0.0, num1, true));
-                            ClassCad.WakuDat.Add((object)new WakuRecord((short)3, 0.0, -num3, num1, 0.0, 0.0, 0.0, num1, true));
-                            ClassCad.WakuDat.Add((object)new WakuRecord((short)3, num1, 0.0, 0.0, num3, 0.0, 0.0, num1, true));
+                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, 0.0, num3, -num1, 0.0, 0.0, 0.0, num1, true));
+                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, -num1, 0.0, 0.0, -num3, 0.0, 0.0, num1, true));
+                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, 0.0, -num3, num1, 0.0, 0.0, 0.0, num1, true));
+                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, num1, 0.0, 0.0, num3, 0.0, 0.0, num1, true));
                         }
                         else if (this.comboBoxWaku.SelectedIndex == 4)
                         {
@@ -812,10 +812,10 @@ namespace LaserDraw
                     else
                     {
                         ClassCad.WakuDat.Clear();
-                        ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1, num2, -num1, num2, 0.0, 0.0, 0.0, true));
-                        ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1, num2, -num1, -num2, 0.0, 0.0, 0.0, true));
-                        ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1, -num2, num1, -num2, 0.0, 0.0, 0.0, true));
-                        ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1, -num2, num1, num2, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, num2, -num1, num2, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2, -num1, -num2, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, -num2, num1, -num2, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2, num1, num2, 0.0, 0.0, 0.0, true));
                     }
                     this.setCanvas((byte)1);
                 }
@@ -837,7 +837,7 @@ namespace LaserDraw
                 for (int index = 0; index < LaserDraw.Form1.WakuDat2.Count; ++index)
                 {
                     MojiCadRecord cadRecord = (MojiCadRecord)LaserDraw.Form1.WakuDat2[index];
-                    cadRecord.RL = (short)0;
+                    cadRecord.RL = (byte)0;
                     cadRecord.Grp = 0U;
                     Form1.CadData.Add((object)cadRecord);
                 }
@@ -856,10 +856,10 @@ namespace LaserDraw
                     double num1 = (double)Form1.outSizeX / 2.0;
                     double num2 = (double)Form1.outSizeY / 2.0;
                     ClassCad.WakuDat.Clear();
-                    ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1, num2, -num1, num2, 0.0, 0.0, 0.0, true));
-                    ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1, num2, -num1, -num2, 0.0, 0.0, 0.0, true));
-                    ClassCad.WakuDat.Add((object)new WakuRecord((short)1, -num1, -num2, num1, -num2, 0.0, 0.0, 0.0, true));
-                    ClassCad.WakuDat.Add((object)new WakuRecord((short)1, num1, -num2, num1, num2, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, num2, -num1, num2, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2, -num1, -num2, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, -num2, num1, -num2, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2, num1, num2, 0.0, 0.0, 0.0, true));
                     this.setCanvas((byte)1);
                 }
             }
@@ -889,7 +889,7 @@ namespace LaserDraw
                 t2Ddata3.x = Math.Cos(srad * ((double)index + 2.0)) * xl;
                 t2Ddata3.y = Math.Sin(srad * ((double)index + 2.0)) * xl * yl;
                 TFPdata2 tfPdata2 = ClassCall.santen2(t2Ddata1.x, t2Ddata1.y, t2Ddata2.x, t2Ddata2.y, t2Ddata3.x, t2Ddata3.y);
-                ClassCad.WakuDat.Add((object)new WakuRecord((short)1, t2Ddata1.x, t2Ddata1.y, t2Ddata2.x, t2Ddata2.y, 0.0, 0.0, 0.0, true));
+                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, t2Ddata1.x, t2Ddata1.y, t2Ddata2.x, t2Ddata2.y, 0.0, 0.0, 0.0, true));
             }
         }
 

@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace LaserDraw.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void MainWindowLoadsWithoutIniAndShowsTheFiveTabs()
+        {
+            Assert.False(System.IO.File.Exists(Ui.IniPath));
+            TabControl tabs = Ui.Get<TabControl>("tabControl1");
+            string[] names = Ui.Do(() =>
+            {
+                string[] r = new string[tabs.TabPages.Count];
+                for (int i = 0; i < r.Length; i++) r[i] = tabs.TabPages[i].Text;
+                return r;
+            });
+            Assert.Equal(new[] { "画像", "文字", "図形", "パス", "通信" }, names);
+            // FormMein_Load ran and filled the defaults it reads when the key is missing.
+            Assert.Equal("0.5", Ui.Text("textBoxPitX"));
+            Assert.Equal("255", Ui.Text("textBoxPowerCode2"));
+            Assert.False(Ui.Do(() => Ui.Get<Button>("buttonNcSave").Enabled));
+            Assert.Empty(Ui.TakeMessages());
+        }
+    }
+}
