@@ -239,7 +239,7 @@ namespace LaserDraw
 
         private void panelNcPath_Paint(object sender, PaintEventArgs e)
         {
-            if (tabControl1.SelectedIndex == tabControl1.TabPages.Count - 1) Draw();
+            if (tabControl1.SelectedIndex == 3 || tabControl1.SelectedIndex == 4) Draw();
         }
         private void Form1_MouseWheel(object sender, MouseEventArgs e)
         {
