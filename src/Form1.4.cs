@@ -913,7 +913,7 @@ namespace LaserDraw
                 return;
             int num1 = (int)MessageBox.Show("登録が完了しました");
             this.ライセンス登録ToolStripMenuItem.Visible = false;
-            this.buttonNcSave.Visible = true;
+            this.buttonNcSave.Enabled = true;
         }
 
         private void 開くToolStripMenuItem_Click(object sender, EventArgs e)
