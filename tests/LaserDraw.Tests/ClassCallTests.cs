@@ -28,12 +28,15 @@ namespace LaserDraw.Tests
         [Fact]
         public void PathJobsOffsetASquareToTheSideItsCutTypeNeeds()
         {
-            Ui.Do(() => { Form1.CadData.Clear(); Form1.WakuDat2.Clear(); });
+            ComboBox cutType = Ui.Get<ComboBox>("comboBoxCutType");
+            CheckBox waku = Ui.Get<CheckBox>("checkBoxWakuChk");
+            string pit = Ui.Text("textBoxXYPit");
+            bool wakuOn = Ui.Do(() => waku.Checked);
+            float sx = Form1.outSizeX, sy = Form1.outSizeY;
+            Ui.Do(() => { Form1.CadData.Clear(); Form1.WakuDat2.Clear(); waku.Checked = false; });
             Ui.Call("cadLoopChkAdd", Square(), false);
             Ui.Call("cadEriaSet", false);                   // 100 x 100 frame
             Ui.SetText("textBoxXYPit", "2");
-            ComboBox cutType = Ui.Get<ComboBox>("comboBoxCutType");
-            Ui.Do(() => { Ui.Get<CheckBox>("checkBoxWakuChk").Checked = false; });
             // The loop is stored in RL 2's winding: clockwise, so its inside is on the right.
             MojiCadRecord first = Ui.Do(() => (MojiCadRecord)Form1.CadData[0]);
             Assert.Equal(2, first.RL);
@@ -70,7 +73,13 @@ namespace LaserDraw.Tests
             }
             finally
             {
-                Ui.Do(() => { Form1.CadData.Clear(); ClassCad.WakuDat.Clear(); ClassNc.ncData.Clear(); });
+                Ui.Click("buttonClear_Click");
+                Ui.SetText("textBoxXYPit", pit);
+                Ui.Do(() =>
+                {
+                    ClassCad.WakuDat.Clear(); ClassNc.ncData.Clear(); cutType.SelectedIndex = 0; waku.Checked = wakuOn;
+                    Form1.outSizeX = sx; Form1.outSizeY = sy; Ui.Get<TabControl>("tabControl1").SelectedIndex = 0;
+                });
             }
         }
 
