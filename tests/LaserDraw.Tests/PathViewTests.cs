@@ -130,6 +130,42 @@ namespace LaserDraw.Tests
             });
         }
 
+        [Fact]
+        public void ShiftDragZoomsOntoTheBoxAndABackwardBoxZoomsOutTwice()
+        {
+            OnPathTab(() =>
+            {
+                Size s = Ui.Do(() => Ui.Get<Panel>("panelNcPath").Size);
+                int cx = s.Width / 2, cy = s.Height / 2;
+                Ui.Set("view_W", cx / 4f);
+                Ui.Set("view_H", 30f);
+                Ui.Set("CenterX", 0f);
+                Ui.Set("CenterY", 0f);
+                // A box 80 wide and 40 high, its middle 10 pixels below the panel's middle: the
+                // centre goes 2.5 units down and the width of 80 pixels (20 units) fills the panel.
+                Ui.Call("panelNcPath_MouseDown", Ui.Form, At(MouseButtons.Middle, cx - 40, cy - 10));
+                Ui.Set("kakudai", true);
+                Ui.Call("panelNcPath_MouseUp", Ui.Form, At(MouseButtons.Left, cx + 40, cy + 30));
+                Assert.Equal(0f, Ui.Get<float>("CenterX"), 3);
+                Assert.Equal(-2.5f, Ui.Get<float>("CenterY"), 3);
+                Assert.Equal(10f, Ui.Get<float>("view_W"), 1);
+                Assert.Equal(30f * 80 / s.Width, Ui.Get<float>("view_H"), 3);
+                Assert.False(Ui.Get<bool>("kakudai"));
+
+                Ui.Set("view_W", 10f);
+                Ui.Call("panelNcPath_MouseDown", Ui.Form, At(MouseButtons.Middle, cx + 40, cy - 10));
+                Ui.Set("kakudai", true);
+                Ui.Call("panelNcPath_MouseUp", Ui.Form, At(MouseButtons.Left, cx - 40, cy + 10));
+                Assert.Equal(20f, Ui.Get<float>("view_W"), 3);
+                // A box of 5 pixels or less is a click and leaves the view as it was.
+                Ui.Call("panelNcPath_MouseDown", Ui.Form, At(MouseButtons.Middle, cx, cy));
+                Ui.Set("kakudai", true);
+                Ui.Call("panelNcPath_MouseUp", Ui.Form, At(MouseButtons.Left, cx + 3, cy + 4));
+                Assert.Equal(20f, Ui.Get<float>("view_W"), 3);
+                Assert.Equal(-2.5f, Ui.Get<float>("CenterY"), 3);
+            });
+        }
+
         /// <summary>Sets the fields setCenter reads, runs it and puts the old values back.</summary>
         static bool SetCenter(int origin, string laserOn, string feed)
         {
