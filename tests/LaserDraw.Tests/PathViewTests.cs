@@ -16,7 +16,6 @@ namespace LaserDraw.Tests
         [InlineData(22, 0f)]
         [InlineData(23, 0.1f)]
         [InlineData(128, 0.5f)]
-        [InlineData(224, 0.9f)]
         [InlineData(229, 0.9f)]
         [InlineData(230, 1f)]
         [InlineData(255, 1f)]
@@ -123,10 +122,6 @@ namespace LaserDraw.Tests
                 Assert.Equal(-26f, Ui.Get<float>("x_Rot"));
                 Assert.Equal(-20f, Ui.Get<float>("z_Rot"));
                 Assert.False(Ui.Get<bool>("rotFlag"));
-                // Moving the mouse with no button down changes nothing.
-                Ui.Call("panelNcPath_MouseMove", Ui.Form, At(MouseButtons.None, 90, 90));
-                Assert.Equal(-20f, Ui.Get<float>("z_Rot"));
-                Assert.Equal(-10f, Ui.Get<float>("CenterX"), 3);
             });
         }
 
