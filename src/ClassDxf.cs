@@ -150,6 +150,8 @@ namespace LaserDraw
                                         subInsert(sr);
                                     else if (n == 0 && dxfs2 == "CIRCLE")
                                         subCircle(sr);
+                                    else if (n == 0 && dxfs2 == "ELLIPSE")
+                                        subEllipse(sr);
                                     else
                                     {
                                         dxfs1 = sr.ReadLine();
@@ -718,6 +720,22 @@ namespace LaserDraw
             dxfBlockAdd(d);
         }
 
+// 閉じた折れ線の終区間（最終頂点 e から始点 s へ、bulge があれば円弧）
+        void setPolyLineClose(ref DxfDataRecord d, T2Ddata e, T2Ddata s, double bulge, bool block)
+        {
+            if (bulge == 0)
+            {
+                d.Xs = e.x; d.Ys = e.y; d.Xe = s.x; d.Ye = s.y; d.Patern = 1;
+                if (block) dxfBlockAdd(d); else DxfDat.Add(d);
+                return;
+            }
+            if (bulge < 0) { T2Ddata t = e; e = s; s = t; }
+            double bbb = 4.0 * Math.Atan(Math.Abs(bulge));
+            double q = ClassCall.angleCall_R(s.x, s.y, e.x, e.y) + (Math.PI / 2 - bbb / 2.0);
+            d.R = ClassCall.lCall(e.x, e.y, s.x, s.y) / 2.0 / Math.Sin(bbb / 2.0);
+            if (block) setPolyLineToArc_B(ref d, e.x, e.y, s.x, s.y, q); else setPolyLineToArc(ref d, e.x, e.y, s.x, s.y, q);
+        }
+
 // DXFファイルの POLYLINE取得
         void subPolyLine(StreamReader sr)
         {
@@ -808,7 +826,6 @@ namespace LaserDraw
                                         setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                     if (d.R < ClassCall.eps) continue;
-                                    DxfDat.Add(d);
                                 }
                                 else
                                 {
@@ -852,7 +869,6 @@ namespace LaserDraw
                                         vCount--;
                                         continue;
                                     }
-                                    DxfDat.Add(d);
                                 }
                                 else
                                 {
@@ -878,17 +894,9 @@ namespace LaserDraw
                     if (n == 42)
                         bulge = Convert.ToDouble(dxfs2);
                 }
-                // The closing segment runs from the last vertex (still in xy[2]) back to the first
-                // (xy[0]). With fewer than three vertices xy[2] is still zero.
-                if (fgClosed)
-                {
-                    d.Xs = xy[2].x;
-                    d.Ys = xy[2].y;
-                    d.Xe = xy[0].x;
-                    d.Ye = xy[0].y;
-                    d.Patern = 1;
-                    DxfDat.Add(d);
-                }
+                // The closing segment runs from the last vertex (xy[1]) back to the first (xy[0]),
+                // as an arc when the last vertex has a bulge.
+                if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, false);
             }
             catch
             {
@@ -965,7 +973,6 @@ namespace LaserDraw
                                         setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                     if (d.R < ClassCall.eps) continue;
-                                    dxfBlockAdd(d);
                                 }
                                 else
                                 {
@@ -1006,7 +1013,6 @@ namespace LaserDraw
                                         vCount--;
                                         continue;
                                     }
-                                    dxfBlockAdd(d);
                                 }
                                 else
                                 {
@@ -1027,15 +1033,7 @@ namespace LaserDraw
                     if (num == 42)
                         bulge = Convert.ToDouble(s1);
                 }
-                if (fgClosed)
-                {
-                    d.Xs = xy[2].x;
-                    d.Ys = xy[2].y;
-                    d.Xe = xy[0].x;
-                    d.Ye = xy[0].y;
-                    d.Patern = 1;
-                    dxfBlockAdd(d);
-                }
+                if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, true);
             }
             catch
             {
@@ -1077,10 +1075,11 @@ namespace LaserDraw
                         if (ClassCall.strToIntDef(dxfs2, 0) == 1) fgClosed = true; else fgClosed = false;
                     }
                 }
-                // num counts down once per vertex (per code 20), so reading stops after the
-                // declared number of vertices. A count of 0 or less produces no segments.
+                // num counts down once per vertex (per code 20). After the declared number of
+                // vertices reading goes on to the next code 0, so the last vertex's bulge (the
+                // closing segment's) is read too. A count of 0 or less produces no segments.
                 int num = ClassCall.strToIntDef(dxfs2, 0);
-                while (num > 0)
+                while (num > 0 || n != 0)
                 {
                     dxfs1 = sr.ReadLine();
                     dxfs2 = sr.ReadLine();
@@ -1150,7 +1149,7 @@ namespace LaserDraw
                                 }
                                 // A straight segment shorter than eps still adds a record; it
                                 // keeps the previous segment's geometry.
-                                DxfDat.Add(d);
+                                if (bulge == 0) DxfDat.Add(d);
                                 bulge = 0;
                             }
                             else if (vCount == 3)
@@ -1201,15 +1200,7 @@ namespace LaserDraw
                     if (n == 42)
                         bulge = Convert.ToDouble(dxfs2);
                 }
-                if (fgClosed)
-                {
-                    d.Xs = xy[2].x;
-                    d.Ys = xy[2].y;
-                    d.Xe = xy[0].x;
-                    d.Ye = xy[0].y;
-                    d.Patern = 1;
-                    DxfDat.Add(d);
-                }
+                if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, false);
             }
             catch
             {
@@ -1254,7 +1245,7 @@ namespace LaserDraw
                 // Moves past the code 90 pair, which the header loop stopped on.
                 k += 2;
                 int count = ClassCall.strToIntDef(s1, 0);
-                while (count > 0)
+                while (count > 0 || num != 0)
                 {
                     // Stops before reading past the end of blockData when the declared vertex
                     // count exceeds the stored pairs.
@@ -1301,7 +1292,7 @@ namespace LaserDraw
                                         double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - bbb / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
                                             / 2.0 / (Math.Sin(bbb / 2.0));
-                                        setPolyLineToArc(ref d, xy[0].x, xy[0].y, xy[1].x, xy[1].y, q);
+                                        setPolyLineToArc_B(ref d, xy[0].x, xy[0].y, xy[1].x, xy[1].y, q);
                                     }
                                     else
                                     {
@@ -1309,7 +1300,7 @@ namespace LaserDraw
                                         double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
                                             / 2.0 / (Math.Sin(bbb / 2.0));
-                                        setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
+                                        setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                 }
                                 else
@@ -1323,7 +1314,7 @@ namespace LaserDraw
                                         d.Patern = 1;
                                     }
                                 }
-                                dxfBlockAdd(d);
+                                if (bulge == 0) dxfBlockAdd(d);
                                 bulge = 0;
                             }
                             else if (vCount == 3)
@@ -1336,7 +1327,7 @@ namespace LaserDraw
                                         double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
                                         / 2.0 / (Math.Sin(bbb / 2.0));
-                                        setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[2].x, xy[2].y, q);
+                                        setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[2].x, xy[2].y, q);
                                     }
                                     else
                                     {
@@ -1344,7 +1335,7 @@ namespace LaserDraw
                                         double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - bbb / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
                                         / 2.0 / (Math.Sin(bbb / 2.0));
-                                        setPolyLineToArc(ref d, xy[2].x, xy[2].y, xy[1].x, xy[1].y, q);
+                                        setPolyLineToArc_B(ref d, xy[2].x, xy[2].y, xy[1].x, xy[1].y, q);
                                     }
                                     bulge = 0;
                                     xy[1] = xy[2];
@@ -1372,15 +1363,7 @@ namespace LaserDraw
                     if (num == 42)
                         bulge = Convert.ToDouble(s1);
                 }
-                if (fgClosed)
-                {
-                    d.Xs = xy[2].x;
-                    d.Ys = xy[2].y;
-                    d.Xe = xy[0].x;
-                    d.Ye = xy[0].y;
-                    d.Patern = 1;
-                    dxfBlockAdd(d);
-                }
+                if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, true);
             }
             catch
             {
@@ -1807,6 +1790,7 @@ namespace LaserDraw
                 if (d.Patern != 1)
                 {
                     d.Cx = d.Cx * br.Byx + br.Cx; d.Cy = d.Cy * br.Byy + br.Cy;
+                    if (d.Patern == 3 || d.Patern == 4) d.R = d.R * Math.Abs(br.Byx);
                     if (br.Q != 0)
                     {
                         t = ClassCall.rotertion(d.Cx, d.Cy, br.Cx, br.Cy, br.Q);

@@ -308,6 +308,10 @@ namespace LaserDraw
 					dat.TopFlag = br.ReadBoolean();
 					CadData.Add( dat );
 				}
+				// 読込んだグループを登録リストへ戻す（変換はこのリストの順に行う）
+				listBox1.Items.Clear();
+				for ( uint n = 1; n <= GrpCount; n++ ) listBox1.Items.Add( "ID" + n );
+				maxID = GrpCount;
 				br.Close();
 				tabControl1.SelectedIndex = 2;
 				return true;
@@ -638,7 +642,7 @@ namespace LaserDraw
 					if ( d.Ys < ym ) ym = d.Ys;
 					if ( d.Ye > yp ) yp = d.Ye;
 					if ( d.Ye < ym ) ym = d.Ye;
-				}else if ( d.Patern == 3 ) {
+				}else if ( d.Patern == 2 || d.Patern == 3 ) {
 					wxp = d.Xs;
 					wyp = d.Ys;
 					wxm = d.Xe;
