@@ -202,6 +202,10 @@ namespace LaserDraw.Tests
             string missing = Path.Combine(Dir, "none.dxf");
             Assert.False(ReadDxf(missing));
             Assert.Equal(new[] { "ファイル " + missing + " は見つかりません！" }, Ui.TakeMessages());
+            string locked = WriteFile("locked.dxf", Dxf(Square));
+            using (new FileStream(locked, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                Assert.False(ReadDxf(locked));
+            Assert.Equal(new[] { "ファイルのアクセスに失敗しました" }, Ui.TakeMessages());
             // The same line drawn twice (once reversed), the same circle twice, a point and an
             // ellipse (not shown), and a bulged polyline that must not count as a duplicate.
             OpenDxf(Dxf("LINE 8 0 10 0 20 0 11 10 21 0|LINE 8 0 10 10 20 0 11 0 21 0|CIRCLE 8 0 10 5 20 5 40 3|CIRCLE 8 0 10 5 20 5 40 3|POINT 8 0 10 1 20 1|" +
