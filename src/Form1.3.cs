@@ -423,7 +423,7 @@ namespace LaserDraw
 					return;
 				}
 
-				if (toolSubFlag != 2)
+				if (toolSubFlag != 2 && toolSubFlag != 3)
 				{
 					ClassCad.getCadZahyou(out x, out y, e.X, e.Y);
 					n = ClassCad.lineTest(x, y);
@@ -733,9 +733,9 @@ namespace LaserDraw
 			}
 			cadView();
 
-			// State 2 is a drag begun in move mode; it goes back to 1 so the next shape can be
-			// picked. Other states keep their value.
-			if (toolSubFlag == 2)
+			// State 2 is a drag begun in move mode and 3 a placed new text; both go back to 1 so
+			// the next shape can be picked. Other states keep their value.
+			if (toolSubFlag == 2 || toolSubFlag == 3)
 			{
 				toolSubFlag = 1;
 				labelCadMsg.Text = "図形を選択→ドラッグ＆ドロップで移動 +[Shift]=水平　+[Ctrl]=垂直";

@@ -167,7 +167,7 @@ namespace LaserDraw
 				{
 					GraphicsPath gp = new GraphicsPath();
 					gp.AddString(moji.Substring(0, i + 1), ff, (int)FontStyle.Regular, 100f, new PointF(0, 0), StringFormat.GenericTypographic);
-					gp.Flatten(new Matrix(), 0.5f);
+					gp.Flatten(new Matrix(), 2f / height);
 					PointF[] pts = gp.PointCount > 0 ? gp.PathPoints : new PointF[0];
 					byte[] ty = gp.PointCount > 0 ? gp.PathTypes : new byte[0];
 					gp.Dispose();

@@ -1,0 +1,361 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using LaserDraw;
+using Xunit;
+
+namespace LaserDraw.Tests
+{
+    /// <summary>The 文字 tab: frame, inserted texts, the four cut types, the NC list and the .lmjc file.</summary>
+    public class TextJobTests : IDisposable
+    {
+        static readonly string[] Boxes = { "textBoxMX", "textBoxMY", "textBoxCR", "textBoxXYPit" };
+        readonly string[] saved;
+        readonly int[] savedIdx;
+
+        public TextJobTests()
+        {
+            saved = Boxes.Select(Ui.Text).ToArray();
+            savedIdx = Ui.Do(() => new[] { Combo("comboBoxWaku").SelectedIndex, Combo("comboBoxCutType").SelectedIndex });
+            Ui.Do(() =>
+            {
+                ClassNc.ncData.Clear();
+                Form1.CadData.Clear();
+                Ui.Get<TabControl>("tabControl1").SelectedIndex = 1;
+                Ui.SetText("textBoxMX", "100");
+                Ui.SetText("textBoxMY", "80");
+                Ui.SetText("textBoxCR", "10");
+                Ui.SetText("textBoxXYPit", "1");
+                Combo("comboBoxWaku").SelectedIndex = 1;
+                Combo("comboBoxSeido").SelectedIndex = 1;
+                Ui.Get<CheckBox>("checkBoxWakuChk").Checked = false;
+            });
+            Ui.Click("buttonWakuSet_Click_1");
+        }
+
+        public void Dispose()
+        {
+            Ui.Do(() =>
+            {
+                ClassNc.ncData.Clear();
+                Form1.CadData.Clear();
+                for (int i = 0; i < Boxes.Length; i++) Ui.SetText(Boxes[i], saved[i]);
+                Combo("comboBoxWaku").SelectedIndex = savedIdx[0];
+                Combo("comboBoxCutType").SelectedIndex = savedIdx[1];
+                Ui.Call("setToolButton", (byte)0);
+                Ui.Get<TabControl>("tabControl1").SelectedIndex = 0;
+            });
+            Ui.TakeMessages();
+        }
+
+        static ComboBox Combo(string name) { return Ui.Get<ComboBox>(name); }
+
+        static List<MojiCadRecord> Cad() { return Ui.Do(() => Form1.CadData.Cast<MojiCadRecord>().ToList()); }
+
+        static List<NcRecord> Cuts(int g) { return Ui.Do(() => ClassNc.ncData.Cast<NcRecord>().Where(n => n.G == g).ToList()); }
+
+        /// <summary>Contours in CadData order, each starting at a TopFlag.</summary>
+        static List<List<MojiCadRecord>> Contours(IEnumerable<MojiCadRecord> cad)
+        {
+            List<List<MojiCadRecord>> r = new List<List<MojiCadRecord>>();
+            foreach (MojiCadRecord d in cad)
+            {
+                if (d.TopFlag) r.Add(new List<MojiCadRecord>());
+                r[r.Count - 1].Add(d);
+            }
+            return r;
+        }
+
+        /// <summary>Twice the signed area: positive for counter-clockwise (Y up).</summary>
+        static double Area2(List<MojiCadRecord> c) { return c.Sum(d => d.Xs * d.Ye - d.Xe * d.Ys); }
+
+        /// <summary>Even-odd test against every outline in CadData.</summary>
+        static bool InGlyph(List<MojiCadRecord> cad, double x, double y)
+        {
+            bool r = false;
+            foreach (MojiCadRecord d in cad)
+                if ((d.Ys > y) != (d.Ye > y) && d.Xs + (y - d.Ys) * (d.Xe - d.Xs) / (d.Ye - d.Ys) > x) r = !r;
+            return r;
+        }
+
+        static void AddSquare(uint grp, double h, bool cw)
+        {
+            double[] x = { h, -h, -h, h }, y = { h, h, -h, -h };
+            for (int i = 0; i < 4; i++)
+            {
+                int a = cw ? 3 - i : i, b = cw ? (6 - i) % 4 : (i + 1) % 4;
+                Form1.CadData.Add(new MojiCadRecord(grp, 0, 1, (byte)(cw ? 2 : 3), x[a], y[a], x[b], y[b], 0, 0, 0, false, i == 0));
+            }
+        }
+
+        /// <summary>文字挿入: fills in the real dialog from a second thread while ShowDialog runs, and presses OK.</summary>
+        static void InsertText(string text, string font, string height)
+        {
+            bool pressed = false;
+            Thread t = new Thread(() =>
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    Thread.Sleep(100);
+                    if (Ui.Do(() =>
+                    {
+                        Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is FormOutLineText);
+                        if (d == null || pressed)
+                        {
+                            if (d != null) d.Close();       // OK was refused: close it so the test fails, not hangs
+                            return pressed;
+                        }
+                        d.Controls["textBoxMoji"].Text = text;
+                        ComboBox c = (ComboBox)d.Controls["comboBoxFont"];
+                        c.SelectedIndex = c.FindStringExact(font);
+                        d.Controls["textBoxHeight"].Text = height;
+                        ((Button)d.Controls["buttonOK"]).PerformClick();
+                        pressed = true;
+                        return false;
+                    })) return;
+                }
+            });
+            t.Start();
+            Ui.Click("buttonAdd_Click");
+            t.Join();
+        }
+
+        static void Mouse(string handler, MouseButtons b, double x, double y)
+        {
+            float px, py;
+            ClassCad.getPicturZahyou(out px, out py, x, y);
+            Ui.Call(handler, Ui.Get<PictureBox>("pictureBox1"), new MouseEventArgs(b, 1, (int)Math.Round(px), (int)Math.Round(py), 0));
+        }
+
+        static void PlaceAt(double x, double y)
+        {
+            Mouse("pictureBox1_MouseMove", MouseButtons.None, x, y);
+            Mouse("pictureBox1_MouseDown", MouseButtons.Left, x, y);
+            Mouse("pictureBox1_MouseUp", MouseButtons.Left, x, y);
+        }
+
+        static void AssertCentre(IEnumerable<MojiCadRecord> text, double x, double y)
+        {
+            double tol = 1.5 / ClassCad.bairitu;     // press and release fall on whole pixels
+            Assert.InRange((text.Min(d => d.Xs) + text.Max(d => d.Xs)) / 2, x - tol, x + tol);
+            Assert.InRange((text.Min(d => d.Ys) + text.Max(d => d.Ys)) / 2, y - tol, y + tol);
+        }
+
+        [Fact]
+        public void TwoTextsInsertedPlacedAndConvertedWithEachCutType()
+        {
+            InsertText("LO", "DejaVu Sans", "10");
+            Assert.Equal(3, Ui.Get<byte>("toolSubFlag"));
+            List<MojiCadRecord> lo = Cad();
+            Assert.True(lo.Count > 20 && lo.All(d => d.Chk && d.Grp == Form1.GrpCount));
+            PlaceAt(-20, 10);
+            lo = Cad();
+            Assert.True(lo.All(d => !d.Chk));
+            AssertCentre(lo, -20, 10);
+            Assert.Equal(1, Ui.Get<byte>("toolSubFlag"));       // placed: back to 移動
+
+            // The second text is placed by a click right on a corner of the first one.
+            InsertText("A", "DejaVu Sans", "8");
+            PlaceAt(lo[0].Xs, lo[0].Ys);
+            List<MojiCadRecord> cad = Cad(), a = cad.Skip(lo.Count).ToList();
+            Assert.Equal(lo, cad.Take(lo.Count));
+            AssertCentre(a, lo[0].Xs, lo[0].Ys);
+
+            // 移動: drag the A by one of its corners to (20, -15).
+            double cx = (a.Min(d => d.Xs) + a.Max(d => d.Xs)) / 2 - a[0].Xs, cy = (a.Min(d => d.Ys) + a.Max(d => d.Ys)) / 2 - a[0].Ys;
+            Ui.Click("toolStripButtonMove_Click");
+            Mouse("pictureBox1_MouseDown", MouseButtons.Left, a[0].Xs, a[0].Ys);
+            Mouse("pictureBox1_MouseMove", MouseButtons.Left, 20, -15);
+            Mouse("pictureBox1_MouseUp", MouseButtons.Left, 20, -15);
+            a = Cad().Skip(lo.Count).ToList();
+            AssertCentre(a, 20 + cx, -15 + cy);
+
+            // 拡大/縮小: 拡大 twice, then 確定, about the picked point.
+            double w = a.Max(d => d.Xs) - a.Min(d => d.Xs);
+            Ui.Click("toolStripButtonSize_Click");
+            Mouse("pictureBox1_MouseDown", MouseButtons.Left, a[0].Xs, a[0].Ys);
+            Assert.Equal(4, Ui.Get<byte>("toolSubFlag"));
+            Ui.Click("buttonToBig_Click");
+            Ui.Click("buttonToBig_Click");
+            Ui.Click("buttonOK_Click");
+            cad = Cad();
+            a = cad.Skip(lo.Count).ToList();
+            Assert.Equal(w * 1.05 * 1.05, a.Max(d => d.Xs) - a.Min(d => d.Xs), 4);
+            Assert.True(cad.All(d => !d.Chk));
+            Assert.Empty(Ui.TakeMessages());
+
+            for (int type = 0; type < 4; type++)
+            {
+                Ui.Do(() => { Combo("comboBoxCutType").SelectedIndex = type; Ui.Get<TabControl>("tabControl1").SelectedIndex = 1; });
+                Ui.Click("buttonMojiPath_Click");
+                Assert.Empty(Ui.TakeMessages());
+                Assert.Equal(3, Ui.Do(() => Ui.Get<TabControl>("tabControl1").SelectedIndex));
+                List<NcRecord> g1 = Cuts(1);
+                if (type == 0)
+                {
+                    // The outlines themselves, one rapid move to the start of each contour.
+                    Assert.Equal(cad.Select(d => new[] { d.Xs, d.Ys, d.Xe, d.Ye }), g1.Select(n => new[] { n.Xs, n.Ys, n.Xe, n.Ye }));
+                    Assert.Equal(Contours(cad).Count, Cuts(0).Count);
+                }
+                else if (type == 1)
+                    Assert.True(g1.Count > 20 && g1.All(n => InGlyph(cad, n.Xs, n.Ys) && InGlyph(cad, n.Xe, n.Ye)));
+                else
+                {
+                    // Rows (X) or columns (Y) across the frame that never enter a letter.
+                    Assert.True(g1.Count(n => type == 2 ? n.Ys == n.Ye && Math.Abs(n.Xe - n.Xs) > 50 : n.Xs == n.Xe && Math.Abs(n.Ye - n.Ys) > 40) > 30);
+                    Assert.DoesNotContain(g1, n => Enumerable.Range(1, 9).Any(k => InGlyph(cad, n.Xs + (n.Xe - n.Xs) * k / 10, n.Ys + (n.Ye - n.Ys) * k / 10)));
+                }
+            }
+
+            Ui.Click("buttonNcSave2_Click");
+            StringCollection list = Ui.Get<StringCollection>("sList");
+            Assert.Equal(4, Ui.Do(() => Ui.Get<TabControl>("tabControl1").SelectedIndex));
+            Assert.StartsWith("G90G00X", list[0]);
+            Assert.Equal("M30", list[list.Count - 1]);
+            Assert.Contains(list.Cast<string>(), l => l.StartsWith("G01X"));
+        }
+
+        [Theory]
+        [InlineData("DejaVu Sans")]    // TrueType: outer contours clockwise
+        [InlineData("Nimbus Sans")]    // CFF: outer contours counter-clockwise in the font
+        public void GlyphOutlinesAreClosedWithOuterClockwiseRL2AndHolesRL3(string font)
+        {
+            uint grp = Form1.GrpCount;
+            Assert.Equal(0, Ui.Do(() => FormOutLineText.setMojiCadData(" ", font, 20)));
+            Assert.Equal(grp, Form1.GrpCount);
+            Assert.True(Ui.Do(() => FormOutLineText.setMojiCadData("O8", font, 20)) > 0);
+            List<MojiCadRecord> cad = Cad();
+            Assert.True(cad.All(d => d.Patern == 1 && d.Chk && d.Grp == grp + 1));
+            Assert.Equal(0.0, cad.Min(d => d.Xs), 6);
+            Assert.Equal(0.0, cad.Min(d => d.Ys), 6);
+            Assert.Equal(Form1.TextWidth, cad.Max(d => d.Xs), 4);
+            Assert.Equal(Form1.TextHeight, cad.Max(d => d.Ys), 4);
+            Assert.InRange(Form1.TextHeight, 13, 17);        // 20 mm em, digits about 3/4 of it
+            List<List<MojiCadRecord>> cs = Contours(cad);
+            foreach (List<MojiCadRecord> c in cs)
+            {
+                for (int i = 0; i < c.Count; i++)
+                {
+                    MojiCadRecord n = c[(i + 1) % c.Count];
+                    Assert.True(Math.Abs(c[i].Xe - n.Xs) < 1e-9 && Math.Abs(c[i].Ye - n.Ys) < 1e-9);
+                    Assert.Equal(c[0].RL, c[i].RL);
+                    Assert.Equal(c[0].No, c[i].No);
+                }
+                Assert.Equal(Area2(c) < 0 ? 2 : 3, c[0].RL);
+            }
+            // O: outer + hole; 8: outer + two holes.
+            Assert.Equal(new[] { 0, 0, 1, 1, 1 }, cs.Select(c => c[0].No).OrderBy(n => n));
+            foreach (int no in new[] { 0, 1 })
+            {
+                List<MojiCadRecord> outer = cs.Where(c => c[0].No == no).OrderBy(c => Area2(c)).First();
+                Assert.Equal(2, outer[0].RL);
+                Assert.Single(cs, c => c[0].No == no && c[0].RL == 2);
+            }
+        }
+
+        /// <summary>Outer 20 x 20 clockwise (RL 2) with a 10 x 10 counter-clockwise hole (RL 3), frame 100 x 80, pitch 1.</summary>
+        [Fact]
+        public void FourCutTypesOnASquareWithAHole()
+        {
+            Ui.Do(() => { AddSquare(1, 10, true); AddSquare(1, 5, false); Ui.Get<CheckBox>("checkBoxWakuChk").Checked = true; });
+            List<MojiCadRecord> cad = Cad();
+            Func<NcRecord, double[]> xy = n => new[] { n.Xs, n.Ys, n.Xe, n.Ye };
+            Func<double, double> r1 = v => Math.Round(v, 4);
+            for (int type = 0; type < 4; type++)
+            {
+                Ui.Do(() => Combo("comboBoxCutType").SelectedIndex = type);
+                Ui.Click("buttonMojiPath_Click");
+                Assert.Empty(Ui.TakeMessages());
+                List<NcRecord> nc = Ui.Do(() => ClassNc.ncData.Cast<NcRecord>().ToList()), g1 = Cuts(1);
+                if (type == 0)
+                {
+                    // 外枠も出力: the frame first, then each contour after a rapid move to its start.
+                    Assert.Equal(new[] { 0, 1, 1, 1, 1, 0, 1, 1, 1, 1, 0, 1, 1, 1, 1 }, nc.Select(n => (int)n.G));
+                    Assert.Equal(new double[] { 50, 40, -50, 40 }, xy(nc[1]));
+                    Assert.Equal(cad.Select(d => new[] { d.Xs, d.Ys, d.Xe, d.Ye }), g1.Skip(4).Select(xy));
+                }
+                else if (type == 1)
+                {
+                    // Recess: tool 0.1 inside, then 1 mm steps until the rings from outside and hole meet.
+                    Assert.Equal(new[] { 5.1, 6.1, 7.1, 7.9, 8.9, 9.9 }, g1.Select(n => r1(Math.Max(Math.Abs(n.Xs), Math.Abs(n.Ys)))).Distinct().OrderBy(v => v));
+                }
+                else
+                {
+                    // Raised square: frame in by 0.1 + pitch/2, square out by 0.6, hole in by 0.6.
+                    // Lines every 1 mm from 1 mm under the frame offset; at 0.4 they skip the ring.
+                    Func<NcRecord, bool> across = n => type == 2 ? n.Ys == n.Ye : n.Xs == n.Xe;
+                    Func<double, double[][]> at = v => g1.Where(n => across(n) && r1(type == 2 ? n.Ys : n.Xs) == v)
+                        .Select(n => type == 2 ? new[] { r1(Math.Min(n.Xs, n.Xe)), r1(Math.Max(n.Xs, n.Xe)) } : new[] { r1(Math.Min(n.Ys, n.Ye)), r1(Math.Max(n.Ys, n.Ye)) })
+                        .OrderBy(p => p[0]).ToArray();
+                    double e = type == 2 ? 49.4 : 39.4, top = type == 2 ? 38.4 : 48.4;
+                    Assert.Equal(new[] { new[] { -e, -10.6 }, new[] { -4.4, 4.4 }, new[] { 10.6, e } }, at(0.4));
+                    Assert.Equal(new[] { new[] { -e, e } }, at(20.4));
+                    Assert.Equal(new[] { new[] { -e, e } }, at(top));
+                }
+            }
+        }
+
+        [Fact]
+        public void ConvertWithoutShapesOrFrameOrWithZeroPitchGivesItsMessage()
+        {
+            Ui.Do(() => ClassCad.WakuDat.Clear());
+            Ui.Click("buttonMojiPath_Click");
+            Assert.Equal(new[] { "図形が作成されていません" }, Ui.TakeMessages());
+            Ui.Do(() => { AddSquare(1, 10, true); Combo("comboBoxCutType").SelectedIndex = 1; });
+            Ui.Click("buttonMojiPath_Click");
+            Assert.Equal(new[] { "外周の輪郭(外枠)が作成されていません\nオフセット計算チェックのため必ず表示サイズの[更新]をしてください" }, Ui.TakeMessages());
+            Ui.Click("buttonWakuSet_Click_1");
+            Ui.Do(() => { Combo("comboBoxCutType").SelectedIndex = 3; Ui.SetText("textBoxXYPit", "0"); });
+            Ui.Click("buttonMojiPath_Click");
+            Assert.Equal(new[] { "移動ピッチが0です" }, Ui.TakeMessages());
+            Ui.SetText("textBoxXYPit", "x");
+            Ui.Click("buttonMojiPath_Click");
+            Assert.Equal(new[] { "入力数値が不正です" }, Ui.TakeMessages());
+            Assert.Empty(ClassNc.ncData);
+        }
+
+        [Fact]
+        public void LmjcFileKeepsTheSettingsAndTheShapes()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "textjob.lmjc");
+            Ui.Do(() =>
+            {
+                AddSquare(7, 10, true);
+                AddSquare(7, 5, false);
+                AddSquare(9, 2, true);
+                Combo("comboBoxWaku").SelectedIndex = 2;
+                Combo("comboBoxCutType").SelectedIndex = 3;
+                Ui.SetText("textBoxXYPit", "0.5");
+            });
+            List<MojiCadRecord> saved = Cad();
+            Assert.True((bool)Ui.Call("saveSubMoji", path));
+            Ui.Do(() =>
+            {
+                Form1.CadData.Clear();
+                Ui.SetText("textBoxMX", "1");
+                Combo("comboBoxCutType").SelectedIndex = 0;
+            });
+            Assert.True((bool)Ui.Call("openSubMoji", path));
+            File.Delete(path);
+            Assert.Equal("100", Ui.Text("textBoxMX"));
+            Assert.Equal("0.5", Ui.Text("textBoxXYPit"));
+            Assert.Equal(3, Ui.Do(() => Combo("comboBoxCutType").SelectedIndex));
+            Assert.Equal(8, ClassCad.WakuDat.Count);            // the コーナーR frame is rebuilt
+            // Groups are numbered again from 1 in the order they come.
+            for (int i = 0; i < saved.Count; i++)
+            {
+                MojiCadRecord a = saved[i];
+                a.Grp = i < 8 ? 1u : 2u;
+                Assert.Equal(a, Cad()[i]);
+            }
+            Assert.Equal(saved.Count, Cad().Count);
+            Assert.Equal(2u, Form1.GrpCount);
+            Assert.Empty(Ui.TakeMessages());
+        }
+    }
+}
