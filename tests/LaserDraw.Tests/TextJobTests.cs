@@ -300,6 +300,25 @@ namespace LaserDraw.Tests
             }
         }
 
+        /// <summary>更新 with each 外枠形状 for 100 x 80 (record at index i as "Patern Xs Ys Xe Ye Cx Cy R").</summary>
+        [Theory]
+        [InlineData(0, "10", 4, 0, "1 50 40 -50 40 0 0 0")]               // なし: the work area
+        [InlineData(1, "10", 4, 2, "1 -50 -40 50 -40 0 0 0")]
+        [InlineData(2, "10", 8, 1, "3 -40 40 -50 30 -40 30 10")]          // rounded corner
+        [InlineData(2, "-10", 8, 1, "2 -50 30 -40 40 -50 40 10")]         // notch round the corner
+        [InlineData(3, "10", 4, 0, "3 0 50 -50 0 0 0 50")]                // circle: H follows W
+        [InlineData(4, "10", 36, 1, "1 49.2404 6.9459 46.9846 13.6808 0 0 0")]  // ellipse in 10° steps
+        public void FrameShapes(int shape, string cr, int count, int i, string rec)
+        {
+            Ui.Do(() => { Combo("comboBoxWaku").SelectedIndex = shape; Ui.SetText("textBoxCR", cr); });
+            Ui.Click("buttonWakuSet_Click_1");
+            Assert.Equal(count, ClassCad.WakuDat.Count);
+            WakuRecord w = (WakuRecord)ClassCad.WakuDat[i];
+            Assert.Equal(rec, string.Join(" ", new[] { w.Patern, w.Xs, w.Ys, w.Xe, w.Ye, w.Cx, w.Cy, w.R }.Select(v => Math.Round(v, 4) + 0)));
+            Assert.Equal(shape == 3 ? "100" : "80", Ui.Text("textBoxMY"));
+            Assert.Empty(Ui.TakeMessages());
+        }
+
         [Fact]
         public void ConvertWithoutShapesOrFrameOrWithZeroPitchGivesItsMessage()
         {
@@ -309,6 +328,10 @@ namespace LaserDraw.Tests
             Ui.Do(() => { AddSquare(1, 10, true); Combo("comboBoxCutType").SelectedIndex = 1; });
             Ui.Click("buttonMojiPath_Click");
             Assert.Equal(new[] { "外周の輪郭(外枠)が作成されていません\nオフセット計算チェックのため必ず表示サイズの[更新]をしてください" }, Ui.TakeMessages());
+            Ui.Do(() => { Combo("comboBoxWaku").SelectedIndex = 4; Ui.SetText("textBoxCR", "31"); });
+            Ui.Click("buttonWakuSet_Click_1");
+            Assert.Equal(new[] { "分割角度は1度以上30度以下に設定してください" }, Ui.TakeMessages());
+            Ui.SetText("textBoxCR", "30");
             Ui.Click("buttonWakuSet_Click_1");
             Ui.Do(() => { Combo("comboBoxCutType").SelectedIndex = 3; Ui.SetText("textBoxXYPit", "0"); });
             Ui.Click("buttonMojiPath_Click");
