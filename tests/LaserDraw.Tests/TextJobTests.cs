@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
@@ -18,19 +17,18 @@ namespace LaserDraw.Tests
         readonly string[] saved;
         readonly int[] savedIdx;
 
+        /// <summary>Frame 四角 100 x 80, pitch 1, 外枠も出力 off; the old settings come back in Dispose.</summary>
         public TextJobTests()
         {
             saved = Boxes.Select(Ui.Text).ToArray();
-            savedIdx = Ui.Do(() => new[] { Combo("comboBoxWaku").SelectedIndex, Combo("comboBoxCutType").SelectedIndex });
+            savedIdx = Ui.Do(() => new[] { Combo("comboBoxWaku").SelectedIndex, Combo("comboBoxCutType").SelectedIndex, Ui.Get<CheckBox>("checkBoxWakuChk").Checked ? 1 : 0 });
             Ui.Do(() =>
             {
                 ClassNc.ncData.Clear();
                 Form1.CadData.Clear();
                 Ui.Get<TabControl>("tabControl1").SelectedIndex = 1;
-                Ui.SetText("textBoxMX", "100");
-                Ui.SetText("textBoxMY", "80");
-                Ui.SetText("textBoxCR", "10");
-                Ui.SetText("textBoxXYPit", "1");
+                string[] v = { "100", "80", "10", "1" };
+                for (int i = 0; i < Boxes.Length; i++) Ui.SetText(Boxes[i], v[i]);
                 Combo("comboBoxWaku").SelectedIndex = 1;
                 Combo("comboBoxSeido").SelectedIndex = 1;
                 Ui.Get<CheckBox>("checkBoxWakuChk").Checked = false;
@@ -47,6 +45,7 @@ namespace LaserDraw.Tests
                 for (int i = 0; i < Boxes.Length; i++) Ui.SetText(Boxes[i], saved[i]);
                 Combo("comboBoxWaku").SelectedIndex = savedIdx[0];
                 Combo("comboBoxCutType").SelectedIndex = savedIdx[1];
+                Ui.Get<CheckBox>("checkBoxWakuChk").Checked = savedIdx[2] == 1;
                 Ui.Call("setToolButton", (byte)0);
                 Ui.Get<TabControl>("tabControl1").SelectedIndex = 0;
             });
@@ -94,7 +93,7 @@ namespace LaserDraw.Tests
         }
 
         /// <summary>文字挿入: fills in the real dialog from a second thread while ShowDialog runs, and presses OK.</summary>
-        static void InsertText(string text, string font, string height)
+        static void InsertText(string text, string font, string height, string button = "buttonOK")
         {
             bool pressed = false;
             Thread t = new Thread(() =>
@@ -114,7 +113,7 @@ namespace LaserDraw.Tests
                         ComboBox c = (ComboBox)d.Controls["comboBoxFont"];
                         c.SelectedIndex = c.FindStringExact(font);
                         d.Controls["textBoxHeight"].Text = height;
-                        ((Button)d.Controls["buttonOK"]).PerformClick();
+                        ((Button)d.Controls[button]).PerformClick();
                         pressed = true;
                         return false;
                     })) return;
@@ -149,6 +148,14 @@ namespace LaserDraw.Tests
         [Fact]
         public void TwoTextsInsertedPlacedAndConvertedWithEachCutType()
         {
+            // キャンセル adds nothing; a right click drops a text that is not placed yet.
+            InsertText("X", "DejaVu Sans", "10", "buttonCancel");
+            Assert.Empty(Cad());
+            InsertText("X", "DejaVu Sans", "10");
+            Mouse("pictureBox1_MouseDown", MouseButtons.Right, 0, 0);
+            Assert.Empty(Cad());
+            Assert.Equal(0, Ui.Get<byte>("toolSubFlag"));
+
             InsertText("LO", "DejaVu Sans", "10");
             Assert.Equal(3, Ui.Get<byte>("toolSubFlag"));
             List<MojiCadRecord> lo = Cad();
@@ -287,15 +294,12 @@ namespace LaserDraw.Tests
                 else
                 {
                     // Raised square: frame in by 0.1 + pitch/2, square out by 0.6, hole in by 0.6.
-                    // Lines every 1 mm from 1 mm under the frame offset; at 0.4 they skip the ring.
-                    Func<NcRecord, bool> across = n => type == 2 ? n.Ys == n.Ye : n.Xs == n.Xe;
-                    Func<double, double[][]> at = v => g1.Where(n => across(n) && r1(type == 2 ? n.Ys : n.Xs) == v)
-                        .Select(n => type == 2 ? new[] { r1(Math.Min(n.Xs, n.Xe)), r1(Math.Max(n.Xs, n.Xe)) } : new[] { r1(Math.Min(n.Ys, n.Ye)), r1(Math.Max(n.Ys, n.Ye)) })
-                        .OrderBy(p => p[0]).ToArray();
-                    double e = type == 2 ? 49.4 : 39.4, top = type == 2 ? 38.4 : 48.4;
+                    // Lines every 1 mm from 1 mm inside the frame offset (38.4 / 48.4); at 0.4 they skip the ring.
+                    Func<double, double[][]> at = v => g1.Where(n => type == 2 ? n.Ys == n.Ye && r1(n.Ys) == v : n.Xs == n.Xe && r1(n.Xs) == v)
+                        .Select(n => type == 2 ? new[] { n.Xs, n.Xe } : new[] { n.Ys, n.Ye }).Select(p => new[] { r1(p.Min()), r1(p.Max()) }).OrderBy(p => p[0]).ToArray();
+                    double e = type == 2 ? 49.4 : 39.4;
                     Assert.Equal(new[] { new[] { -e, -10.6 }, new[] { -4.4, 4.4 }, new[] { 10.6, e } }, at(0.4));
-                    Assert.Equal(new[] { new[] { -e, e } }, at(20.4));
-                    Assert.Equal(new[] { new[] { -e, e } }, at(top));
+                    foreach (double v in new[] { 20.4, type == 2 ? 38.4 : 48.4 }) Assert.Equal(new[] { new[] { -e, e } }, at(v));
                 }
             }
         }
