@@ -229,9 +229,11 @@ namespace LaserDraw.Tests
 
         [Theory]
         [InlineData("DejaVu Sans")]    // TrueType: outer contours clockwise
-        [InlineData("Nimbus Sans")]    // CFF: outer contours counter-clockwise in the font
+        [InlineData("Nimbus Sans")]    // CFF (package fonts-urw-base35): outer contours counter-clockwise in the font
         public void GlyphOutlinesAreClosedWithOuterClockwiseRL2AndHolesRL3(string font)
         {
+            // Mono falls back to another font for an unknown name, so make sure this one is there.
+            Assert.Contains(font, System.Drawing.FontFamily.Families.Select(f => f.Name));
             uint grp = Form1.GrpCount;
             Assert.Equal(0, Ui.Do(() => FormOutLineText.setMojiCadData(" ", font, 20)));
             Assert.Equal(grp, Form1.GrpCount);
