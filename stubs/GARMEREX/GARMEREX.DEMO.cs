@@ -26,7 +26,7 @@ namespace GARMEREX{
 
 		/// <summary>
 		/// Makes the context on the window and makes it current on the calling thread, where all
-		/// later GL calls must be made. The window must be shown.
+		/// later GL calls must be made.
 		/// </summary>
 		public void OneTimeInitialize(IntPtr IntPtr_HWND){
 			// Mono's own connection to the X server, so that GL frames reach the window after
