@@ -3590,15 +3590,14 @@ namespace LaserDraw
 				NcRecord nR = new NcRecord();                // nextリスト
 				string str = sList[i];
 				int X2 = str.IndexOf("(");
-				// Cuts off the text from '(' onward as a comment. A '(' at position 0 is not cut,
-				// because X2 must be greater than 0.
-				if (X2 > 0) str = str.Substring(0,X2);
+				// Cuts off the text from '(' onward as a comment, also when the line starts with it.
+				if (X2 >= 0) str = str.Substring(0,X2);
 				if (kaiseki(str)) 
 				{					// 数値有りのコード
 					// An arc whose end equals its start becomes G=4, which keeps a full circle
-					// apart from a zero-length arc.
-					if ((G01 == 2 || G01 == 3) && chkEps(oXb,oYb, oX,oY)) G01 = 4;
+					// apart from a zero-length arc. The modal G01 stays an arc for the next line.
 					nR.G = G01;                                // 命令
+					if ((G01 == 2 || G01 == 3) && chkEps(oXb,oYb, oX,oY)) nR.G = 4;
 					nR.Xs = oXb;                               // 始点X
 					nR.Ys = oYb;                               // 始点Y
 					nR.Xe = oX;                               // 終点X
@@ -3608,7 +3607,7 @@ namespace LaserDraw
 					nR.R = cR;                                 // 半径
 					// G00 and G02 records are stored with start and end swapped. Later code relies
 					// on this: Patern 2 is read from Xe/Ye as its start point.
-					if (G01 == 0 || G01 == 2) 
+					if (nR.G == 0 || nR.G == 2) 
 					{	// GCode反転
 						double t1 = nR.Xs;
 						nR.Xs = nR.Xe;

@@ -11,6 +11,8 @@ namespace LaserDraw
         [STAThread]
         static void Main()
         {
+            // Mono never raises SerialPort.DataReceived; the stand-in in stubs/serial raises it.
+            if (Type.GetType("Mono.Runtime") != null) MonoSerialEvents.Start();
             Application.Run(Form1.form1);
         }
     }
