@@ -275,7 +275,7 @@ namespace LaserDraw.Tests
 			Assert.Empty(Ui.TakeMessages());
 
 			Ui.Call("ncFileOpen", NcFile("G01X5", "G18", "X9"));
-			Assert.Equal(1, Form1.nList.Count);
+			Assert.Single(Form1.nList);
 			Assert.Equal(new[] { "レーザーモードではG18,G19平面は指令できません" }, Ui.TakeMessages());
 		}
 	}
