@@ -485,9 +485,10 @@ namespace LaserDraw
                          // running right-to-left, ">" otherwise.
                          if (lData.Xs > lData.Xe) dirStr = "<";
                          else dirStr = ">";
-                         // Raster power per segment: zp minus the grey value times keisu, rounded
+                         // Raster power per segment: zp minus the level Z times keisu, rounded
                          // down. With zp=100 and zm=0, keisu=100/255, so Z=0 gives 100 and Z=255
-                         // gives 0. Dark pixels therefore take the higher value.
+                         // gives 0. Z is the darkness (255 for black unless 反転変換), so dark
+                         // pixels take zm, the パワー最大値 field.
                          stream.WriteLine(dirStr+Convert.ToString(Math.Floor(zp - (double)lData.Z * keisu)));
                      }
               }
@@ -602,7 +603,7 @@ namespace LaserDraw
                     if (first)
                     {
                         first = false;
-                        stream.WriteLine("G01" + setZCode(adress, zp));
+                        stream.WriteLine("G01" + setZCode(adress, zp) + "F" + feed1.ToString());
                         stream.WriteLine("G90G00" + setXCode(lData.Xs + ofsetX) + setYCode(lData.Ys + ofsetY));
                         if (textBoxLaserMein.Text != "") stream.WriteLine(textBoxLaserMein.Text);
                         stream.WriteLine(setZCode(adress, zp - lData.Z * keisu));
@@ -660,8 +661,7 @@ namespace LaserDraw
                     {
                         first = false;
                         x = lData.Xs;
-                        // In the list version, feed goes on the first power line, while the file
-                        // writer ncFileSaveSubImage1 writes no F word at all.
+                        // The feed goes on the first power line, as in ncFileSaveSubImage1.
                         sList.Add("G01" + setZCode(adress, zp) + "F" + feed1.ToString());
                         nList.Add(NonData);
                         sList.Add("G90G00" + setXCode(lData.Xs + ofsetX) + setYCode(lData.Ys + ofsetY));

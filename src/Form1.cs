@@ -419,6 +419,9 @@ namespace LaserDraw
             // bottom edge.
             for (int cy = 0; cy <= lnX; cy++)
             {
+                // 中止 (buttonCancel_Click) sets Stop; DoEvents lets that click through.
+                if (Stop) return;
+                Application.DoEvents();
                 subData.Clear();
 
                 cyy = cy * sinP;
@@ -718,7 +721,7 @@ namespace LaserDraw
                 {
                     int np = Convert.ToInt32(outSizeX / pitX);
 
-                    if (np >= 500 && radioButtonUNO.Checked)
+                    if (np > 500 && radioButtonUNO.Checked)
                     {
                         // The message gives the smallest pitch that fits. For example, outSizeX
                         // 200 with UNO needs pitX of at least 200 / 500 = 0.4.
@@ -726,7 +729,7 @@ namespace LaserDraw
                         MessageBox.Show("分割メモリー容量を超えました。Xピッチを" + cor.ToString("0.##") + "以上に設定して下さい");
                         return false;
                     }
-                    else if (np >= 2000 && radioButtonMEGA.Checked)
+                    else if (np > 2000 && radioButtonMEGA.Checked)
                     {
                         float cor = outSizeX / 2000f;
                         MessageBox.Show("分割メモリー容量を超えました。Xピッチを" + cor.ToString("0.##") + "以上に設定して下さい");
@@ -739,6 +742,7 @@ namespace LaserDraw
 
 
                 panelMsg.Visible = true;//画像展開中の表示
+                panelMsg.BringToFront();// pictureBox1 lies above it in the z-order and would hide it
                 buttonCancel.Focus();//キャンセルボタンを画像展開中だけアクティブ
                 Stop = false;
                 // DoEvents lets the message panel paint before the long conversion blocks the UI
