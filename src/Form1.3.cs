@@ -20,6 +20,8 @@ namespace LaserDraw
 
 			pictureBox1.Dock = DockStyle.Fill;
 			panelNcPath.Dock = DockStyle.Fill;
+			// The message panel with 中止 is added after pictureBox1, which would hide it.
+			panelMsg.BringToFront();
 
 			labelImageSize.Text = "";
 			scanCOMPorts();

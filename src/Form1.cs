@@ -742,7 +742,6 @@ namespace LaserDraw
 
 
                 panelMsg.Visible = true;//画像展開中の表示
-                panelMsg.BringToFront();// pictureBox1 lies above it in the z-order and would hide it
                 buttonCancel.Focus();//キャンセルボタンを画像展開中だけアクティブ
                 Stop = false;
                 // DoEvents lets the message panel paint before the long conversion blocks the UI
