@@ -308,9 +308,9 @@ namespace LaserDraw
 					dat.TopFlag = br.ReadBoolean();
 					CadData.Add( dat );
 				}
-				// 読込んだグループを登録リストへ戻す（変換はこのリストの順に行う）
+				// 読込んだ登録済み(RL>0)のグループを登録リストへ戻す（変換はこのリストの順に行う）
 				listBox1.Items.Clear();
-				for ( uint n = 1; n <= GrpCount; n++ ) listBox1.Items.Add( "ID" + n );
+				foreach ( MojiCadRecord r in CadData ) if ( r.RL > 0 && ! listBox1.Items.Contains( "ID" + r.Grp ) ) listBox1.Items.Add( "ID" + r.Grp );
 				maxID = GrpCount;
 				br.Close();
 				tabControl1.SelectedIndex = 2;

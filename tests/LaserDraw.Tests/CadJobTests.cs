@@ -333,6 +333,12 @@ namespace LaserDraw.Tests
             Assert.Equal(new[] { "ID1", "ID2", "ID3" }, ListItems());
             Ui.Click("buttonCadPath_Click");
             Assert.Equal(nc, NcDesc());
+
+            // A group taken off the list (加工登録解除: the circle, record 4) stays off it when read back.
+            Ui.Call("cadMarkNotSub", 4);
+            Assert.True((bool)Ui.Call("saveSubCad", path));
+            Ui.Call("toolStripMenuItemFile0_Click", recent, EventArgs.Empty);
+            Assert.Equal(new[] { "ID1", "ID3" }, ListItems());
             Assert.Empty(Ui.TakeMessages());
         }
     }
