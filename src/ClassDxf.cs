@@ -872,7 +872,7 @@ namespace LaserDraw
                                 }
                                 else
                                 {
-                                    if (ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y) < ClassCall.eps) continue;
+                                    if (ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y) < ClassCall.eps) { vCount--; continue; }
                                     d.Xs = xy[1].x;
                                     d.Ys = xy[1].y;
                                     d.Xe = xy[2].x;
@@ -1016,7 +1016,7 @@ namespace LaserDraw
                                 }
                                 else
                                 {
-                                    if (ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y) < ClassCall.eps) continue;
+                                    if (ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y) < ClassCall.eps) { vCount--; continue; }
                                     d.Xs = xy[1].x;
                                     d.Ys = xy[1].y;
                                     d.Xe = xy[2].x;

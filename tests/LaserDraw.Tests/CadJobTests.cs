@@ -185,6 +185,10 @@ namespace LaserDraw.Tests
         // Negative bulge: clockwise half circle, kept as the counter-clockwise arc from its end.
         [InlineData("POLYLINE 8 0 66 1 70 0|VERTEX 8 0 10 0 20 0 42 -1|VERTEX 8 0 10 10 20 0|VERTEX 8 0 10 10 20 10|SEQEND 8 0", "",
             "3:10,0>0,0 c5,0 r5 | 1:10,0>10,10")]
+        // A repeated vertex adds no segment and loses none after it, in the drawing and in a block.
+        [InlineData("POLYLINE 8 0 66 1 70 0|VERTEX 8 0 10 0 20 0|VERTEX 8 0 10 10 20 0|VERTEX 8 0 10 10 20 0|VERTEX 8 0 10 10 20 10|SEQEND 8 0|INSERT 8 0 2 B 10 20 20 0",
+            "BLOCK 8 0 2 B 70 0 10 0 20 0|POLYLINE 8 0 66 1 70 0|VERTEX 8 0 10 0 20 0|VERTEX 8 0 10 5 20 0|VERTEX 8 0 10 5 20 0|VERTEX 8 0 10 5 20 5|SEQEND 8 0|ENDBLK 8 0",
+            "1:0,0>10,0 | 1:10,0>10,10 | 1:20,0>25,0 | 1:25,0>25,5")]
         // Block inserted at (10,5), scale 2, turned 90 degrees.
         [InlineData("INSERT 8 0 2 B 10 10 20 5 41 2 42 2 50 90",
             "BLOCK 8 0 2 B 70 0 10 0 20 0|LINE 8 0 10 0 20 0 11 1 21 0|CIRCLE 8 0 10 1 20 0 40 0.5|ARC 8 0 10 0 20 0 40 1 50 0 51 90|LWPOLYLINE 8 0 90 2 70 0 10 0 20 0 42 1 10 2 20 0|ENDBLK 8 0",
