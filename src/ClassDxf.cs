@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Windows.Forms;
 using System.Text;
+using System.Globalization;
 
 namespace LaserDraw
 {
@@ -367,10 +368,10 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Xs = Convert.ToDouble(dxfs2);
-                    else if (no == 11) d.Xe = Convert.ToDouble(dxfs2);
-                    else if (no == 20) d.Ys = Convert.ToDouble(dxfs2);
-                    else if (no == 21) d.Ye = Convert.ToDouble(dxfs2);
+                    else if (no == 10) d.Xs = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 11) d.Xe = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Ys = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 21) d.Ye = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 }
                 // Zero-length lines (shorter than eps) are dropped.
                 if (ClassCall.lCall(d.Xs, d.Ys, d.Xe, d.Ye) < ClassCall.eps) return;
@@ -416,10 +417,10 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Xs = Convert.ToDouble(s1);
-                    else if (no == 11) d.Xe = Convert.ToDouble(s1);
-                    else if (no == 20) d.Ys = Convert.ToDouble(s1);
-                    else if (no == 21) d.Ye = Convert.ToDouble(s1);
+                    else if (no == 10) d.Xs = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 11) d.Xe = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Ys = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 21) d.Ye = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                 }
                 if (ClassCall.lCall(d.Xs, d.Ys, d.Xe, d.Ye) < ClassCall.eps) return;
                 dxfBlockAdd( d );
@@ -463,13 +464,13 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2);
-                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2);
-                    else if (no == 11) xa = Convert.ToDouble(dxfs2);
-                    else if (no == 21) ya = Convert.ToDouble(dxfs2);
-                    else if (no == 40) d.Ys = Convert.ToDouble(dxfs2);
-                    else if (no == 41) xb = Convert.ToDouble(dxfs2);
-                    else if (no == 42) yb = Convert.ToDouble(dxfs2);
+                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 11) xa = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 21) ya = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 40) d.Ys = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 41) xb = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 42) yb = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 }
                 // Codes 11/21 give the major axis endpoint relative to the centre, so R is the
                 // semi-major length. Example: (3,4) gives R = 5.
@@ -548,11 +549,11 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(s1);
-                    else if (no == 20) d.Cy = Convert.ToDouble(s1);
-                    else if (no == 11) xe = Convert.ToDouble(s1);
-                    else if (no == 21) ye = Convert.ToDouble(s1);
-                    else if (no == 40) d.Ys = Convert.ToDouble(s1);
+                    else if (no == 10) d.Cx = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 11) xe = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 21) ye = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 40) d.Ys = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                 }
                 d.R = Math.Sqrt(ClassCall.sqr(xe) + ClassCall.sqr(ye));
                 if (d.R < ClassCall.eps) return;
@@ -603,20 +604,20 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2);
-                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2);
-                    else if (no == 40) d.R = Convert.ToDouble(dxfs2);
+                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 40) d.R = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                     else if (no == 50)
                     {
                         // Start and end points are computed when codes 50/51 arrive, so codes 10,
                         // 20 and 40 must come first. DXF writes them in that order.
-                        d.Xs = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(dxfs2))) * d.R;
-                        d.Ys = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(dxfs2))) * d.R;
+                        d.Xs = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture))) * d.R;
+                        d.Ys = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture))) * d.R;
                     }
                     else if (no == 51)
                     {
-                        d.Xe = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(dxfs2))) * d.R;
-                        d.Ye = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(dxfs2))) * d.R;
+                        d.Xe = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture))) * d.R;
+                        d.Ye = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture))) * d.R;
                     }
                 }
                 if (d.R < ClassCall.eps) return;
@@ -664,18 +665,18 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(s1);
-                    else if (no == 20) d.Cy = Convert.ToDouble(s1);
-                    else if (no == 40) d.R = Convert.ToDouble(s1);
+                    else if (no == 10) d.Cx = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 40) d.R = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                     else if (no == 50)
                     {
-                        d.Xs = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(s1))) * d.R;
-                        d.Ys = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(s1))) * d.R;
+                        d.Xs = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(s1, CultureInfo.InvariantCulture))) * d.R;
+                        d.Ys = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(s1, CultureInfo.InvariantCulture))) * d.R;
                     }
                     else if (no == 51)
                     {
-                        d.Xe = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(s1))) * d.R;
-                        d.Ye = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(s1))) * d.R;
+                        d.Xe = d.Cx + Math.Cos(ClassCall.degToRad(Convert.ToDouble(s1, CultureInfo.InvariantCulture))) * d.R;
+                        d.Ye = d.Cy + Math.Sin(ClassCall.degToRad(Convert.ToDouble(s1, CultureInfo.InvariantCulture))) * d.R;
                     }
                 }
                 if (d.R < ClassCall.eps) return;
@@ -786,12 +787,12 @@ namespace LaserDraw
                     if (fgVertex == false) continue;
                     // xy is a three-slot sliding window. xy[0] keeps the first vertex for the
                     // closing segment, xy[1] is the previous vertex and xy[2] is the newest one.
-                    if (n == 10) xy[vCount].x = Convert.ToDouble(dxfs2);
+                    if (n == 10) xy[vCount].x = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                     if (n == 20)
                     {
                         // The y value (code 20) completes a vertex, so segments are only emitted
                         // here. Code 10 must come before code 20 for each vertex.
-                        xy[vCount++].y = Convert.ToDouble(dxfs2);
+                        xy[vCount++].y = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                         if (vCount > 1)
                         {
                             if (vCount == 2)
@@ -892,7 +893,7 @@ namespace LaserDraw
                     // Code 42 is read after the vertex coordinates, so the bulge belongs to the
                     // segment that starts at the vertex just read.
                     if (n == 42)
-                        bulge = Convert.ToDouble(dxfs2);
+                        bulge = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 }
                 // The closing segment runs from the last vertex (xy[1]) back to the first (xy[0]),
                 // as an arc when the last vertex has a bulge.
@@ -946,10 +947,10 @@ namespace LaserDraw
                         d.LayerMode = false;
                     }
                     if (fgVertex == false) continue;
-                    if (num == 10) xy[vCount].x = Convert.ToDouble(s1);
+                    if (num == 10) xy[vCount].x = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                     if (num == 20)
                     {
-                        xy[vCount++].y = Convert.ToDouble(s1);
+                        xy[vCount++].y = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                         if (vCount > 1)
                         {
                             if (vCount == 2)
@@ -1031,7 +1032,7 @@ namespace LaserDraw
                         }
                     }
                     if (num == 42)
-                        bulge = Convert.ToDouble(s1);
+                        bulge = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                 }
                 if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, true);
             }
@@ -1108,10 +1109,10 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    if (n == 10) xy[vCount].x = Convert.ToDouble(dxfs2);
+                    if (n == 10) xy[vCount].x = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                     if (n == 20)
                     {
-                        xy[vCount++].y = Convert.ToDouble(dxfs2);
+                        xy[vCount++].y = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                         num--;
                         if (vCount > 1)
                         {
@@ -1198,7 +1199,7 @@ namespace LaserDraw
                         }
                     }
                     if (n == 42)
-                        bulge = Convert.ToDouble(dxfs2);
+                        bulge = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 }
                 if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, false);
             }
@@ -1275,10 +1276,10 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    if (num == 10) xy[vCount].x = Convert.ToDouble(s1);
+                    if (num == 10) xy[vCount].x = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                     if (num == 20)
                     {
-                        xy[vCount++].y = Convert.ToDouble(s1);
+                        xy[vCount++].y = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                         count--;
                         if (vCount > 1)
                         {
@@ -1361,7 +1362,7 @@ namespace LaserDraw
                         }
                     }
                     if (num == 42)
-                        bulge = Convert.ToDouble(s1);
+                        bulge = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                 }
                 if (fgClosed) setPolyLineClose(ref d, xy[1], xy[0], bulge, true);
             }
@@ -1403,8 +1404,8 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2);
-                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2);
+                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 }
                 DxfDat.Add(d);
             }
@@ -1446,8 +1447,8 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(s1);
-                    else if (no == 20) d.Cy = Convert.ToDouble(s1);
+                    else if (no == 10) d.Cx = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                 }
                 dxfBlockAdd(d);
             }
@@ -1489,9 +1490,9 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2);
-                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2);
-                    else if (no == 40) d.R = Convert.ToDouble(dxfs2);
+                    else if (no == 10) d.Cx = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                    else if (no == 40) d.R = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 }
                 // Circles with a radius at or below eps are dropped.
                 if (d.R > ClassCall.eps)
@@ -1537,9 +1538,9 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         d.LayerMode = false;
                     }
-                    else if (no == 10) d.Cx = Convert.ToDouble(s1);
-                    else if (no == 20) d.Cy = Convert.ToDouble(s1);
-                    else if (no == 40) d.R = Convert.ToDouble(s1);
+                    else if (no == 10) d.Cx = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 20) d.Cy = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
+                    else if (no == 40) d.R = Convert.ToDouble(s1, CultureInfo.InvariantCulture);
                 }
                 if (d.R > ClassCall.eps) dxfBlockAdd(d);
             }
@@ -1621,11 +1622,11 @@ namespace LaserDraw
                 dxfs2 = sr.ReadLine();
                 n = Convert.ToInt32(str);
                 if (n == 2) blockName = dxfs2;
-                else if (n == 10) cx = Convert.ToDouble(dxfs2);
-                else if (n == 20) cy = Convert.ToDouble(dxfs2);
-                else if (n == 41) byx = Convert.ToDouble(dxfs2);
-                else if (n == 42) byy = Convert.ToDouble(dxfs2);
-                else if (n == 50) q = Convert.ToDouble(dxfs2);
+                else if (n == 10) cx = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                else if (n == 20) cy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                else if (n == 41) byx = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                else if (n == 42) byy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
+                else if (n == 50) q = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
             }
             // blockGrp counts top-level inserts over the whole read and is never reset in this
             // class, so each insert gets a distinct group.
@@ -1648,11 +1649,11 @@ namespace LaserDraw
                 str = blockData[i + 1];
                 if (num == 0) break;
                 else if (num == 2) blockName = str;
-                else if (num == 10) cx = Convert.ToDouble(str);
-                else if (num == 20) cy = Convert.ToDouble(str);
-                else if (num == 41) byx = Convert.ToDouble(str);
-                else if (num == 42) byy = Convert.ToDouble(str);
-                else if (num == 50) q = Convert.ToDouble(str);
+                else if (num == 10) cx = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+                else if (num == 20) cy = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+                else if (num == 41) byx = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+                else if (num == 42) byy = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+                else if (num == 50) q = Convert.ToDouble(str, CultureInfo.InvariantCulture);
             }
             // Raising nestCount before the push keeps nestCount equal to the index of the last
             // record in blockNest, which subBlockAdd and dxfBlockAdd rely on.

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -375,15 +376,15 @@ namespace LaserDraw {
                     tFile.WriteLine("100");
                     tFile.WriteLine("AcDbLine");
                     tFile.WriteLine(" 10"); //始点X
-                    tFile.WriteLine(md.Xs);
+                    tFile.WriteLine(md.Xs.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 20"); //始点Y
-                    tFile.WriteLine(md.Ys);
+                    tFile.WriteLine(md.Ys.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 30"); //始点Z
                     tFile.WriteLine("0.0");
                     tFile.WriteLine(" 11"); // 終点X
-                    tFile.WriteLine(md.Xe);
+                    tFile.WriteLine(md.Xe.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 21"); // 終点Y
-                    tFile.WriteLine(md.Ye);
+                    tFile.WriteLine(md.Ye.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 31"); // 終点Z
                     tFile.WriteLine("0.0");
                 }
@@ -404,27 +405,27 @@ namespace LaserDraw {
                     tFile.WriteLine("100");
                     tFile.WriteLine("AcDbCircle");
                     tFile.WriteLine(" 10"); //円の中心点X
-                    tFile.WriteLine(md.Cx);
+                    tFile.WriteLine(md.Cx.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 20"); //円の中心点Y
-                    tFile.WriteLine(md.Cy);
+                    tFile.WriteLine(md.Cy.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 30"); //円の中心点Z
                     tFile.WriteLine("0.0");
                     tFile.WriteLine(" 40"); //円の半径
-                    tFile.WriteLine(md.R);
+                    tFile.WriteLine(md.R.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine("100");
                     tFile.WriteLine("AcDbArc");
                     tFile.WriteLine(" 50"); // start angle
                     // The counterclockwise case takes its start angle from the end point (Xe, Ye)
                     // and adds the sweep measured from there towards (Xs, Ys).
                     double Q = ClassCall.angleCall_D(md.Xe, md.Ye, md.Cx, md.Cy);
-                    tFile.WriteLine(Q);
+                    tFile.WriteLine(Q.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 51"); // end angle
                     float T = (float)ClassCall.kakudo_d(md.Xe, md.Ye, md.Xs, md.Ys, md.Cx, md.Cy);
                     // The start angle plus the sweep can pass 360. A single subtraction brings the
                     // result back into range only while the sum stays below 720.
                     Q += T;
                     if (Q >= 360) Q -= 360;
-                    tFile.WriteLine(Q);
+                    tFile.WriteLine(Q.ToString(CultureInfo.InvariantCulture));
                 }else if (md.Patern == 3) { //時計回りの円弧
                     tFile.WriteLine("  0");
                     tFile.WriteLine("ARC");
@@ -439,27 +440,27 @@ namespace LaserDraw {
                     tFile.WriteLine("100");
                     tFile.WriteLine("AcDbCircle");
                     tFile.WriteLine(" 10"); //円の中心点X
-                    tFile.WriteLine(md.Cx);
+                    tFile.WriteLine(md.Cx.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 20"); //円の中心点Y
-                    tFile.WriteLine(md.Cy);
+                    tFile.WriteLine(md.Cy.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 30"); //円の中心点Z
                     tFile.WriteLine("0.0");
                     tFile.WriteLine(" 40"); //円の半径
-                    tFile.WriteLine(md.R);
+                    tFile.WriteLine(md.R.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine("100");
                     tFile.WriteLine("AcDbArc");
                     tFile.WriteLine(" 50"); // start angle
                     // The clockwise case takes its start angle from the start point and adds the
                     // sweep towards (Xe, Ye), the reverse of the counterclockwise branch.
                     double Q = ClassCall.angleCall_D(md.Xs, md.Ys, md.Cx, md.Cy);
-                    tFile.WriteLine(Q);
+                    tFile.WriteLine(Q.ToString(CultureInfo.InvariantCulture));
                     tFile.WriteLine(" 51"); // end angle
                     float T = (float)ClassCall.kakudo_d(md.Xs, md.Ys, md.Xe, md.Ye, md.Cx, md.Cy);
                     // Uses the same wrap as the counterclockwise branch, with one subtraction for
                     // sums from 360 up to but not including 720.
                     Q += T;
                     if (Q >= 360) Q -= 360;
-                    tFile.WriteLine(Q);
+                    tFile.WriteLine(Q.ToString(CultureInfo.InvariantCulture));
                 }
             }
             tFile.WriteLine("  0");

@@ -200,6 +200,29 @@ namespace LaserDraw.Tests
         }
 
         [Fact]
+        public void DecimalsAreReadAndWrittenWithAPeriodUnderACommaLocale()
+        {
+            // The UI thread runs each Ui.Do under the culture of the test's thread.
+            CultureInfo own = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(ReadDxf(WriteFile("comma.dxf", Dxf("LINE 8 0 10 0.5 20 1.25 11 10.5 21 1.25"))));
+                Assert.Equal("1:0.5,1.25>10.5,1.25", DxfDesc((DxfDataRecord)ClassDxf.DxfDat[0]));
+                // The writer's file read back gives the same line.
+                string path = Path.Combine(Dir, "saved.dxf");
+                Ui.Do(() => { Cad.Clear(); Cad.Add(new MojiCadRecord(0, 0, 1, 0, 0.5, 1.25, 10.5, 1.25, 0, 0, 0, false, false)); });
+                Assert.True(Ui.Do(() => new ClassDxfSave().FileSaveDxf(path, false)));
+                Assert.True(ReadDxf(path));
+                Assert.Equal("1:0.5,1.25>10.5,1.25", DxfDesc((DxfDataRecord)ClassDxf.DxfDat[0]));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = own;
+            }
+        }
+
+        [Fact]
         public void OpenDropsDuplicatesShowsOnlyLinesArcsCirclesAndClearEmptiesIt()
         {
             ToCadTab();
