@@ -484,7 +484,7 @@ namespace LaserDraw
                 else if (xb < Math.PI / 2)
                     d.Xs = d.R * Math.Cos(xb);
                 else
-                    d.Xs = d.R * Math.Cos(xb - 1.5707963267948966) * (-1);
+                    d.Xs = d.R * Math.Cos(3.141592653589793 - xb) * (-1);
 
                 if (ClassCall.chkEps(yb, Math.PI))
                     d.Xe = - d.R;
@@ -1791,7 +1791,8 @@ namespace LaserDraw
                 if (d.Patern != 1)
                 {
                     d.Cx = d.Cx * br.Byx + br.Cx; d.Cy = d.Cy * br.Byy + br.Cy;
-                    if (d.Patern == 3 || d.Patern == 4) d.R = d.R * Math.Abs(br.Byx);
+                    if (d.Patern == 2 || d.Patern == 3 || d.Patern == 4) d.R = d.R * Math.Abs(br.Byx);
+                    if (d.Patern == 2) { d.Xs = d.Xs * Math.Abs(br.Byx); d.Xe = d.Xe * Math.Abs(br.Byx); }
                     if (br.Q != 0)
                     {
                         t = ClassCall.rotertion(d.Cx, d.Cy, br.Cx, br.Cy, br.Q);
@@ -1803,7 +1804,7 @@ namespace LaserDraw
                 // angle rather than applied to a point.
                 if (d.Patern == 2 && br.Q != 0)
                 {
-                    d.Qp = d.Qp + br.Q;
+                    d.Qp = d.Qp + ClassCall.degToRad(br.Q);
                 }
                 // Arc start direction Qs comes from angleCall_D, and the insert rotation from code
                 // 50 is added to it directly.

@@ -177,6 +177,11 @@ namespace LaserDraw.Tests
         [InlineData("CIRCLE 8 0 10 5 20 5 40 3|POINT 8 0 10 3 20 4", "", "4:c5,5 r3 | 5:3,4")]
         // Full ellipse, major axis (3,4), ratio 0.5: two halves turned by pi.
         [InlineData("ELLIPSE 8 0 10 1 20 2 11 3 21 4 40 0.5 41 0 42 6.283185307179586", "", "2:c1,2 r5 q0.927 5>-5 k0.5 | 2:c1,2 r5 q4.069 5>-5 k0.5")]
+        // Quarter from parameter pi/2 to pi: it starts on the minor axis (projection 0).
+        [InlineData("ELLIPSE 8 0 10 0 20 0 11 4 21 0 40 0.5 41 1.5707963267948966 42 3.141592653589793", "", "2:c0,0 r4 q0 0>-4 k0.5")]
+        // Block ellipse inserted at (10,5), scale 2, turned 90 degrees: axes doubled, axis turned by pi/2.
+        [InlineData("INSERT 8 0 2 E 10 10 20 5 41 2 42 2 50 90", "BLOCK 8 0 2 E 70 0 10 0 20 0|ELLIPSE 8 0 10 1 20 0 11 2 21 0 40 0.5|ENDBLK 8 0",
+            "2:c10,7 r4 q4.712 4>-4 k0.5 | 2:c10,7 r4 q7.854 4>-4 k0.5")]
         // Bulge 1 on both vertices of a closed two-vertex LWPOLYLINE: a circle as two half arcs.
         [InlineData("LWPOLYLINE 8 0 90 2 70 1 10 0 20 0 42 1 10 10 20 0 42 1", "", "3:0,0>10,0 c5,0 r5 | 3:10,0>0,0 c5,0 r5")]
         // Closed slot: the last vertex's bulge makes the closing segment an arc.
