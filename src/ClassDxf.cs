@@ -1628,9 +1628,9 @@ namespace LaserDraw
                 else if (n == 42) byy = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
                 else if (n == 50) q = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
             }
-            // blockGrp counts top-level inserts over the whole read and is never reset in this
-            // class, so each insert gets a distinct group.
-            blockGrp++;
+            // Each top-level insert takes the next group number from the polylines' counter, so
+            // its group is shared with no polyline and no other insert.
+            blockGrp = ++fgrpMax;
             blockNest.Add(new BlockRecord(blockName, cx, cy, byx, byy, q));
             subBlockAdd(false);
         }

@@ -205,6 +205,14 @@ namespace LaserDraw.Tests
         }
 
         [Fact]
+        public void APolylineAndABlockInsertGetGroupsOfTheirOwn()
+        {
+            Assert.True(ReadDxf(WriteFile("groups.dxf", Dxf("LWPOLYLINE 8 0 90 2 70 0 10 0 20 0 10 10 20 0|INSERT 8 0 2 B 10 20 20 0",
+                "BLOCK 8 0 2 B 70 0 10 0 20 0|LINE 8 0 10 0 20 0 11 1 21 0|ENDBLK 8 0"))));
+            Assert.Equal(new uint[] { 1, 2 }, Ui.Do(() => ClassDxf.DxfDat.Cast<DxfDataRecord>().Select(d => d.Grp).ToArray()));
+        }
+
+        [Fact]
         public void DecimalsAreReadAndWrittenWithAPeriodUnderACommaLocale()
         {
             // The UI thread runs each Ui.Do under the culture of the test's thread.
