@@ -1146,11 +1146,9 @@ namespace LaserDraw
                                         d.Xe = xy[1].x;
                                         d.Ye = xy[1].y;
                                         d.Patern = 1;
+                                        DxfDat.Add(d);
                                     }
                                 }
-                                // A straight segment shorter than eps still adds a record; it
-                                // keeps the previous segment's geometry.
-                                if (bulge == 0) DxfDat.Add(d);
                                 bulge = 0;
                             }
                             else if (vCount == 3)
@@ -1177,7 +1175,7 @@ namespace LaserDraw
                                     xy[1] = xy[2];
                                     vCount--;
                                     // A bulged segment has already been added inside
-                                    // setPolyLineToArc, so the shared add below is skipped.
+                                    // setPolyLineToArc.
                                     continue;
                                 }
                                 else
@@ -1189,9 +1187,9 @@ namespace LaserDraw
                                         d.Xe = xy[2].x;
                                         d.Ye = xy[2].y;
                                         d.Patern = 1;
+                                        DxfDat.Add(d);
                                     }
                                 }
-                                DxfDat.Add(d);
                                 bulge = 0;
                                 xy[1] = xy[2];
                                 vCount--;
@@ -1313,9 +1311,9 @@ namespace LaserDraw
                                         d.Xe = xy[1].x;
                                         d.Ye = xy[1].y;
                                         d.Patern = 1;
+                                        dxfBlockAdd(d);
                                     }
                                 }
-                                if (bulge == 0) dxfBlockAdd(d);
                                 bulge = 0;
                             }
                             else if (vCount == 3)
@@ -1352,9 +1350,9 @@ namespace LaserDraw
                                         d.Xe = xy[2].x;
                                         d.Ye = xy[2].y;
                                         d.Patern = 1;
+                                        dxfBlockAdd(d);
                                     }
                                 }
-                                dxfBlockAdd(d);
                                 bulge = 0;
                                 xy[1] = xy[2];
                                 vCount--;
@@ -1581,7 +1579,7 @@ namespace LaserDraw
             // Maps line-type names to the tool's types 2 to 5. Any other name gives type 1.
             if (str == "DASHED" || str == "HIDDEN" || str == "DASHEDX2" || str == "HIDDENX2") return 2;
             else if (str == "DASHED2" || str == "HIDDEN2" || str == "DOT" || str == "DOT2" || str == "DOTX2") return 3;
-            else if (str == "CENTER" || str == "CENTER2" || str == "cadCenter.x2") return 4;
+            else if (str == "CENTER" || str == "CENTER2" || str == "CENTERX2") return 4;
             else if (str == "PHANTOM" || str == "PHANTOM2" || str == "PHANTOMX2") return 5;
             return 1;
         }

@@ -117,7 +117,7 @@ namespace LaserDraw {
             tFile.WriteLine("100");
             tFile.WriteLine("AcDbSymbolTable");
             tFile.WriteLine(" 70");
-            tFile.WriteLine("     8");
+            tFile.WriteLine("     7");
             //実線
             tFile.WriteLine("  0");
             tFile.WriteLine("LTYPE");
