@@ -770,9 +770,9 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                     }
                     if (dxfs2 == "VERTEX") fgVertex = true;
-                    // Only a code 70 value of exactly 1 before the first VERTEX marks the polyline
-                    // closed. Any other flag value leaves it open.
-                    if (fgVertex == false && n == 70 && ClassCall.strToIntDef(dxfs2, 0) == 1) fgClosed = true;
+                    // Only a code 70 value with bit 1 set, before the first VERTEX, marks the
+                    // polyline closed. Without that bit it stays open.
+                    if (fgVertex == false && n == 70 && (ClassCall.strToIntDef(dxfs2, 0) & 1) == 1) fgClosed = true;
                     else if (n == 6)
                     {
                         d.Line = lineSet(dxfs2);
@@ -934,7 +934,7 @@ namespace LaserDraw
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                     }
                     if (s1 == "VERTEX") fgVertex = true;
-                    if (fgVertex == false && num == 70 && ClassCall.strToIntDef(s1, 0) == 1) fgClosed = true;
+                    if (fgVertex == false && num == 70 && (ClassCall.strToIntDef(s1, 0) & 1) == 1) fgClosed = true;
                     else if (num == 6)
                     {
                         d.Line = lineSet(s1);
@@ -1073,7 +1073,7 @@ namespace LaserDraw
                     }
                     else if (n == 70)
                     {
-                        if (ClassCall.strToIntDef(dxfs2, 0) == 1) fgClosed = true; else fgClosed = false;
+                        if ((ClassCall.strToIntDef(dxfs2, 0) & 1) == 1) fgClosed = true; else fgClosed = false;
                     }
                 }
                 // num counts down once per vertex (per code 20). After the declared number of
@@ -1096,7 +1096,7 @@ namespace LaserDraw
                     }
                     if (fgVertex == false && n == 70)
                     {
-                        if (ClassCall.strToIntDef(dxfs2, 0) == 1) fgClosed = true; else fgClosed = false;
+                        if ((ClassCall.strToIntDef(dxfs2, 0) & 1) == 1) fgClosed = true; else fgClosed = false;
                     }
                     else if (n == 6)
                     {
@@ -1238,7 +1238,7 @@ namespace LaserDraw
                     }
                     else if (num == 70)
                     {
-                        if (ClassCall.strToIntDef(s1, 0) == 1) fgClosed = true; else fgClosed = false;
+                        if ((ClassCall.strToIntDef(s1, 0) & 1) == 1) fgClosed = true; else fgClosed = false;
                     }
                 }
                 // Moves past the code 90 pair, which the header loop stopped on.
@@ -1261,7 +1261,7 @@ namespace LaserDraw
                     }
                     if (fgVertex == false && num == 70)
                     {
-                        if (ClassCall.strToIntDef(s1, 0) == 1) fgClosed = true; else fgClosed = false;
+                        if ((ClassCall.strToIntDef(s1, 0) & 1) == 1) fgClosed = true; else fgClosed = false;
                     }
                     else if (num == 6)
                     {

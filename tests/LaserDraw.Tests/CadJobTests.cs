@@ -187,6 +187,9 @@ namespace LaserDraw.Tests
         // Closed slot: the last vertex's bulge makes the closing segment an arc.
         [InlineData("LWPOLYLINE 8 0 90 4 70 1 10 60 20 0 10 70 20 0 42 1 10 70 20 10 10 60 20 10 42 1", "",
             "1:60,0>70,0 | 3:70,0>70,10 c70,5 r5 | 1:70,10>60,10 | 3:60,10>60,0 c60,5 r5")]
+        // Flag 129 is closed (bit 1) with linetype generation (bit 128): each gets its closing segment.
+        [InlineData("LWPOLYLINE 8 0 90 3 70 129 10 0 20 0 10 10 20 0 10 10 20 10|POLYLINE 8 0 66 1 70 129|VERTEX 8 0 10 20 20 0|VERTEX 8 0 10 30 20 0|VERTEX 8 0 10 30 20 10|SEQEND 8 0", "",
+            "1:0,0>10,0 | 1:10,0>10,10 | 1:10,10>0,0 | 1:20,0>30,0 | 1:30,0>30,10 | 1:30,10>20,0")]
         // Negative bulge: clockwise half circle, kept as the counter-clockwise arc from its end.
         [InlineData("POLYLINE 8 0 66 1 70 0|VERTEX 8 0 10 0 20 0 42 -1|VERTEX 8 0 10 10 20 0|VERTEX 8 0 10 10 20 10|SEQEND 8 0", "",
             "3:10,0>0,0 c5,0 r5 | 1:10,0>10,10")]
