@@ -922,7 +922,7 @@ namespace LaserDraw
 					if (Abc.Patern < 1 || Abc.Patern > 4) { }
 					else
 					{
-						if (Abc.Patern == 4)
+						if (Abc.Patern == 4 && b2.Count == 0)
 						{
 							b2.Add(new MojiCadRecord(0, 0, Abc.Patern, 2, Abc.Cx + Abc.R, Abc.Cy, Abc.Cx - Abc.R, Abc.Cy, Abc.Cx, Abc.Cy, Abc.R, false, true));
 							sx = Abc.Cx + Abc.R;
@@ -989,8 +989,8 @@ namespace LaserDraw
 						b2.Clear();
 					}
 					// After a circle, the circle itself is the new group, so no extra record is
-					// taken from a1.
-					if (!newF)
+					// taken from a1; a circle at a1[0] is left for the next pass to take.
+					if (!newF && ((MojiCadRecord)a1[0]).Patern != 4)
 					{
 						Abc = (MojiCadRecord)a1[0];
 						b2.Add(new MojiCadRecord(0, 0, Abc.Patern, 2, Abc.Xs, Abc.Ys, Abc.Xe, Abc.Ye, Abc.Cx, Abc.Cy, Abc.R, false, true));

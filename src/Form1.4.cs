@@ -61,9 +61,9 @@ namespace LaserDraw
                     for (int index = 0; index < Form1.CadData.Count; ++index)
                     {
                         cadData = (MojiCadRecord)Form1.CadData[index];
-                        // Only lines (1) and arcs (2, 3) can link. Circles and any other Patern
-                        // values are skipped.
-                        if (cadData.Patern >= (short)1 && (int)cadData.Patern <= 3)
+                        // Only lines (1) and arcs (2, 3) can link. Circles, any other Patern
+                        // values and shapes already in a group with a role are skipped.
+                        if (cadData.Patern >= (short)1 && (int)cadData.Patern <= 3 && !(cadData.Grp > 0U && cadData.RL > (short)0))
                         {
                             if ((int)cadData.Patern == 1)
                             {
@@ -233,7 +233,7 @@ namespace LaserDraw
                 // RL codes: 2 means frame or closed loop in one winding, 3 means closed loop in
                 // the other winding, 4 means open path, and 0 means unmarked. cadView picks the
                 // pen color from these codes.
-                if (flag1)
+                if (flag1 && flag3)
                     cadRecord.RL = (byte)2;
                 else if (flag3 && !flag4)
                     cadRecord.RL = (byte)2;
@@ -379,7 +379,7 @@ namespace LaserDraw
                             {
                                 double v1 = ClassCall.angleCall_D(cadData1.Xs, cadData1.Ys, cadData1.Cx, cadData1.Cy);
                                 double v2 = ClassCall.kakudo_d(cadData1.Xs, cadData1.Ys, cadData1.Xe, cadData1.Ye, cadData1.Cx, cadData1.Cy);
-                                if (Math.Abs(cadData1.Xs - cadData2.Xs) < ClassCall.eps && Math.Abs(cadData1.Xe - cadData2.Xe) < ClassCall.eps && Math.Abs(cadData1.Cx - cadData2.Cx) < ClassCall.eps && Math.Abs(cadData1.Cy - cadData2.Cy) < ClassCall.eps && Math.Abs(cadData1.Ys - cadData2.Ys) < ClassCall.eps && Math.Abs(cadData1.R - cadData2.R) < ClassCall.eps && Math.Abs(v2 - v2) < ClassCall.eps)
+                                if (Math.Abs(cadData1.Xs - cadData2.Xs) < ClassCall.eps && Math.Abs(cadData1.Xe - cadData2.Xe) < ClassCall.eps && Math.Abs(cadData1.Cx - cadData2.Cx) < ClassCall.eps && Math.Abs(cadData1.Cy - cadData2.Cy) < ClassCall.eps && Math.Abs(cadData1.Ys - cadData2.Ys) < ClassCall.eps && Math.Abs(cadData1.R - cadData2.R) < ClassCall.eps && Math.Abs(cadData1.Ye - cadData2.Ye) < ClassCall.eps)
                                     flag = true;
                             }
                             else if ((int)cadData1.Patern == 4)

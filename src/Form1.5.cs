@@ -415,6 +415,7 @@ namespace LaserDraw
 			{
 				ClassDxf cDxf = new ClassDxf();
 				bool bRet = cDxf.fileOpenDxf( ofd.FileName );
+				if ( ! bRet ) { ofd.Dispose(); return; }
 				listBox1.Items.Clear();
 				CadData.Clear();
 				for ( int i = 0; i < ClassDxf.DxfDat.Count; i++ ) {

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -216,6 +217,11 @@ namespace LaserDraw.Tests
             Ui.Click("buttonClear_Click");
             Assert.Empty(Cad);
             Assert.Empty(ListItems());
+
+            // Two arcs alike but for the end's Y (60° and 300° from (10,0)) are no duplicates.
+            OpenDxf(Dxf("ARC 8 0 10 0 20 0 40 10 50 0 51 60|ARC 8 0 10 0 20 0 40 10 50 0 51 300"));
+            Assert.Empty(Ui.TakeMessages());
+            Assert.Equal(2, Cad.Count);
         }
 
         [Fact]
@@ -279,6 +285,38 @@ namespace LaserDraw.Tests
             Assert.InRange(open.Xs, 5 - 0.001, 5 + 0.001);
             Ui.Click("toolStripButtonCancel_Click");
             Assert.Empty(Ui.TakeMessages());
+        }
+
+        /// <summary>Holds Shift in Mono's X11 keyboard state, where a key press puts it, while a runs.</summary>
+        static void WithShift(Action a)
+        {
+            const BindingFlags all = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+            object kb = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", all).GetValue(null);
+            byte[] keys = (byte[])kb.GetType().GetField("key_state_table", all).GetValue(kb);
+            keys[(int)Keys.ShiftKey] = 0x80;
+            try { a(); }
+            finally { keys[(int)Keys.ShiftKey] = 0; }
+        }
+
+        [Fact]
+        public void RegisteringLeavesEarlierGroupsWholeAndGivesACircleItsOwnGroup()
+        {
+            ToCadTab();
+            // 加工登録（全て）: a circle, a line from its right point and a second circle.
+            OpenDxf(Dxf("CIRCLE 8 0 10 0 20 0 40 5|LINE 8 0 10 5 20 0 11 20 21 0|CIRCLE 8 0 10 40 20 0 40 5"));
+            Ui.Click("toolStripButtonAllAdd_Click");
+            Assert.Equal("1*/4/4:c0,0 r5 | 2*/4/1:5,0>20,0 | 3*/4/4:c40,0 r5", CadDesc());
+
+            // 加工登録（選択）on the chain (0,0)-(10,0)-(10,10), then on the line that ends at its start;
+            // then, with Shift, on an open chain, which stays an open path.
+            OpenDxf(Dxf("LINE 8 0 10 0 20 0 11 10 21 0|LINE 8 0 10 10 20 0 11 10 21 10|LINE 8 0 10 -10 20 0 11 0 21 0|" +
+                "LINE 8 0 10 30 20 0 11 40 21 0|LINE 8 0 10 40 20 0 11 40 21 10"));
+            Ui.Click("toolStripButtonAdd_Click");
+            Mouse("pictureBox1_MouseDown", Px(5, 0));
+            Mouse("pictureBox1_MouseDown", Px(-5, 0));
+            WithShift(() => Mouse("pictureBox1_MouseDown", Px(35, 0)));
+            Assert.Equal("4*/4/1:0,0>10,0 | 4/4/1:10,0>10,10 | 5*/4/1:-10,0>0,0 | 6*/4/1:30,0>40,0 | 6/4/1:40,0>40,10", CadDesc());
+            Assert.Equal(new[] { "指定した図形は閉じていないため外枠に指定できません\r\n通常のライン登録となります。" }, Ui.TakeMessages());
         }
 
         [Fact]
