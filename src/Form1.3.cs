@@ -674,9 +674,9 @@ namespace LaserDraw
 			else if (index == 2) ncmoji.setNcMojiData3('X');
 			else if (index == 3) ncmoji.setNcMojiData3('Y');
 
-			// Stop is true here only if buttonCancel_Click ran during the conversion; the panel
-			// then stays up and the caller gets false.
-			if (Stop) return false;
+			// Stop is true here only if buttonCancel_Click ran during the conversion; it has
+			// hidden the panel, the cursor is put back here and the caller gets false.
+			if (Stop) { this.Cursor = Cursors.Default; return false; }
 			else
 			{
 				panelMsg.Visible = false;

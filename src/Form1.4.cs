@@ -870,13 +870,14 @@ namespace LaserDraw
         }
 
         /// <summary>
-        /// Adds an ellipse of semi-axes xl and xl·yl as straight chords, stepping qPit degrees at a
-        /// time. The count is rounded, so for a 10° step the result is 36 segments.
+        /// Adds an ellipse of semi-axes xl and xl·yl as straight chords. The count 360 / qPit is
+        /// rounded and the step is 360° / count, so the ellipse closes: for a 10° step the result
+        /// is 36 segments, for 7° it is 51 segments of about 7.06°.
         /// </summary>
         private void daenSetSub(double xl, double yl, float qPit)
         {
             int num = Convert.ToInt32(360f / qPit);
-            double srad = ClassCall.degToRad((double)qPit);
+            double srad = Math.PI * 2.0 / (double)num;
             for (int index = 0; index < num; ++index)
             {
                 T2Ddata t2Ddata1;

@@ -314,6 +314,7 @@ namespace LaserDraw.Tests
         [InlineData(2, "-10", 8, 1, "2 -50 30 -40 40 -50 40 10")]         // notch round the corner
         [InlineData(3, "10", 4, 0, "3 0 50 -50 0 0 0 50")]                // circle: H follows W
         [InlineData(4, "10", 36, 1, "1 49.2404 6.9459 46.9846 13.6808 0 0 0")]  // ellipse in 10° steps
+        [InlineData(4, "7", 51, 50, "1 49.621 -4.9155 50 0 0 0 0")]         // 7° does not divide 360: the last chord still closes it
         public void FrameShapes(int shape, string cr, int count, int i, string rec)
         {
             Ui.Do(() => { Combo("comboBoxWaku").SelectedIndex = shape; Ui.SetText("textBoxCR", cr); });
