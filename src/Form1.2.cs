@@ -498,7 +498,7 @@ namespace LaserDraw
                this.Cursor = Cursors.Default;
                return true;
             }
-            catch (FileNotFoundException e)
+            catch (Exception e)
             {
                 this.Cursor = Cursors.Default;
                 MessageBox.Show(e.Message);
@@ -631,7 +631,7 @@ namespace LaserDraw
                 this.Cursor = Cursors.Default;
                 return true;
             }
-            catch (FileNotFoundException e)
+            catch (Exception e)
             {
                 this.Cursor = Cursors.Default;
                 MessageBox.Show(e.Message);
@@ -679,7 +679,7 @@ namespace LaserDraw
                         sList.Add("G01" + setXCode(lData.Xe + ofsetX) + setYCode(lData.Ye + ofsetY));
                         nList.Add(new NcRecord(1, x, lData.Ys, lData.Xe, lData.Ye, 0, 0, 0));
                         x = lData.Xe;
-                        y = lData.Ys;
+                        y = lData.Ye;
                     }
                     else
                     {
@@ -791,7 +791,7 @@ namespace LaserDraw
                 this.Cursor = Cursors.Default;
                 return true;
             }
-            catch (FileNotFoundException e)
+            catch (Exception e)
             {
                 this.Cursor = Cursors.Default;
                 MessageBox.Show(e.Message);

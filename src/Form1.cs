@@ -301,6 +301,7 @@ namespace LaserDraw
                 //白黒へ変換
                 //new Bitmap(Q)で独自のBitmapオブジェクトを作成し使用
                 BitmapGrey bGrey = new BitmapGrey(new System.Drawing.Bitmap(Q));
+                Q.Dispose();
                 bGrey.MakeGreyUnsafeFaster();
 
 

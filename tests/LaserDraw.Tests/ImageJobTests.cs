@@ -299,6 +299,10 @@ namespace LaserDraw.Tests
                 string nc = Temp("writer.txt");
                 Assert.True((bool)Ui.Call(pro ? "ncFileSaveSubImage2" : "ncFileSaveSubImage1", nc));
                 Assert.Equal(list, File.ReadAllLines(nc));
+                // A folder that is not there: the error is shown and the cursor comes back.
+                Assert.False((bool)Ui.Call(pro ? "ncFileSaveSubImage2" : "ncFileSaveSubImage1", Temp("none/writer.txt")));
+                Assert.Single(Ui.TakeMessages());
+                Assert.Equal(Cursors.Default, Ui.Do(() => Ui.Form.Cursor));
             }
             Assert.Empty(Ui.TakeMessages());
         }
