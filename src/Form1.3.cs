@@ -674,9 +674,9 @@ namespace LaserDraw
 			else if (index == 2) ncmoji.setNcMojiData3('X');
 			else if (index == 3) ncmoji.setNcMojiData3('Y');
 
-			// Stop is true here only if buttonCancel_Click ran during the conversion; the panel
-			// then stays up and the caller gets false.
-			if (Stop) return false;
+			// Stop is true here only if buttonCancel_Click ran during the conversion; it has
+			// hidden the panel, the cursor is put back here and the caller gets false.
+			if (Stop) { this.Cursor = Cursors.Default; return false; }
 			else
 			{
 				panelMsg.Visible = false;
@@ -922,7 +922,7 @@ namespace LaserDraw
 					if (Abc.Patern < 1 || Abc.Patern > 4) { }
 					else
 					{
-						if (Abc.Patern == 4)
+						if (Abc.Patern == 4 && b2.Count == 0)
 						{
 							b2.Add(new MojiCadRecord(0, 0, Abc.Patern, 2, Abc.Cx + Abc.R, Abc.Cy, Abc.Cx - Abc.R, Abc.Cy, Abc.Cx, Abc.Cy, Abc.R, false, true));
 							sx = Abc.Cx + Abc.R;
@@ -989,8 +989,8 @@ namespace LaserDraw
 						b2.Clear();
 					}
 					// After a circle, the circle itself is the new group, so no extra record is
-					// taken from a1.
-					if (!newF)
+					// taken from a1; a circle at a1[0] is left for the next pass to take.
+					if (!newF && ((MojiCadRecord)a1[0]).Patern != 4)
 					{
 						Abc = (MojiCadRecord)a1[0];
 						b2.Add(new MojiCadRecord(0, 0, Abc.Patern, 2, Abc.Xs, Abc.Ys, Abc.Xe, Abc.Ye, Abc.Cx, Abc.Cy, Abc.R, false, true));
