@@ -75,12 +75,12 @@ namespace LaserDraw
                 w = iList[i];
                 if (String.Compare(w, section, true) == 0)
                 {
-                    // The scan runs to the end of the buffer. Lines without '=', such as later
-                    // section headers, are passed over, so an entry under a later section can also
-                    // match.
+                    // The scan stops at the next section header. Other lines without '=' are
+                    // passed over.
                     for (int j = i + 1; j < iList.Count; j++)
                     {
                         w = iList[j];
+                        if (w.StartsWith("[")) break;
                         pu = w.IndexOf("=");
                         if (pu >= 1)
                         {
@@ -155,8 +155,8 @@ namespace LaserDraw
             for (i = 0; i < iList.Count; i++)
             {
                 w = iList[i];
-                // Unlike reading, the section must match exactly, case included.
-                if (w == section)//セクションと一致したら
+                // As in reading, the section matches case-insensitively.
+                if (String.Compare(w, section, true) == 0)//セクションと一致したら
                 {
                     secpoint = i;
                     for (j = i + 1; j < iList.Count; j++)
@@ -167,7 +167,7 @@ namespace LaserDraw
                         // is inserted.
                         if (w.IndexOf("=") < 0) { entpoint = -1; break; }//エントリなし
                         // Matching on "entry=" keeps a key like "ab" from matching "abc=".
-                        if (w.StartsWith(entry))//エントリと一致したら
+                        if (w.StartsWith(entry, true, null))//エントリと一致したら
                         {
                             entpoint = j;
                             break;

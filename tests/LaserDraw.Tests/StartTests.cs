@@ -23,5 +23,17 @@ namespace LaserDraw.Tests
             Assert.False(Ui.Do(() => Ui.Get<Button>("buttonNcSave").Enabled));
             Assert.Empty(Ui.TakeMessages());
         }
+
+        [Fact]
+        public void IniEntryMissingFromItsSectionGivesTheDefaultNotAnotherSectionsValue()
+        {
+            string path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(path, new[] { "[Moji]", "CR=10", "[Image]", "SizeX=150" });
+            IniFile ini = new IniFile();
+            Assert.True(ini.fileOpen(path));
+            System.IO.File.Delete(path);
+            Assert.Equal("100", ini.ReadString("Moji", "SizeX", "100"));
+            Assert.Equal(150, ini.ReadInt("Image", "SizeX", 100));
+        }
     }
 }
