@@ -3637,9 +3637,9 @@ namespace LaserDraw
 					Form1.nList.Add(nR);
 				}
 			}
-			// With no moving line at all, xMax-xMin is -2*ncdat0. Convert.ToUInt16 throws on
-			// negative or too-large values.
-			xSa = Convert.ToUInt16(xMax-xMin);
+			// With no moving line at all, xMax-xMin is -2*ncdat0; that gives 0, and an extent
+			// above 65535 gives 65535.
+			xSa = Convert.ToUInt16(Math.Min(Math.Max(xMax-xMin, 0), ushort.MaxValue));
 			return xSa;
 		}
 	}  //**ClassNc

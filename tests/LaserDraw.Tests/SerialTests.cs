@@ -277,6 +277,12 @@ namespace LaserDraw.Tests
 			Ui.Call("ncFileOpen", NcFile("G01X5", "G18", "X9"));
 			Assert.Single(Form1.nList);
 			Assert.Equal(new[] { "レーザーモードではG18,G19平面は指令できません" }, Ui.TakeMessages());
+
+			// A file with no move at all still opens.
+			Ui.Call("ncFileOpen", NcFile("(no move)", "M30"));
+			Assert.Equal(2, Form1.nList.Count);
+			Assert.Equal("1 : (no move)", Ui.Text("labelNc1"));
+			Assert.Empty(Ui.TakeMessages());
 		}
 	}
 }
