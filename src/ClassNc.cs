@@ -182,8 +182,8 @@ namespace LaserDraw
 		public void setNcMojiData2()
 		{
 			// Groups records into contours for each part (the same Grp and No). Each group is sent
-			// to setNcMojiData24Sub once the next record starts another part. Records with RL 0 or
-			// 4 are skipped.
+			// to setNcMojiData24Sub once the next record starts another part, or at the end.
+			// Records with RL 0 or 4 are skipped.
 			MojiCadRecord mr1 = new MojiCadRecord();
 			MojiCadRecord mr2 = new MojiCadRecord();
 			ArrayList tempList = new ArrayList(); 			// 一時保存用
@@ -223,6 +223,12 @@ namespace LaserDraw
 				mr1.No = listNo;
 				tempList.Add((object) mr1);
 			}
+			if ((mr1.RL == 0 || mr1.RL == 4) && tempList.Count > 0) 
+			{				// 最後のデータが処理不要データの時
+				outLines = setOutLines(tempList,listNo+1);
+				if (UpCutFlag) setRootNot(ref outLines, false);
+				setNcMojiData24Sub(ref outLines, !UpCutFlag);
+			}
 		}
 	
 	////////////////////////////////////////////////////////////////////////
@@ -261,7 +267,7 @@ namespace LaserDraw
 			for (int i = 0; i < Form1.CadData.Count; i++) 
 			{
 				mr1 = (MojiCadRecord)Form1.CadData[i];
-				if (mr1.RL == 4) continue; 		// 処理不要データ
+				if (mr1.RL == 0 || mr1.RL == 4) continue; 		// 処理不要データ
 				if (mr1.TopFlag) 
 				{				// データの切り替わり
 					if ((i + 1) < Form1.CadData.Count) mr2 = (MojiCadRecord)Form1.CadData[i+1];
@@ -417,6 +423,7 @@ namespace LaserDraw
 			for (int i = 0; i < Form1.CadData.Count; i++) 
 			{
 				mr1 = (MojiCadRecord)Form1.CadData[i];
+				if (mr1.RL == 0 || mr1.RL == 4) continue; 		// 処理不要データ
 				if (mr1.TopFlag) 
 				{					// トップならばの処理
 					if (wakuLine.Count>0) 
@@ -563,15 +570,14 @@ namespace LaserDraw
 			T2DdataI ePoint = new T2DdataI();
 			ArrayList workLine;
 			ListData ld;
-			// The else-if chain updates only one bound per segment, and both bounds start at 0, so
-			// the range always includes y=0.
+			// Both bounds start at 0, so the range always includes y=0.
 			for (int i=0; i<wakuLine.Count; i++) 					// Y座標の最大・最小を取得
 			{
 				ld = (ListData)wakuLine[i];
 				if (ld.Ys > maxY) maxY = ld.Ys;
-				else if (ld.Ye > maxY) maxY = ld.Ye;
-				else if (ld.Ys < minY) minY = ld.Ys;
-				else if (ld.Ye < minY) minY = ld.Ye;
+				if (ld.Ye > maxY) maxY = ld.Ye;
+				if (ld.Ys < minY) minY = ld.Ys;
+				if (ld.Ye < minY) minY = ld.Ye;
 			}
 			ofset = maxY - XYPit;
 			bool ssS = true;
@@ -610,6 +616,7 @@ namespace LaserDraw
 				if ((ofset - XYPit) > (minY + (double) 0.001)) ofset -= XYPit;
 				else break;
 				//--枠線作成--
+				workLine.Clear();
 				if (flag3) 
 				{
 					pp = getPicPoint_X(wakuLine, ofset, flag3);
@@ -644,9 +651,9 @@ namespace LaserDraw
 			{
 				ld = (ListData)wakuLine[i];
 				if (ld.Xs > maxX) maxX = ld.Xs;
-				else if (ld.Xe > maxX) maxX = ld.Xe;
-				else if (ld.Xs < minX) minX = ld.Xs;
-				else if (ld.Xe < minX) minX = ld.Xe;
+				if (ld.Xe > maxX) maxX = ld.Xe;
+				if (ld.Xs < minX) minX = ld.Xs;
+				if (ld.Xe < minX) minX = ld.Xe;
 			}
 			ofset = maxX - XYPit;
 			bool ssS = true;
@@ -666,9 +673,7 @@ namespace LaserDraw
 				for (int i=0; i<workLine.Count; i++) 
 				{
 					ld = (ListData)workLine[i];
-					// Unlike the X fill, the first rapid move is only written when the first row
-					// has exactly one segment.
-					if (ssS && workLine.Count==1) 
+					if (ssS) 
 					{
 						ssS = false;
 						ncData.Add(new NcRecord(0, ld.Xs, ld.Ys, ld.Xs, ld.Ys, 0F, 0F, 0F));
@@ -682,6 +687,7 @@ namespace LaserDraw
 				if ((ofset - XYPit) > (minX + (double)0.001)) ofset -= XYPit;
 				else break;
 				//--枠線作成--
+				workLine.Clear();
 				if (flag3) 
 				{
 					pp = getPicPoint_Y(wakuLineReturn, ofset, flag3);

@@ -82,13 +82,13 @@ namespace LaserDraw.Tests
             return r;
         }
 
-        static void AddSquare(uint grp, double h, bool cw)
+        static void AddSquare(uint grp, double h, bool cw, double cx = 0, double cy = 0)
         {
             double[] x = { h, -h, -h, h }, y = { h, h, -h, -h };
             for (int i = 0; i < 4; i++)
             {
                 int a = cw ? 3 - i : i, b = cw ? (6 - i) % 4 : (i + 1) % 4;
-                Form1.CadData.Add(new MojiCadRecord(grp, 0, 1, (byte)(cw ? 2 : 3), x[a], y[a], x[b], y[b], 0, 0, 0, false, i == 0));
+                Form1.CadData.Add(new MojiCadRecord(grp, 0, 1, (byte)(cw ? 2 : 3), x[a] + cx, y[a] + cy, x[b] + cx, y[b] + cy, 0, 0, 0, false, i == 0));
             }
         }
 
@@ -304,6 +304,60 @@ namespace LaserDraw.Tests
                     foreach (double v in new[] { 20.4, type == 2 ? 38.4 : 48.4 }) Assert.Equal(new[] { new[] { -e, e } }, at(v));
                 }
             }
+        }
+
+        /// <summary>Cut type 1 on a square, 2 on a square and 3 on a square with a hole (the hole last).</summary>
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        [InlineData(3)]
+        public void AnUnregisteredShapeAfterTheLastContourChangesNoCut(int type)
+        {
+            Ui.Do(() => { AddSquare(1, 10, true); if (type == 3) AddSquare(1, 5, false); Combo("comboBoxCutType").SelectedIndex = type; });
+            Ui.Click("buttonMojiPath_Click");
+            List<NcRecord> alone = Ui.Do(() => ClassNc.ncData.Cast<NcRecord>().ToList());
+            Assert.True(alone.Count(n => n.G == 1) > 10);
+            // A line left unregistered on the 図形 tab (RL 0) stays in CadData after the square.
+            Ui.Do(() => Form1.CadData.Add(new MojiCadRecord(0, 0, 1, 0, 20, 0, 30, 0, 0, 0, 0, false, false)));
+            Ui.Click("buttonMojiPath_Click");
+            Assert.Equal(alone, Ui.Do(() => ClassNc.ncData.Cast<NcRecord>().ToList()));
+        }
+
+        [Fact]
+        public void FillYMovesRapidToItsFirstColumnWhenASquareSplitsIt()
+        {
+            // Square 42..48 at x, out by 0.6: the first column, x = 48.4, runs above and below it.
+            Ui.Do(() => { AddSquare(1, 3, true, 45); Combo("comboBoxCutType").SelectedIndex = 3; });
+            Ui.Click("buttonMojiPath_Click");
+            List<NcRecord> nc = Ui.Do(() => ClassNc.ncData.Cast<NcRecord>().ToList());
+            int k = nc.FindIndex(n => n.G == 1 && n.Xs == n.Xe && Math.Round(n.Xs, 4) == 48.4);
+            Assert.Equal(new[] { 0, 48.4, 39.4, 48.4, 39.4 }, new[] { nc[k - 1].G, nc[k - 1].Xe, nc[k - 1].Ye, nc[k].Xs, nc[k].Ys }.Select(v => Math.Round(v, 4)));
+        }
+
+        /// <summary>
+        /// Fill X (2) or Y (3) in a frame given by its corners (counter-clockwise, from the first): the
+        /// rows reach the far side of the frame, and no cut is written twice.
+        /// </summary>
+        [Theory]
+        [InlineData(2, "10 -40 50 0 20 40 -40 30 -50 -20", -38)]     // from the lowest corner
+        [InlineData(3, "-50 -20 10 -40 50 0 20 40 -40 30", -48)]     // from the leftmost corner
+        [InlineData(2, "45 5 45 35 5 35 5 5", 7)]                    // away from the origin
+        [InlineData(3, "45 5 45 35 5 35 5 5", 7)]
+        public void FillOfAFrameReachesItsFarSideAndCutsEachLineOnce(int type, string corners, double far)
+        {
+            double[] p = corners.Split(' ').Select(double.Parse).ToArray();
+            Ui.Do(() =>
+            {
+                ClassCad.WakuDat.Clear();
+                for (int i = 0; i < p.Length; i += 2)
+                    ClassCad.WakuDat.Add(new WakuRecord(1, p[i], p[i + 1], p[(i + 2) % p.Length], p[(i + 3) % p.Length], 0, 0, 0, true));
+                Combo("comboBoxCutType").SelectedIndex = type;
+            });
+            Ui.Click("buttonMojiPath_Click");
+            List<NcRecord> g1 = Cuts(1);
+            Assert.True(g1.Where(n => type == 2 ? n.Ys == n.Ye : n.Xs == n.Xe).Min(n => type == 2 ? n.Ys : n.Xs) < far);
+            Assert.Equal(g1.Count, g1.Distinct().Count());
+            Assert.Empty(Ui.TakeMessages());
         }
 
         /// <summary>更新 with each 外枠形状 for 100 x 80 (record at index i as "Patern Xs Ys Xe Ye Cx Cy R").</summary>
