@@ -2788,7 +2788,7 @@ namespace LaserDraw
 			{	//-- ＊円弧　＊直線
 				tfp2 = ClassCall.crosspoint2(xs3,ys3,xn3,yn3, xs,ys, oset);
 				tfp = ClassCall.crosspoint3ArcGet(cud.Xs,cud.Ys, cud.Xe,cud.Ye, cud.Cx,cud.Cy, cud.R,
-										xs,ys, oset, xn2,yn2);
+										xs1,ys1, oset, xn2,yn2);
 				if (tfp2.F > 0 && !tfp.F) 
 				{
 					listDat2.Add(cud);
