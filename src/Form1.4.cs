@@ -377,8 +377,6 @@ namespace LaserDraw
                             }
                             else if ((int)cadData1.Patern == 2 || (int)cadData1.Patern == 3)
                             {
-                                double v1 = ClassCall.angleCall_D(cadData1.Xs, cadData1.Ys, cadData1.Cx, cadData1.Cy);
-                                double v2 = ClassCall.kakudo_d(cadData1.Xs, cadData1.Ys, cadData1.Xe, cadData1.Ye, cadData1.Cx, cadData1.Cy);
                                 if (Math.Abs(cadData1.Xs - cadData2.Xs) < ClassCall.eps && Math.Abs(cadData1.Xe - cadData2.Xe) < ClassCall.eps && Math.Abs(cadData1.Cx - cadData2.Cx) < ClassCall.eps && Math.Abs(cadData1.Cy - cadData2.Cy) < ClassCall.eps && Math.Abs(cadData1.Ys - cadData2.Ys) < ClassCall.eps && Math.Abs(cadData1.R - cadData2.R) < ClassCall.eps && Math.Abs(cadData1.Ye - cadData2.Ye) < ClassCall.eps)
                                     flag = true;
                             }
