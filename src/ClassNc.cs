@@ -221,7 +221,7 @@ namespace LaserDraw
 				// No is overwritten with the contour index inside the group, which setOutLines
 				// uses as the array slot.
 				mr1.No = listNo;
-				tempList.Add((object) mr1);
+				tempList.Add(mr1);
 			}
 			if ((mr1.RL == 0 || mr1.RL == 4) && tempList.Count > 0) 
 			{				// 最後のデータが処理不要データの時
@@ -293,9 +293,9 @@ namespace LaserDraw
 			chkOutline.Clear();
 			//-----
 			ArrayList listDat = new ArrayList();
-			Xpos = (double) 9999.9;
-			Ypos = (double) 9999.9;
-			double tempZ = (double) 0;
+			Xpos = 9999.9;
+			Ypos = 9999.9;
+			double tempZ = 0;
 			double teparPitch = ClassCall.degToRad(Teper);
 			teparPitch = Math.Tan(teparPitch);
 			// Taper offset per depth pass, in the same way as setNcMojiData24Sub.
@@ -309,15 +309,10 @@ namespace LaserDraw
 				zCount = (int) (Zend/Zpit);
 				zIragsi = Zend % Zpit;
 			}
-			int AA = 10000;								// 無限ループ対策
-			if (XYPit == 0F) AA = 1;					// Xピッチ無しの場合
-			else AA = 2;
-			// AA is set here but not read in this method.
-			if (!ClassCall.chkEps(zIragsi)) AA ++;		// 足りない高さ用
 			string msa;
 			if (UpCutFlag) msa = "";
 			else msa = "";
-			bool flag3 = !UpCutFlag;
+			bool ofsetRL = !UpCutFlag;
 			// Pocket pass loop. Each depth offsets the outer outline and the islands, links them
 			// into one path, and on the final depth (or with FlatAddFlag) fills between them with
 			// raster lines.
@@ -346,19 +341,19 @@ namespace LaserDraw
 				{//中心を作る
 					listDat.Clear();
 					workList.Clear();
-					outLines = NcMojiDataOfset(outLines, ref listDat, flag3, toolDia, msa,true);
+					outLines = NcMojiDataOfset(outLines, ref listDat, ofsetRL, toolDia, msa,true);
 					if (outLines!=null && (FlatAddFlag || tempZ==-Zend || offsetPitcch==0F)) 
 					{
-						outLines = NcMojiDataOfset(outLines, ref listDat, flag3, XYPit/2F, msa, true);
+						outLines = NcMojiDataOfset(outLines, ref listDat, ofsetRL, XYPit/2F, msa, true);
 					}
 					for (int i = 0; i < chkOutline.Count; i++) workList.Add(chkOutline[i]);
 					if (toolDia>0) 
 					{
-						outLines2 = NcMojiDataOfset(outLines2, ref listDat, flag3, toolDia, msa,true);
+						outLines2 = NcMojiDataOfset(outLines2, ref listDat, ofsetRL, toolDia, msa,true);
 					}
 					if (outLines2!=null && (FlatAddFlag || tempZ==-Zend || offsetPitcch==0F)) 
 					{
-						NcMojiDataOfset(outLines2, ref listDat, flag3, XYPit/2F, msa, true);
+						NcMojiDataOfset(outLines2, ref listDat, ofsetRL, XYPit/2F, msa, true);
 					}
 					if (Form1.Stop) return;
 					for (int i = 0; i < chkOutline.Count; i++) workList.Add(chkOutline[i]);
@@ -501,7 +496,7 @@ namespace LaserDraw
 		/// <summary>
 		/// Reverses direction. With startFlag, element 0 stays first and the rest are reversed, so
 		/// the loop still starts at the same point. Lines swap ends and arcs swap G02 with G03.
-		/// Without startFlag, Count is renumbered to the new order.
+		/// Without startFlag, No is renumbered to the new order.
 		/// </summary>
 		public void setRootNot(ref ArrayList dat, bool startFlag) 
 		{
@@ -530,7 +525,7 @@ namespace LaserDraw
 				for (int i=0; i<workList.Count; i++) 
 				{
 					ld1 = (ListData) workList[--n];
-					ld1.Count = i;
+					ld1.No = i;
 					dat[i] = ld1;
 				}
 			}
@@ -559,13 +554,12 @@ namespace LaserDraw
 		private void setNcMojiData3SubX(ArrayList outLine, ArrayList wakuLine, ArrayList wakuLineReturn, double z)
 		{
 			// Horizontal raster fill from the top down in XYPit steps. Successive rows are linked
-			// along the outline, alternating direction with flag3 so the path zigzags.
+			// along the outline, alternating direction with rowRL so the path zigzags.
 			if (XYPit==0F) return;
 			double maxY = 0F;	// アライメント用
 			double minY = 0F;	// アライメント用
 			double ofset = 0F;
-			bool flag3 = true;
-			ArrayList workPoint = new ArrayList();
+			bool rowRL = true;
 			ArrayList pp;
 			T2DdataI ePoint = new T2DdataI();
 			ArrayList workLine;
@@ -580,14 +574,12 @@ namespace LaserDraw
 				if (ld.Ye < minY) minY = ld.Ye;
 			}
 			ofset = maxY - XYPit;
-			bool ssS = true;
-			int cnt1 = 0;
+			bool startFlag = true;
 			do 
 			{
-				cnt1++;
 				if (Form1.Stop) return;
 				Application.DoEvents();
-				pp = getPicPoint_X(outLine, ofset, flag3);			// ポケット描写用座標点取得
+				pp = getPicPoint_X(outLine, ofset, rowRL);			// ポケット描写用座標点取得
 				workLine = getRootData(pp, ePoint);				// データ作成
 				//--再度枠線で同じ値を検索──
 				if (workLine.Count < 1) 
@@ -601,9 +593,9 @@ namespace LaserDraw
 				for (int i=0; i<workLine.Count; i++) 
 				{
 					ld = (ListData)workLine[i];
-					if (ssS) 
+					if (startFlag) 
 					{
-						ssS = false;
+						startFlag = false;
 						ncData.Add(new NcRecord(0, ld.Xs, ld.Ys, ld.Xs, ld.Ys, 0F, 0F, 0F));
 					}
 					if (ld.Patern == 0) ncData.Add(new NcRecord(0, ld.Xe, ld.Ye, ld.Xe, ld.Ye, 0F, 0F, 0F));
@@ -613,17 +605,17 @@ namespace LaserDraw
 				//--オフセット算出--
 				ePoint = (T2DdataI)pp[pp.Count-1];
 				// The last row must be more than 0.001 above minY, so it does not lie on the edge.
-				if ((ofset - XYPit) > (minY + (double) 0.001)) ofset -= XYPit;
+				if ((ofset - XYPit) > (minY + 0.001)) ofset -= XYPit;
 				else break;
 				//--枠線作成--
 				workLine.Clear();
-				if (flag3) 
+				if (rowRL) 
 				{
-					pp = getPicPoint_X(wakuLine, ofset, flag3);
+					pp = getPicPoint_X(wakuLine, ofset, rowRL);
 					if (pp.Count>0) workLine = getRootData_Sub1(wakuLine, ePoint, (T2DdataI)pp[pp.Count-1]);
 				} else 
 				{
-					pp = getPicPoint_X(wakuLineReturn, ofset, flag3);
+					pp = getPicPoint_X(wakuLineReturn, ofset, rowRL);
 					if (pp.Count>0) workLine = getRootData_Sub1(wakuLineReturn, ePoint, (T2DdataI)pp[pp.Count-1]);
 				}
 				for (int i=0; i<workLine.Count; i++) 
@@ -631,7 +623,7 @@ namespace LaserDraw
 					ld = (ListData)workLine[i];
 					ncData.Add(new NcRecord(ld.Patern, ld.Xs, ld.Ys, ld.Xe, ld.Ye, ld.Cx, ld.Cy, ld.R));
 				}
-				flag3=!flag3;
+				rowRL=!rowRL;
 			} while (ofset > minY);
 		}
 
@@ -641,8 +633,7 @@ namespace LaserDraw
 			double maxX = 0F;	// アライメント用
 			double minX = 0F;	// アライメント用
 			double ofset = 0F;
-			bool flag3 = true;
-			ArrayList workPoint = new ArrayList();
+			bool rowRL = true;
 			ArrayList pp;
 			T2DdataI ePoint = new T2DdataI();
 			ArrayList workLine;
@@ -656,12 +647,12 @@ namespace LaserDraw
 				if (ld.Xe < minX) minX = ld.Xe;
 			}
 			ofset = maxX - XYPit;
-			bool ssS = true;
+			bool startFlag = true;
 			do 
 			{
 				if (Form1.Stop) return;
 				Application.DoEvents();
-				pp = getPicPoint_Y(outLine, ofset, flag3);			// ポケット描写用座標点取得
+				pp = getPicPoint_Y(outLine, ofset, rowRL);			// ポケット描写用座標点取得
 				workLine = getRootData(pp, ePoint);				// データ作成
 				//--再度枠線で同じ値を検索──
 				if (workLine.Count < 1) 
@@ -673,9 +664,9 @@ namespace LaserDraw
 				for (int i=0; i<workLine.Count; i++) 
 				{
 					ld = (ListData)workLine[i];
-					if (ssS) 
+					if (startFlag) 
 					{
-						ssS = false;
+						startFlag = false;
 						ncData.Add(new NcRecord(0, ld.Xs, ld.Ys, ld.Xs, ld.Ys, 0F, 0F, 0F));
 					}
 					if (ld.Patern == 0) ncData.Add(new NcRecord(0, ld.Xe, ld.Ye, ld.Xe, ld.Ye, 0F, 0F, 0F));
@@ -684,17 +675,17 @@ namespace LaserDraw
 
 				//--オフセット算出--
 				ePoint = (T2DdataI)pp[pp.Count-1];
-				if ((ofset - XYPit) > (minX + (double)0.001)) ofset -= XYPit;
+				if ((ofset - XYPit) > (minX + 0.001)) ofset -= XYPit;
 				else break;
 				//--枠線作成--
 				workLine.Clear();
-				if (flag3) 
+				if (rowRL) 
 				{
-					pp = getPicPoint_Y(wakuLineReturn, ofset, flag3);
+					pp = getPicPoint_Y(wakuLineReturn, ofset, rowRL);
 					if (pp.Count>0) workLine = getRootData_Sub1(wakuLineReturn, ePoint, (T2DdataI)pp[pp.Count-1]);
 				} else 
 				{
-					pp = getPicPoint_Y(wakuLine, ofset, flag3);
+					pp = getPicPoint_Y(wakuLine, ofset, rowRL);
 					if (pp.Count>0) workLine = getRootData_Sub1(wakuLine, ePoint, (T2DdataI)pp[pp.Count-1]);
 				}
 				for (int i=0; i<workLine.Count; i++) 
@@ -702,7 +693,7 @@ namespace LaserDraw
 					ld = (ListData)workLine[i];
 					ncData.Add(new NcRecord(ld.Patern, ld.Xs, ld.Ys, ld.Xe, ld.Ye, ld.Cx, ld.Cy, ld.R));
 				}
-				flag3=!flag3;
+				rowRL=!rowRL;
 			} while (ofset > minX);
 		}
 
@@ -716,8 +707,8 @@ namespace LaserDraw
 			T2DdataI pc1 = new T2DdataI();
 			T2DdataI pc2 = new T2DdataI();
 			ListData ld;
-			double minX = 999999.9;		// アライメント用
-			double maxX = -999999.9;	// アライメント用
+			double rightX = 999999.9;		// アライメント用
+			double leftX = -999999.9;	// アライメント用
 			TFPdata tfp1 = new TFPdata();
 			TFPdata2 tfp2 = new TFPdata2();
 
@@ -729,32 +720,32 @@ namespace LaserDraw
 				{//直線
 					if (ClassCall.chkEps(ld.Ys, y) && ClassCall.chkEps(ld.Ye, y)) 
 					{
-						pp.Add(new T2DdataI(ld.Xs, y, ld.Count, ld.Grp));
-						pp.Add(new T2DdataI(ld.Xe, y, ld.Count, ld.Grp));
+						pp.Add(new T2DdataI(ld.Xs, y, ld.No, ld.Grp));
+						pp.Add(new T2DdataI(ld.Xe, y, ld.No, ld.Grp));
 					} 
 					else 
 					{
-						tfp1 = ClassCall.crosspoint(ld.Xs, ld.Ys, ld.Xe, ld.Ye, minX, y, maxX, y);
-						if (tfp1.F) pp.Add(new T2DdataI(tfp1.x, y, ld.Count, ld.Grp));
+						tfp1 = ClassCall.crosspoint(ld.Xs, ld.Ys, ld.Xe, ld.Ye, rightX, y, leftX, y);
+						if (tfp1.F) pp.Add(new T2DdataI(tfp1.x, y, ld.No, ld.Grp));
 					}
 				} 
 				else if (ld.Patern == 2 || ld.Patern == 3) 
 				{//円弧
-					tfp2 = ClassCall.crosspoint2Arc(minX, y, maxX, y, ld.Xs, ld.Ys, ld.Xe, ld.Ye, ld.Cx, ld.Cy, ld.R);
-					if (tfp2.F>0) pp.Add(new T2DdataI(tfp2.x1, y, ld.Count, ld.Grp));
-					if (tfp2.F==2) pp.Add(new T2DdataI(tfp2.x2, y, ld.Count, ld.Grp));
+					tfp2 = ClassCall.crosspoint2Arc(rightX, y, leftX, y, ld.Xs, ld.Ys, ld.Xe, ld.Ye, ld.Cx, ld.Cy, ld.R);
+					if (tfp2.F>0) pp.Add(new T2DdataI(tfp2.x1, y, ld.No, ld.Grp));
+					if (tfp2.F==2) pp.Add(new T2DdataI(tfp2.x2, y, ld.No, ld.Grp));
 				}
 			}
 			
 			// データ順
 			double BOX;
-			if (RL) BOX = minX; 
-			else BOX = maxX;
+			if (RL) BOX = rightX; 
+			else BOX = leftX;
 			// Selection sort by distance from BOX. Each step swaps in the closest remaining point.
 			for (int i=0; i<pp.Count-1; i++) 
 			{
 				pc1 = (T2DdataI) pp[i];
-				int max = -1;
+				int minNo = -1;
 				double l2, l3 = Math.Abs(BOX-pc1.x);
 				double l1 = l3;
 				for (int j=i+1; j<pp.Count; j++) 
@@ -764,13 +755,13 @@ namespace LaserDraw
 					if (l3 > l2 && l2<l1) 
 					{
 						l1 = l2;
-						max = j;
+						minNo = j;
 					}
 				}
-				if (i < max) 
+				if (i < minNo) 
 				{
-					pp[i] = pp[max];
-					pp[max] = pc1;
+					pp[i] = pp[minNo];
+					pp[minNo] = pc1;
 				}
 			}
 			
@@ -799,8 +790,8 @@ namespace LaserDraw
 			T2DdataI pc1 = new T2DdataI();
 			T2DdataI pc2 = new T2DdataI();
 			ListData ld;
-			double minY = 999999.9;		// アライメント用
-			double maxY = -999999.9;	// アライメント用
+			double topY = 999999.9;		// アライメント用
+			double bottomY = -999999.9;	// アライメント用
 			TFPdata tfp1 = new TFPdata();
 			TFPdata2 tfp2 = new TFPdata2();
 
@@ -812,31 +803,31 @@ namespace LaserDraw
 				{//直線
 					if (ClassCall.chkEps(ld.Xs, x) && ClassCall.chkEps(ld.Xe, x)) 
 					{
-						pp.Add(new T2DdataI(x, ld.Ys, ld.Count, ld.Grp));
-						pp.Add(new T2DdataI(x, ld.Ye, ld.Count, ld.Grp));
+						pp.Add(new T2DdataI(x, ld.Ys, ld.No, ld.Grp));
+						pp.Add(new T2DdataI(x, ld.Ye, ld.No, ld.Grp));
 					} 
 					else 
 					{
-						tfp1 = ClassCall.crosspoint(ld.Xs, ld.Ys, ld.Xe, ld.Ye, x, minY, x, maxY);
-						if (tfp1.F) pp.Add(new T2DdataI(x, tfp1.y, ld.Count, ld.Grp));
+						tfp1 = ClassCall.crosspoint(ld.Xs, ld.Ys, ld.Xe, ld.Ye, x, topY, x, bottomY);
+						if (tfp1.F) pp.Add(new T2DdataI(x, tfp1.y, ld.No, ld.Grp));
 					}
 				} 
 				else if (ld.Patern == 2 || ld.Patern == 3) 
 				{//円弧
-					tfp2 = ClassCall.crosspoint2Arc(x, minY, x, maxY, ld.Xs, ld.Ys, ld.Xe, ld.Ye, ld.Cx, ld.Cy, ld.R);
-					if (tfp2.F>0) pp.Add(new T2DdataI(x, tfp2.y1, ld.Count, ld.Grp));
-					if (tfp2.F==2) pp.Add(new T2DdataI(x, tfp2.y2, ld.Count, ld.Grp));
+					tfp2 = ClassCall.crosspoint2Arc(x, topY, x, bottomY, ld.Xs, ld.Ys, ld.Xe, ld.Ye, ld.Cx, ld.Cy, ld.R);
+					if (tfp2.F>0) pp.Add(new T2DdataI(x, tfp2.y1, ld.No, ld.Grp));
+					if (tfp2.F==2) pp.Add(new T2DdataI(x, tfp2.y2, ld.No, ld.Grp));
 				}
 			}
 
 			// データ順
 			double BOX;
-			if (RL) BOX = minY; 
-			else BOX = maxY;
+			if (RL) BOX = topY; 
+			else BOX = bottomY;
 			for (int i=0; i<pp.Count-1; i++) 
 			{
 				pc1 = (T2DdataI) pp[i];
-				int max = -1;
+				int minNo = -1;
 				double l2, l3 = Math.Abs(BOX-pc1.y);
 				double l1 = l3;
 				for (int j=i+1; j<pp.Count; j++) 
@@ -846,13 +837,13 @@ namespace LaserDraw
 					if (l3 > l2 && l2<l1) 
 					{
 						l1 = l2;
-						max = j;
+						minNo = j;
 					}
 				}
-				if (i < max) 
+				if (i < minNo) 
 				{
-					pp[i] = pp[max];
-					pp[max] = pc1;
+					pp[i] = pp[minNo];
+					pp[minNo] = pc1;
 				}
 			}
 
@@ -875,7 +866,7 @@ namespace LaserDraw
 		//--起点から終了点のNcデータの作成（同じ円弧を使うための起点と終了ポイントが同じ場合は１円分のデータを返す）--
 		private ArrayList getRootData_Sub1(ArrayList wakuLine, T2DdataI ps, T2DdataI pe)
 		{
-			// Path along the outline from ps to pe, following segment order by Count. It wraps
+			// Path along the outline from ps to pe, following segment order by No. It wraps
 			// past the end of the list if needed. Coincident ps and pe give an empty list.
 			ArrayList workList = new ArrayList();
 			if (ClassCall.chkEps(ps.x, ps.y, pe.x, pe.y)) return workList;
@@ -885,7 +876,7 @@ namespace LaserDraw
 			for (int i=0; i<wakuLine.Count; i++) 
 			{
 				ld = (ListData)wakuLine[i];
-				if (ld.Count==ps.No) 
+				if (ld.No==ps.No) 
 				{							// 起点検索
 					flag = false;
 					if (ps.No==pe.No) 
@@ -931,7 +922,7 @@ namespace LaserDraw
 						for (int i2=i+1; i2<wakuLine.Count; i2++) 
 						{
 							ld = (ListData)wakuLine[i2];
-							if (ld.Count==pe.No) 
+							if (ld.No==pe.No) 
 							{
 								// 値追加
 								if (ld.Patern == 1) 
@@ -957,7 +948,7 @@ namespace LaserDraw
 							for (int i2=0; i2<=i; i2++) 
 							{
 								ld = (ListData)wakuLine[i2];
-								if (ld.Count==pe.No) 
+								if (ld.No==pe.No) 
 								{
 									// 値追加
 									if (ld.Patern == 1) 
@@ -1035,14 +1026,14 @@ namespace LaserDraw
 		// 配列初期化
 		private ArrayList[] setOutLines2(ArrayList tempList, int max)
 		{
-			// Same as setOutLines, but uses the ListData Count as the contour index.
+			// Same as setOutLines, but uses the ListData No as the contour index.
 			ArrayList [] outLine = new ArrayList[max];
 			for (int i = 0; i < max; i++) outLine[i] = new ArrayList();
 			ListData ld = new ListData();
 			for (int i = 0; i < tempList.Count; i++) 
 			{
 				ld = (ListData) tempList[i];
-				outLine[ld.Count].Add(ld);
+				outLine[ld.No].Add(ld);
 			}
 			return outLine;
 		}	
@@ -1082,7 +1073,7 @@ namespace LaserDraw
 				for (int i1=0; i1<listWork.Count; i1++) 
 				{
 					ld = (ListData) listWork[i1];
-					ld.Count = listNo++;
+					ld.No = listNo++;
 					// Id marks the first piece of each source contour, numbered from 1.
 					if (i1==0) ld.Id = i+1;
 					tempList3.Add(ld);
@@ -1195,12 +1186,12 @@ namespace LaserDraw
 				zCount = (int) (Zend/Zpit);
 				zIragsi = Zend % Zpit;
 			}
-			// AA limits the inner offset repeats. It is 1 with no XY pitch, OfsetMax+1 for cut
+			// ofsetLoopMax limits the inner offset repeats. It is 1 with no XY pitch, OfsetMax+1 for cut
 			// type 4, and otherwise stays at 10000 until an offset returns null.
-			int AA = 10000;								// 無限ループ対策
-			if (XYPit == 0F) AA = 1;					// Xピッチ無しの場合
-			else if (Form1.form1.comboBoxCutType.SelectedIndex == 4 && OfsetMax > 0) AA = OfsetMax+1;
-			if (!ClassCall.chkEps(zIragsi)) AA ++;		// 足りない高さ用
+			int ofsetLoopMax = 10000;								// 無限ループ対策
+			if (XYPit == 0F) ofsetLoopMax = 1;					// Xピッチ無しの場合
+			else if (Form1.form1.comboBoxCutType.SelectedIndex == 4 && OfsetMax > 0) ofsetLoopMax = OfsetMax+1;
+			if (!ClassCall.chkEps(zIragsi)) ofsetLoopMax ++;		// 足りない高さ用
 			string msa;
 			if (UpCutFlag) msa = "";
 			else msa = "";
@@ -1238,7 +1229,7 @@ namespace LaserDraw
 					tempZ = -Zend;
 				}
 				// オフセット調整
-				for (int n1=0; n1<AA; n1++) 
+				for (int n1=0; n1<ofsetLoopMax; n1++) 
 				{//ツールサイズを小さく
 					// Only the first offset of a pass uses stFlag. This updates endOutLines so the
 					// next depth pass grows from this pass's outline, not from the inner fill.
@@ -1272,14 +1263,14 @@ namespace LaserDraw
 		private void testToDxf(ListData ld) 
 		{
 			NcRecord nr = new NcRecord();
-			// Debug record: G is Patern+3, and Count and Grp are placed in Cx and Cy so they can
+			// Debug record: G is Patern+3, and No and Grp are placed in Cx and Cy so they can
 			// be seen in the output.
 			nr.G = (byte)(ld.Patern + 3);
 			nr.Xs = ld.Xs;
 			nr.Xe = ld.Xe;
 			nr.Ys = ld.Ys;
 			nr.Ye = ld.Ye;
-			nr.Cx = ld.Count;
+			nr.Cx = ld.No;
 			nr.Cy = ld.Grp;
 			nr.R = ld.R;
 			ncData.Add(nr);
@@ -1437,11 +1428,7 @@ namespace LaserDraw
 			ArrayList listDat1 = new ArrayList();
 			for (int i=0; i<listDat1Tmp.Count; i++) listDat1.Add((ListData)listDat1Tmp[i]);
 			//第一回目
-			oset += (double) 0.0000001;
-			int listCount = listDat1.Count;
-			Point T1 = new Point(0,0);			// 始点
-			Point T2 = new Point(0,0);			// 交点
-			Point T3 = new Point(0,0);			// 終点
+			oset += 0.0000001;
 			TFPdata tfp = new TFPdata();
 			TFPdata2 tfp2 = new TFPdata2();
 			TFPdata3 tfp3;
@@ -1472,9 +1459,9 @@ namespace LaserDraw
 			{									// つながり確認
 				cFlag = true;
 			} 
-			else if (LL2 >= ClassCall.eps && LL2 <= (double) 0.006)
+			else if (LL2 >= ClassCall.eps && LL2 <= 0.006)
 			{
-				listDat1.Add(new ListData(t_ld1.Count, 1, t_ld2.Xe, t_ld2.Ye, t_ld1.Xs, t_ld1.Ys, 0F, 0F, 0F));
+				listDat1.Add(new ListData(t_ld1.No, 1, t_ld2.Xe, t_ld2.Ye, t_ld1.Xs, t_ld1.Ys, 0F, 0F, 0F));
 				cFlag = true;									// つながり確認
 			}
 			try
@@ -1492,7 +1479,7 @@ namespace LaserDraw
 						if (tfp2.F>0) 
 						{
 							f1 = true;
-							t_ld1 = new ListData(cud.Count, 1, tfp2.x1, tfp2.y1, tfp2.x2, tfp2.y2, 0F,0F,0F);
+							t_ld1 = new ListData(cud.No, 1, tfp2.x1, tfp2.y1, tfp2.x2, tfp2.y2, 0F,0F,0F);
 						}
 					} 
 					else if (cud.Patern == 2 || cud.Patern == 3) 
@@ -1501,13 +1488,13 @@ namespace LaserDraw
 						if (tfp3.F==2 && tfp3.r>0) 
 						{
 							f1 = true;
-							// An offset Patern 2 arc gets Count 0 rather than cud.Count, so
+							// An offset Patern 2 arc gets No 0 rather than cud.No, so
 							// listDatCut does not treat it as coming from the same source as
-							// another Count-0 piece.
+							// another No-0 piece.
 							if (cud.Patern == 2) 
 								t_ld1 = new ListData(0, cud.Patern, tfp3.x1, tfp3.y1, tfp3.x2, tfp3.y2, cud.Cx, cud.Cy, tfp3.r);
 							else
-								t_ld1 = new ListData(cud.Count, cud.Patern, tfp3.x1, tfp3.y1, tfp3.x2, tfp3.y2, cud.Cx, cud.Cy, tfp3.r);
+								t_ld1 = new ListData(cud.No, cud.Patern, tfp3.x1, tfp3.y1, tfp3.x2, tfp3.y2, cud.Cx, cud.Cy, tfp3.r);
 						}
 					}
 					if (!f1) listDat1.RemoveAt(0);				// 小さすぎるデータは削除
@@ -1544,7 +1531,7 @@ namespace LaserDraw
 							tfp2 = ClassCall.ofsetL(ned.Xs, ned.Ys, ned.Xe, ned.Ye, oset, rl);
 							// A next segment whose offset fails is skipped. cud and t_ld1 stay
 							// unchanged, so the gap is bridged by the following segment.
-							if (tfp2.F == 2) t_ld2 = new ListData(ned.Count, 1, tfp2.x1,tfp2.y1, tfp2.x2,tfp2.y2, 0F,0F,0F);
+							if (tfp2.F == 2) t_ld2 = new ListData(ned.No, 1, tfp2.x1,tfp2.y1, tfp2.x2,tfp2.y2, 0F,0F,0F);
 							else continue;
 						} 
 						else if (ned.Patern == 2 || ned.Patern == 3) 
@@ -1556,11 +1543,11 @@ namespace LaserDraw
 								// An offset arc with a chord of 0.002 or less is replaced by a
 								// straight segment between its ends, and ned is relabelled as a
 								// line so later angle tests treat it as one.
-								if (LLL>(double)0.002) t_ld2 = new ListData(ned.Count, ned.Patern, tfp3.x1,tfp3.y1, tfp3.x2, tfp3.y2, ned.Cx, ned.Cy, tfp3.r);
+								if (LLL>0.002) t_ld2 = new ListData(ned.No, ned.Patern, tfp3.x1,tfp3.y1, tfp3.x2, tfp3.y2, ned.Cx, ned.Cy, tfp3.r);
 								else 
 								{
-									if (ned.Patern == 2) t_ld2 = new ListData(ned.Count, 1, tfp3.x2,tfp3.y2, tfp3.x1,tfp3.y1, 0,0,0);
-									else t_ld2 = new ListData(ned.Count, 1, tfp3.x1,tfp3.y1, tfp3.x2, tfp3.y2, 0,0,0);
+									if (ned.Patern == 2) t_ld2 = new ListData(ned.No, 1, tfp3.x2,tfp3.y2, tfp3.x1,tfp3.y1, 0,0,0);
+									else t_ld2 = new ListData(ned.No, 1, tfp3.x1,tfp3.y1, tfp3.x2, tfp3.y2, 0,0,0);
 									ned.Patern = 1;
 								}
 							}
@@ -1892,7 +1879,6 @@ namespace LaserDraw
 			// Splits every pair of offset pieces at their crossing points. The new parts are
 			// appended to the list and checked again in later passes. Zero-length pieces are
 			// removed.
-			int lineCnt = listDat2.Count;		// 処理高速化お助けデータ
 			ListData t_ld, t_ld2, t_ld3, t_ld4;
 			TFPdata tfp;
 			TFPdata2 tfp2;
@@ -1913,8 +1899,8 @@ namespace LaserDraw
 					{
 						if (i==i2) continue;
 						t_ld2 = (ListData) listDat2[(i2)];
-						// Pieces with the same source Count are never split against each other.
-						if (t_ld.Count == t_ld2.Count) continue;			// 元が同じラインだったら即対象外
+						// Pieces with the same source No are never split against each other.
+						if (t_ld.No == t_ld2.No) continue;			// 元が同じラインだったら即対象外
 						if (t_ld.Patern==1 && t_ld2.Patern==1) 
 						{				// 直線直線
 							tfp = ClassCall.crosspoint(t_ld.Xs,t_ld.Ys,t_ld.Xe,t_ld.Ye, 
@@ -2138,7 +2124,7 @@ namespace LaserDraw
 		{
 			// The clearance is reduced slightly so pieces lying exactly at the offset distance are
 			// not removed.
-			RR -= (double)0.0001;		// addによる誤差調整
+			RR -= 0.0001;		// addによる誤差調整
 			ListData t_ld=new ListData(), t_ld2=new ListData();
 			double xs,ys, xe,ye;		// Linelistの座標記憶用
 			bool f1;
@@ -2447,7 +2433,7 @@ namespace LaserDraw
 				// A line followed by a piece shorter than 0.002 in the same loop absorbs it: the
 				// line is extended to that piece's far end.
 				if (ld1.Patern == 1 && ld1.Grp == ld2.Grp && 
-					ClassCall.lCall(ld2.Xs, ld2.Ys, ld2.Xe, ld2.Ye) < (double)0.002) 
+					ClassCall.lCall(ld2.Xs, ld2.Ys, ld2.Xe, ld2.Ye) < 0.002) 
 				{
 					if (ld2.Patern == 2) 
 					{
@@ -2549,7 +2535,7 @@ namespace LaserDraw
 			else if (ch2 != st && ch3 == st) 
 			{
 				ld2 = (ListData) listDat2[ch2];
-				if (d0.Count != d1.Count && d0.Count != ld2.Count) 
+				if (d0.No != d1.No && d0.No != ld2.No) 
 				{
 					// d1と繋がる部分が有れば・・・
 					flag = false;
@@ -2570,8 +2556,8 @@ namespace LaserDraw
 					if (flag) return ch2;
 					else return lNo;
 				}
-				//--d0.Countとd1.Countの数が同じで代替ルートの場合--
-				else if (d0.Count == d1.Count && d0.Count != ld2.Count) return ch2;
+				//--d0.Noとd1.Noの数が同じで代替ルートの場合--
+				else if (d0.No == d1.No && d0.No != ld2.No) return ch2;
 				else return lNo;
 			}
 			//--再検索--
@@ -2586,16 +2572,16 @@ namespace LaserDraw
 				{
 					if (i3==ch2 || i3==ch3) continue;
 					ld4 = (ListData) listDat2[i3];
-					if (d0.Count != d1.Count && chkNextLoop(d1, ld4)) 
+					if (d0.No != d1.No && chkNextLoop(d1, ld4)) 
 					{
 						break;
 					}
-					else if (d0.Count != ld2.Count && chkNextLoop(ld2, ld4)) 
+					else if (d0.No != ld2.No && chkNextLoop(ld2, ld4)) 
 					{
 						flag2 = true;
 						break;
 					} 
-					else if (d0.Count != ld3.Count && chkNextLoop(ld3, ld4)) 
+					else if (d0.No != ld3.No && chkNextLoop(ld3, ld4)) 
 					{
 						flag3 = true;
 						break;
@@ -2612,14 +2598,14 @@ namespace LaserDraw
 		{
 			// Drops pieces with any endpoint outside the work area, which is centred on the origin
 			// with a half size of outSizeX/2 by outSizeY/2.
-			ListData l2;
+			ListData ld;
 			double xSi = Form1.outSizeX/2.0F;
 			double ySi = Form1.outSizeY/2.0F;
 			for (int i=0; i<line.Count; i++) 
 			{
-				l2 = (ListData) line[i];
-				if (l2.Xs < -xSi || l2.Xs > xSi || l2.Xe < -xSi || l2.Xe > xSi ||
-					l2.Ys < -ySi || l2.Ys > ySi || l2.Ye < -ySi || l2.Ye > ySi) 
+				ld = (ListData) line[i];
+				if (ld.Xs < -xSi || ld.Xs > xSi || ld.Xe < -xSi || ld.Xe > xSi ||
+					ld.Ys < -ySi || ld.Ys > ySi || ld.Ye < -ySi || ld.Ye > ySi) 
 				{
 					line.RemoveAt(i);
 					i--;
@@ -2898,7 +2884,7 @@ namespace LaserDraw
 		{
 			// Adds a G03 arc from start to end around (cx,cy), or the G02 mirror for the other
 			// side. Sweeps of 1.8*PI or more are dropped, as near-full circles usually mean a
-			// wrong direction. Count -1 marks inserted arcs.
+			// wrong direction. No -1 marks inserted arcs.
 			double dd;
 			if (rl) 
 			{
@@ -3466,19 +3452,19 @@ namespace LaserDraw
 		{
 			// Applies each G word read on the line. G00-G03 change the motion mode, G90/G91 change
 			// absolute/incremental mode, and G18/G19 are rejected. Other codes are ignored.
-			ushort u1;
+			ushort gNo;
 			for (int i=0; i<GCount; i++) 
 			{
 				try 
 				{
 					// The cast truncates the float, so a code such as G1.5 is taken as G1.
-					u1 = (ushort)AdressF[i+10];		// 変換GCodeはF[10]以降
+					gNo = (ushort)AdressF[i+10];		// 変換GCodeはF[10]以降
 					// 移動系G00,G01,G02, G03, 原点まで
-					if (u1 <= 3) G01 = (byte)u1;
+					if (gNo <= 3) G01 = (byte)gNo;
 					// G90, G91
-					else if (u1 == 90 || u1 == 91) G90 = System.Convert.ToByte(u1);
+					else if (gNo == 90 || gNo == 91) G90 = System.Convert.ToByte(gNo);
 					// G17,G18,G19 2次元では１以外は指定できない
-					else if (u1 == 18 || u1 == 19) 
+					else if (gNo == 18 || gNo == 19) 
 					{
 						MyError = "レーザーモードではG18,G19平面は指令できません";
 						return false;
@@ -3578,8 +3564,7 @@ namespace LaserDraw
 			// G指令処理
 			if (!setGCord(GCount, str)) return false;
 			// 各データからNcData計算
-			bool val = setXYZIJKR(str);
-			return val;
+			return setXYZIJKR(str);
 		}
 		// データオブジェクトからＸリストにぶち込む
 		public ushort setNcDataList(System.Collections.Specialized.StringCollection sList) 
@@ -3595,9 +3580,9 @@ namespace LaserDraw
 			{
 				NcRecord nR = new NcRecord();                // nextリスト
 				string str = sList[i];
-				int X2 = str.IndexOf("(");
+				int commentPos = str.IndexOf("(");
 				// Cuts off the text from '(' onward as a comment, also when the line starts with it.
-				if (X2 >= 0) str = str.Substring(0,X2);
+				if (commentPos >= 0) str = str.Substring(0,commentPos);
 				if (kaiseki(str)) 
 				{					// 数値有りのコード
 					// An arc whose end equals its start becomes G=4, which keeps a full circle

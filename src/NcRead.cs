@@ -297,7 +297,7 @@ namespace LaserDraw
 	//----------------------------------------
 
 	public struct ListData{
-		public int Count;
+		public int No;
 		public int Grp;
 		public byte Patern;
 		public double Xs;
@@ -310,8 +310,8 @@ namespace LaserDraw
 		public int Id;
 		public int Koutei;
 
-		public ListData(int count, byte p, double xs, double ys, double xe, double ye, double cx, double cy, double r){
-			Count = count;
+		public ListData(int no, byte p, double xs, double ys, double xe, double ye, double cx, double cy, double r){
+			No = no;
 			// Id, Koutei and Grp always start at 0.
 			Id = 0;
 			Koutei = 0;
