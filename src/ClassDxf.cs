@@ -95,7 +95,7 @@ namespace LaserDraw
                 int n;
                 DxfDataRecord dxf;
                 Boolean flag;
-                ArrayList hoge;
+                ArrayList grpList;
                 uint uu;
 
                 // The file is read as code/value line pairs. The first line of each pair is the
@@ -179,13 +179,12 @@ namespace LaserDraw
 
                 sr.Close();
 
-                dxf = new DxfDataRecord();
                 // Renumbers polyline and insert groups into a dense range starting at 1, in the
                 // order they first appear in DxfDat. Example: groups 5, 2, 5, 9 become 1, 2, 1, 3.
                 // Group 0 means ungrouped and is never changed.
                 if (fgrpMax != 0)
                 {								// フィル情報変更
-                    hoge = new ArrayList();
+                    grpList = new ArrayList();
                     // First pass: collect the distinct non-zero group numbers in first-seen order.
                     // This is a linear search, so it is quadratic in the number of groups.
                     foreach (DxfDataRecord dd in DxfDat)
@@ -193,16 +192,16 @@ namespace LaserDraw
                         if (dd.Grp != 0)
                         {
                             flag = false;
-                            for (int i = 0; i < hoge.Count; i++)
+                            for (int i = 0; i < grpList.Count; i++)
                             {
-                                uu = (uint)hoge[i];
+                                uu = (uint)grpList[i];
                                 if (dd.Grp == uu)
                                 {
                                     flag = true;
                                     break;
                                 }
                             }
-                            if (flag == false) hoge.Add(dd.Grp);
+                            if (flag == false) grpList.Add(dd.Grp);
                         }
                     }
 
@@ -211,9 +210,9 @@ namespace LaserDraw
                         dxf = (DxfDataRecord)DxfDat[i];
                         if (dxf.Grp != 0)
                         {
-                            for (int i2 = 0; i2 < hoge.Count; i2++)
+                            for (int i2 = 0; i2 < grpList.Count; i2++)
                             {
-                                if (dxf.Grp == (uint)hoge[i2])
+                                if (dxf.Grp == (uint)grpList[i2])
                                 {
                                     dxf.Grp = (uint)(i2 + 1);
                                     // The changed record is stored back into the list so that the
@@ -274,7 +273,7 @@ namespace LaserDraw
                 {
                     try
                     {
-                        ushort aaa = System.Convert.ToUInt16(dxfs2.Substring(2, dxfs2.Length - 2));
+                        System.Convert.ToUInt16(dxfs2.Substring(2, dxfs2.Length - 2));
                         fgVer = false;
                     }
                     catch
@@ -288,7 +287,7 @@ namespace LaserDraw
 // DXFファイルの Layer情報
         void layerSet(StreamReader sr)
         {
-            byte aaa = 0;
+            byte layerNo = 0;
             Color cs = System.Drawing.Color.Black;
             byte ls = 0;
             string sName = "";
@@ -312,9 +311,9 @@ namespace LaserDraw
                             if (Convert.ToInt32(dxfs1) == 6) { ls = lineSet(dxfs2); cnt++; }
                             if (Convert.ToInt32(dxfs1) == 2) { sName = dxfs2; cnt++; }
                         }
-                        dxflayer.Add(new DxfLayerRecord(aaa, sName, ls, cs));	// レイヤーコントロールに追加
+                        dxflayer.Add(new DxfLayerRecord(layerNo, sName, ls, cs));	// レイヤーコントロールに追加
                         // Layer numbers run 0 to 255. Layers after the 256th are not read.
-                        if (aaa < 255) aaa = (byte)(aaa + 1);
+                        if (layerNo < 255) layerNo = (byte)(layerNo + 1);
                         else break;
                     }
                     dxfs1 = sr.ReadLine();
@@ -329,7 +328,7 @@ namespace LaserDraw
 // DXFファイルの LINE取得
         void subLine(StreamReader sr)
         {
-            DxfDataRecord d = new DxfDataRecord("", (byte)1);
+            DxfDataRecord d = new DxfDataRecord("", 1);
             DxfLayerRecord layer;
             int no = 0;
             try
@@ -346,7 +345,7 @@ namespace LaserDraw
                     if (no == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         // Blue serves as the "not yet set" colour. Because of that, a colour 5
                         // read before code 8 is replaced by the layer colour.
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
@@ -385,7 +384,7 @@ namespace LaserDraw
 // BLOCKデータ内の LINEデータ
         void subLine_B(int n)
         {
-            DxfDataRecord d = new DxfDataRecord("",(byte)1);
+            DxfDataRecord d = new DxfDataRecord("",1);
             DxfLayerRecord layer;
             int no=0;
             try
@@ -401,7 +400,7 @@ namespace LaserDraw
                     else if (no == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         if (d.Line == 0) d.Line = layer.Line;
@@ -433,7 +432,7 @@ namespace LaserDraw
 // DXFファイルの ELLIPSE取得
         void subEllipse(StreamReader sr)
         {
-            DxfDataRecord d = new DxfDataRecord("",(byte)2);
+            DxfDataRecord d = new DxfDataRecord("",2);
             DxfLayerRecord layer;
             int no=0;
             double xa = 0,xb = 0,ya = 0,yb = 0;
@@ -448,7 +447,7 @@ namespace LaserDraw
                     if (no == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         if (d.Line == 0) d.Line = layer.Line;
@@ -484,29 +483,29 @@ namespace LaserDraw
                 else if (xb < Math.PI / 2)
                     d.Xs = d.R * Math.Cos(xb);
                 else
-                    d.Xs = d.R * Math.Cos(3.141592653589793 - xb) * (-1);
+                    d.Xs = d.R * Math.Cos(Math.PI - xb) * (-1);
 
                 if (ClassCall.chkEps(yb, Math.PI))
                     d.Xe = - d.R;
-                else if (yb < 1.5707963267948966)
+                else if (yb < Math.PI / 2)
                     d.Xe = d.R * Math.Cos(yb);
-                else if (yb < 3.141592653589793)
-                    d.Xe = d.R * Math.Cos(3.141592653589793 - yb) * (-1);
+                else if (yb < Math.PI)
+                    d.Xe = d.R * Math.Cos(Math.PI - yb) * (-1);
                 else
                     d.Xe = -d.R;
 
                 DxfDat.Add(d);
                 // An end parameter past pi cannot be expressed as a single half, so a second
                 // record is added that is rotated by pi and covers the remaining span.
-                if (yb > 3.141592653589793)
+                if (yb > Math.PI)
                 {
-                    d.Qp = d.Qp + 3.141592653589793;
+                    d.Qp = d.Qp + Math.PI;
                     d.Xs = d.R;
-                    yb = yb - 3.141592653589793;
-                    if (yb < 1.5707963267948966)
+                    yb = yb - Math.PI;
+                    if (yb < Math.PI / 2)
                         d.Xe = d.R * Math.Cos(yb);
                     else
-                        d.Xe = d.R * Math.Cos(3.141592653589793 - yb) * (-1);
+                        d.Xe = d.R * Math.Cos(Math.PI - yb) * (-1);
                     DxfDat.Add(d);
                 }
             }
@@ -518,7 +517,7 @@ namespace LaserDraw
 // BLOCKデータ内の ELLIPSEデータ
         void subEllipse_B(int n)
         {
-            DxfDataRecord d = new DxfDataRecord("",(byte)2);
+            DxfDataRecord d = new DxfDataRecord("",2);
             DxfLayerRecord layer;
             int no=0;
             string s1;
@@ -533,7 +532,7 @@ namespace LaserDraw
                     else if (no == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
                         if (d.Line == 0) d.Line = layer.Line;
@@ -574,7 +573,7 @@ namespace LaserDraw
 // DXFファイルの ARC取得
         void subArc(StreamReader sr)
         {
-            DxfDataRecord d = new DxfDataRecord("", (byte)3);
+            DxfDataRecord d = new DxfDataRecord("", 3);
             DxfLayerRecord layer;
             int no = 0;
             try
@@ -588,7 +587,7 @@ namespace LaserDraw
                     if (no == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -635,7 +634,7 @@ namespace LaserDraw
 // BLOCKデータ内の ARCデータ
         void subArc_B(int n)
         {
-            DxfDataRecord d = new DxfDataRecord("",(byte)3);
+            DxfDataRecord d = new DxfDataRecord("",3);
             DxfLayerRecord layer;
             int no=0;
             try
@@ -649,7 +648,7 @@ namespace LaserDraw
                     else if (no == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -731,9 +730,9 @@ namespace LaserDraw
                 return;
             }
             if (bulge < 0) { T2Ddata t = e; e = s; s = t; }
-            double bbb = 4.0 * Math.Atan(Math.Abs(bulge));
-            double q = ClassCall.angleCall_R(s.x, s.y, e.x, e.y) + (Math.PI / 2 - bbb / 2.0);
-            d.R = ClassCall.lCall(e.x, e.y, s.x, s.y) / 2.0 / Math.Sin(bbb / 2.0);
+            double arcAngle = 4.0 * Math.Atan(Math.Abs(bulge));
+            double q = ClassCall.angleCall_R(s.x, s.y, e.x, e.y) + (Math.PI / 2 - arcAngle / 2.0);
+            d.R = ClassCall.lCall(e.x, e.y, s.x, s.y) / 2.0 / Math.Sin(arcAngle / 2.0);
             if (block) setPolyLineToArc_B(ref d, e.x, e.y, s.x, s.y, q); else setPolyLineToArc(ref d, e.x, e.y, s.x, s.y, q);
         }
 
@@ -764,7 +763,7 @@ namespace LaserDraw
                     if (n == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -802,17 +801,17 @@ namespace LaserDraw
                                     // Bulge is tan(theta/4), so 4*atan(bulge) recovers the
                                     // included angle theta, with the sign giving the direction.
                                     // Example: bulge 1 gives theta = pi, a half circle.
-                                    double bbb = (4.0 * Math.Atan(bulge));
-                                    if (bbb > 0)
+                                    double arcAngle = (4.0 * Math.Atan(bulge));
+                                    if (arcAngle > 0)
                                     {
                                         // The centre lies at angle q from the arc start, turned
                                         // (pi/2 - theta/2) off the chord direction. For theta = pi
                                         // the offset is 0 and the centre is the chord midpoint.
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         // Radius = (chord/2) / sin(theta/2). Example: chord 10
                                         // with theta = pi gives R = 5.
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                            / 2.0 / (Math.Sin(bbb / 2.0));
+                                            / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[0].x, xy[0].y, xy[1].x, xy[1].y, q);
                                     }
                                     else
@@ -820,10 +819,10 @@ namespace LaserDraw
                                         // For a negative bulge the magnitude is used and the
                                         // endpoints are swapped, so the arc is always built in one
                                         // rotational direction.
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                            / 2.0 / (Math.Sin(bbb / 2.0));
+                                            / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                     if (d.R < ClassCall.eps) continue;
@@ -847,20 +846,20 @@ namespace LaserDraw
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = (4.0 * Math.Atan(bulge));
-                                    if (bbb > 0)
+                                    double arcAngle = (4.0 * Math.Atan(bulge));
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[2].x, xy[2].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[2].x, xy[2].y, xy[1].x, xy[1].y, q);
                                     }
                                     if (d.R < ClassCall.eps)
@@ -905,7 +904,7 @@ namespace LaserDraw
         }
 
 // BLOCKデータ内の POLYLINEデータ
-        void subPolyLine(int n)
+        void subPolyLine_B(int n)
         {
             DxfDataRecord d = new DxfDataRecord("");
             int num = 0;
@@ -928,7 +927,7 @@ namespace LaserDraw
                     if (num == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -957,20 +956,20 @@ namespace LaserDraw
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = 4 * Math.Atan(bulge);
-                                    if (bbb > 0)
+                                    double arcAngle = 4 * Math.Atan(bulge);
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[0].x, xy[0].y, xy[1].x, xy[1].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                     if (d.R < ClassCall.eps) continue;
@@ -991,20 +990,20 @@ namespace LaserDraw
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = 4 * Math.Atan(bulge);
-                                    if (bbb > 0)
+                                    double arcAngle = 4 * Math.Atan(bulge);
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[2].x, xy[2].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[2].x, xy[2].y, xy[1].x, xy[1].y, q);
                                     }
                                     if (d.R < ClassCall.eps)
@@ -1066,7 +1065,7 @@ namespace LaserDraw
                     if (n == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1076,11 +1075,11 @@ namespace LaserDraw
                         if ((ClassCall.strToIntDef(dxfs2, 0) & 1) == 1) fgClosed = true; else fgClosed = false;
                     }
                 }
-                // num counts down once per vertex (per code 20). After the declared number of
+                // count counts down once per vertex (per code 20). After the declared number of
                 // vertices reading goes on to the next code 0, so the last vertex's bulge (the
                 // closing segment's) is read too. A count of 0 or less produces no segments.
-                int num = ClassCall.strToIntDef(dxfs2, 0);
-                while (num > 0 || n != 0)
+                int count = ClassCall.strToIntDef(dxfs2, 0);
+                while (count > 0 || n != 0)
                 {
                     dxfs1 = sr.ReadLine();
                     dxfs2 = sr.ReadLine();
@@ -1089,7 +1088,7 @@ namespace LaserDraw
                     if (n == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1113,27 +1112,27 @@ namespace LaserDraw
                     if (n == 20)
                     {
                         xy[vCount++].y = Convert.ToDouble(dxfs2, CultureInfo.InvariantCulture);
-                        num--;
+                        count--;
                         if (vCount > 1)
                         {
                             if (vCount == 2)
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = (4.0 * Math.Atan(bulge));
-                                    if (bbb > 0)
+                                    double arcAngle = (4.0 * Math.Atan(bulge));
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                            / 2.0 / (Math.Sin(bbb / 2.0));
+                                            / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[0].x, xy[0].y, xy[1].x, xy[1].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                            / 2.0 / (Math.Sin(bbb / 2.0));
+                                            / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                 }
@@ -1155,20 +1154,20 @@ namespace LaserDraw
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = (4.0 * Math.Atan(bulge));
-                                    if (bbb > 0)
+                                    double arcAngle = (4.0 * Math.Atan(bulge));
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[1].x, xy[1].y, xy[2].x, xy[2].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc(ref d, xy[2].x, xy[2].y, xy[1].x, xy[1].y, q);
                                     }
                                     bulge = 0;
@@ -1231,7 +1230,7 @@ namespace LaserDraw
                     else if (num == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1254,7 +1253,7 @@ namespace LaserDraw
                     if (num == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1285,20 +1284,20 @@ namespace LaserDraw
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = (4.0 * Math.Atan(bulge));
-                                    if (bbb > 0)
+                                    double arcAngle = (4.0 * Math.Atan(bulge));
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[0].x, xy[0].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                            / 2.0 / (Math.Sin(bbb / 2.0));
+                                            / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[0].x, xy[0].y, xy[1].x, xy[1].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[0].x, xy[0].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[0].x, xy[0].y, xy[1].x, xy[1].y)
-                                            / 2.0 / (Math.Sin(bbb / 2.0));
+                                            / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[0].x, xy[0].y, q);
                                     }
                                 }
@@ -1320,20 +1319,20 @@ namespace LaserDraw
                             {
                                 if (bulge != 0)
                                 {
-                                    double bbb = (4.0 * Math.Atan(bulge));
-                                    if (bbb > 0)
+                                    double arcAngle = (4.0 * Math.Atan(bulge));
+                                    if (arcAngle > 0)
                                     {
-                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - bbb / 2.0);
+                                        double q = ClassCall.angleCall_R(xy[2].x, xy[2].y, xy[1].x, xy[1].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[1].x, xy[1].y, xy[2].x, xy[2].y, q);
                                     }
                                     else
                                     {
-                                        bbb = Math.Abs(bbb);
-                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - bbb / 2.0);
+                                        arcAngle = Math.Abs(arcAngle);
+                                        double q = ClassCall.angleCall_R(xy[1].x, xy[1].y, xy[2].x, xy[2].y) + (Math.PI / 2 - arcAngle / 2.0);
                                         d.R = ClassCall.lCall(xy[1].x, xy[1].y, xy[2].x, xy[2].y)
-                                        / 2.0 / (Math.Sin(bbb / 2.0));
+                                        / 2.0 / (Math.Sin(arcAngle / 2.0));
                                         setPolyLineToArc_B(ref d, xy[2].x, xy[2].y, xy[1].x, xy[1].y, q);
                                     }
                                     bulge = 0;
@@ -1372,7 +1371,7 @@ namespace LaserDraw
 // DXFファイルの POINT取得
         void subPoint(StreamReader sr)
         {
-            DxfDataRecord d = new DxfDataRecord("", (byte)5);
+            DxfDataRecord d = new DxfDataRecord("", 5);
             DxfLayerRecord layer;
             int no=0;
             try
@@ -1386,7 +1385,7 @@ namespace LaserDraw
                     if (no == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1415,7 +1414,7 @@ namespace LaserDraw
 // BLOCKデータ内の POINTデータ
         void subPoint_B(int n)
         {
-            DxfDataRecord d = new DxfDataRecord("", (byte)5);
+            DxfDataRecord d = new DxfDataRecord("", 5);
             DxfLayerRecord layer;
             int no=0;
             try
@@ -1429,7 +1428,7 @@ namespace LaserDraw
                     else if (no == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1458,7 +1457,7 @@ namespace LaserDraw
 // DXFファイルの CIRCLE取得
         void subCircle(StreamReader sr)
         {
-            DxfDataRecord d = new DxfDataRecord("", (byte)4);
+            DxfDataRecord d = new DxfDataRecord("", 4);
             DxfLayerRecord layer;
             int no=0;
             try
@@ -1472,7 +1471,7 @@ namespace LaserDraw
                     if (no == 8)
                     {
                         layer = getLayer(dxfs2);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1506,7 +1505,7 @@ namespace LaserDraw
 // BLOCKデータ内の CIRCLEデータ
         void subCircle_B(int n)
         {
-            DxfDataRecord d = new DxfDataRecord("", (byte)4);
+            DxfDataRecord d = new DxfDataRecord("", 4);
             DxfLayerRecord layer;
             int no=0;
             try
@@ -1520,7 +1519,7 @@ namespace LaserDraw
                     else if (no == 8)
                     {
                         layer = getLayer(s1);
-                        d.Layer = layer.Count;
+                        d.Layer = layer.No;
                         if (d.Color == System.Drawing.Color.Blue) d.Color = layer.Color;
                         if (d.Line == 0) d.Line = layer.Line;
                         d.ColorNo = ClassCad.getColorNo(d.Color);
@@ -1600,7 +1599,6 @@ namespace LaserDraw
 // DXFファイルの BLOCKの挿入
         void subInsert(StreamReader sr)
         {
-            DxfDataRecord d = new DxfDataRecord("");
             string blockName = "";
             int n = 0;
             string str = "-1";
@@ -1636,7 +1634,6 @@ namespace LaserDraw
 // BLOCKデータ内の BLOCKを挿入
         void subInsert_B(int n)
         {
-            DxfDataRecord d = new DxfDataRecord("");
             string blockName = "";
             int num = 0;
             string str;
@@ -1730,7 +1727,7 @@ namespace LaserDraw
                     else if (no == 0 && str == "ARC")
                         subArc_B(i + 2);
                     else if (no == 0 && str == "POLYLINE")
-                        subPolyLine(i + 2);
+                        subPolyLine_B(i + 2);
                     else if (no == 0 && str == "LWPOLYLINE")
                         subLwpolyline_B(i + 2);
                     else if (no == 0 && str == "POINT" && dimensionMode == false) 

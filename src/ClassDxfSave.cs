@@ -345,7 +345,7 @@ namespace LaserDraw {
         /// Shapes with a Patern other than 1, 2 or 3 are skipped without output. The file always
         /// ends with ENDSEC and then EOF.
         /// </summary>
-        void entities(StreamWriter tFile, bool partFlag, int SaveMax) { //ENTITIESファイルを出力
+        void entities(StreamWriter tFile, bool patFlag, int SaveMax) { //ENTITIESファイルを出力
             tFile.WriteLine("  0");
             tFile.WriteLine("SECTION");
             tFile.WriteLine("  2");

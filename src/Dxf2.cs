@@ -90,16 +90,16 @@ namespace LaserDraw
     public struct DxfLayerRecord
     {
         /// <summary>
-        /// Byte range, so at most 256 distinct layer counts fit before wrapping.
+        /// Byte range, so at most 256 distinct layer numbers fit before wrapping.
         /// </summary>
-        public byte Count;
+        public byte No;
         public string Name;
         public byte Line;
         public Color Color;
 
-        public DxfLayerRecord(byte count, string n, byte l, Color c)
+        public DxfLayerRecord(byte no, string n, byte l, Color c)
         {
-            Count = count;
+            No = no;
             Name = n;
             Line = l;
             Color = c;
