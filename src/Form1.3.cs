@@ -800,20 +800,20 @@ namespace LaserDraw
 			MojiCadRecord rs = (MojiCadRecord)CadData[no];
 
 			getGrpNo = rs.Grp;
-			int minNo = 0;
+			int nowNo = 0;
 			GrpCount++;
 			int maxNo = 0;
 
 			for (int i = 0; i < CadData.Count; i++)
 			{
 				rs = (MojiCadRecord)CadData[i];
-				if (rs.Chk && rs.No != minNo)
+				if (rs.Chk && rs.No != nowNo)
 				{
 					GrpCount++;
-					minNo = rs.No;
-					if (minNo > maxNo) maxNo = minNo;
+					nowNo = rs.No;
+					if (nowNo > maxNo) maxNo = nowNo;
 				}
-				if (rs.Chk && rs.No == minNo)
+				if (rs.Chk && rs.No == nowNo)
 				{
 					rs.Grp = GrpCount;
 					rs.No = 0;
@@ -834,19 +834,19 @@ namespace LaserDraw
 		}
 
 		/// <summary>
-		/// minNo ends one past the highest No in the target group, or 1 if that group is empty.
+		/// addNo ends one past the highest No in the target group, or 1 if that group is empty.
 		/// Adding it to the joined shapes' No keeps their numbers apart from the group's own.
 		/// </summary>
 		void cadKetugouSub(int no)
 		{
 			MojiCadRecord rs;
-			int minNo = 1;
+			int addNo = 1;
 			for (int i = 0; i < CadData.Count; i++)
 			{
 				rs = (MojiCadRecord)CadData[i];
 				if (rs.Grp == getGrpNo)
 				{
-					if (rs.No >= minNo) minNo = rs.No + 1;
+					if (rs.No >= addNo) addNo = rs.No + 1;
 				}
 			}
 
@@ -856,7 +856,7 @@ namespace LaserDraw
 				if (rs.Chk && rs.Grp != getGrpNo)
 				{
 					rs.Grp = getGrpNo;
-					rs.No = rs.No + minNo;
+					rs.No = rs.No + addNo;
 					CadData[i] = rs;
 				}
 			}

@@ -17,11 +17,11 @@ namespace LaserDraw
         /// </summary>
         private void cadMarkSub(int no)
         {
-            ArrayList arrayList = new ArrayList();
+            ArrayList chain = new ArrayList();
             MojiCadRecord cadData = (MojiCadRecord)Form1.CadData[no];
             // A shape that already has both a group and a role is left alone, so marking it again
             // never splits or duplicates its chain.
-            if (cadData.Grp > 0U && cadData.RL > (short)0)
+            if (cadData.Grp > 0U && cadData.RL > 0)
                 return;
             // The Ctrl state is read here and passed on. cadLoopChkAdd also reads the modifier
             // keys itself, so both readings should reflect the same key press.
@@ -31,100 +31,100 @@ namespace LaserDraw
             // The start shape is removed before the search, so the loop below can never match it
             // against itself.
             Form1.CadData.RemoveAt(no);
-            arrayList.Add((object)cadData);
+            chain.Add(cadData);
             // Patern 4 is a full circle. It has no free ends, so it forms a chain of one and the
             // endpoint search is skipped.
-            if (cadData.Patern == (short)4)
+            if (cadData.Patern == 4)
             {
-                this.cadLoopChkAdd(arrayList, keysControl);
+                this.cadLoopChkAdd(chain, keysControl);
                 this.cadView();
             }
             else
             {
-                // (num1, num2) is the open end of the chain so far. Patern 2 is an arc stored with
+                // (sx, sy) is the open end of the chain so far. Patern 2 is an arc stored with
                 // its ends in the opposite order (every paint call passes Xe,Ye first for it), so
                 // its open end is Xs,Ys.
-                double num1 = cadData.Xe;
-                double num2 = cadData.Ye;
-                if (cadData.Patern == (short)2)
+                double sx = cadData.Xe;
+                double sy = cadData.Ye;
+                if (cadData.Patern == 2)
                 {
-                    num1 = cadData.Xs;
-                    num2 = cadData.Ys;
+                    sx = cadData.Xs;
+                    sy = cadData.Ys;
                 }
-                bool flag = true;
+                bool linkF = true;
                 // Each match removes an item from CadData, which shifts the indices. The scan
                 // therefore breaks and starts again from index 0 after every match, and it stops
                 // only after a full pass finds nothing. This costs O(n²) for a chain of n shapes.
-                while (flag)
+                while (linkF)
                 {
-                    flag = false;
+                    linkF = false;
                     for (int index = 0; index < Form1.CadData.Count; ++index)
                     {
                         cadData = (MojiCadRecord)Form1.CadData[index];
                         // Only lines (1) and arcs (2, 3) can link. Circles, any other Patern
                         // values and shapes already in a group with a role are skipped.
-                        if (cadData.Patern >= (short)1 && (int)cadData.Patern <= 3 && !(cadData.Grp > 0U && cadData.RL > (short)0))
+                        if (cadData.Patern >= 1 && cadData.Patern <= 3 && !(cadData.Grp > 0U && cadData.RL > 0))
                         {
-                            if ((int)cadData.Patern == 1)
+                            if (cadData.Patern == 1)
                             {
                                 // A line that touches at its start is copied unchanged, and the
                                 // walk moves on to its end.
-                                if (ClassCall.chkEps(num1, num2, cadData.Xs, cadData.Ys))
+                                if (ClassCall.chkEps(sx, sy, cadData.Xs, cadData.Ys))
                                 {
                                     Form1.CadData.RemoveAt(index);
                                     // Copies put into the chain have Grp 0, RL 0 and both flags
                                     // cleared. cadLoopChkAdd sets the real group and role later.
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, cadData.Patern, (byte)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
-                                    num1 = cadData.Xe;
-                                    num2 = cadData.Ye;
-                                    flag = true;
+                                    chain.Add(new MojiCadRecord(0U, 0, cadData.Patern, 0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    sx = cadData.Xe;
+                                    sy = cadData.Ye;
+                                    linkF = true;
                                     break;
                                 }
                                 // A line that touches at its end is copied with its start and end
                                 // swapped, so every line in the chain runs in the walking
                                 // direction.
-                                if (ClassCall.chkEps(num1, num2, cadData.Xe, cadData.Ye))
+                                if (ClassCall.chkEps(sx, sy, cadData.Xe, cadData.Ye))
                                 {
                                     Form1.CadData.RemoveAt(index);
                                     // Cx, Cy and R are passed through for lines as well, even
                                     // though lines ignore them.
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, cadData.Patern, (byte)0, cadData.Xe, cadData.Ye, cadData.Xs, cadData.Ys, cadData.Cx, cadData.Cy, cadData.R, false, false));
-                                    num1 = cadData.Xs;
-                                    num2 = cadData.Ys;
-                                    flag = true;
+                                    chain.Add(new MojiCadRecord(0U, 0, cadData.Patern, 0, cadData.Xe, cadData.Ye, cadData.Xs, cadData.Ys, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    sx = cadData.Xs;
+                                    sy = cadData.Ys;
+                                    linkF = true;
                                     break;
                                 }
                             }
-                            else if ((int)cadData.Patern == 2 || (int)cadData.Patern == 3)
+                            else if (cadData.Patern == 2 || cadData.Patern == 3)
                             {
                                 // An arc whose Xe,Ye touches the open end is stored as Patern 2,
                                 // and its Xs,Ys becomes the new open end.
-                                if (ClassCall.chkEps(num1, num2, cadData.Xe, cadData.Ye))
+                                if (ClassCall.chkEps(sx, sy, cadData.Xe, cadData.Ye))
                                 {
                                     Form1.CadData.RemoveAt(index);
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, (byte)2, (byte)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
-                                    num1 = cadData.Xs;
-                                    num2 = cadData.Ys;
-                                    flag = true;
+                                    chain.Add(new MojiCadRecord(0U, 0, 2, 0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    sx = cadData.Xs;
+                                    sy = cadData.Ys;
+                                    linkF = true;
                                     break;
                                 }
                                 // An arc whose Xs,Ys touches is stored as Patern 3 with the same
                                 // coordinates. The Patern value alone records which way the arc is
                                 // walked, so the coordinates never need swapping.
-                                if (ClassCall.chkEps(num1, num2, cadData.Xs, cadData.Ys))
+                                if (ClassCall.chkEps(sx, sy, cadData.Xs, cadData.Ys))
                                 {
                                     Form1.CadData.RemoveAt(index);
-                                    arrayList.Add((object)new MojiCadRecord(0U, (short)0, (byte)3, (byte)0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
-                                    num1 = cadData.Xe;
-                                    num2 = cadData.Ye;
-                                    flag = true;
+                                    chain.Add(new MojiCadRecord(0U, 0, 3, 0, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R, false, false));
+                                    sx = cadData.Xe;
+                                    sy = cadData.Ye;
+                                    linkF = true;
                                     break;
                                 }
                             }
                         }
                     }
                 }
-                this.cadLoopChkAdd(arrayList, keysControl);
+                this.cadLoopChkAdd(chain, keysControl);
                 this.cadView();
             }
         }
@@ -137,88 +137,79 @@ namespace LaserDraw
         {
             if (temp.Count == 0)
                 return;
-            bool flag1 = false;
-            bool flag2 = false;
+            bool wakuFlag = false;
+            bool joinFlag = false;
             // Shift asks for the chain to become the outer frame.
             if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)
-                flag1 = true;
+                wakuFlag = true;
             // With Ctrl held, no new "ID" entry is listed and maxID is not advanced, so the chain
             // takes the current maxID and joins the group created last.
             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
             {
-                flag2 = true;
+                joinFlag = true;
             }
             else
             {
-                ListBox.ObjectCollection items = this.listBox1.Items;
-                uint maxId;
                 // The id is incremented before it is used, so the first group is 1 and Grp 0 can
                 // always mean "not grouped".
-                this.maxID = maxId = this.maxID + 1U;
-                string str = "ID" + Convert.ToUInt32(maxId).ToString();
-                items.Add((object)str);
+                this.maxID++;
+                this.listBox1.Items.Add("ID" + this.maxID.ToString());
             }
-            bool flag3 = false;
-            bool flag4 = false;
+            bool loopFlag = false;
+            bool rlFlag = false;
             // A chain counts as closed only if it has three or more shapes. Two lines with a
             // shared end are never treated as a loop.
             if (temp.Count > 2)
             {
-                MojiCadRecord cadRecord1 = (MojiCadRecord)temp[0];
-                MojiCadRecord cadRecord2 = (MojiCadRecord)temp[temp.Count - 1];
+                MojiCadRecord topRec = (MojiCadRecord)temp[0];
+                MojiCadRecord endRec = (MojiCadRecord)temp[temp.Count - 1];
                 // The start point of the first shape is compared with the end point of the last.
                 // For Patern 2 the stored Xs/Xe are reversed, which is why each of the four
                 // branches picks different fields.
-                if ((cadRecord1.Patern == (short)1 || cadRecord1.Patern == (short)3) && (cadRecord2.Patern == (short)1 || cadRecord2.Patern == (short)3) && ClassCall.chkEps(cadRecord1.Xs, cadRecord1.Ys, cadRecord2.Xe, cadRecord2.Ye))
-                    flag3 = true;
-                else if ((cadRecord1.Patern == (short)1 || cadRecord1.Patern == (short)3) && (int)cadRecord2.Patern == 2 && ClassCall.chkEps(cadRecord1.Xs, cadRecord1.Ys, cadRecord2.Xs, cadRecord2.Ys))
-                    flag3 = true;
-                else if ((int)cadRecord1.Patern == 2 && (cadRecord2.Patern == (short)1 || cadRecord2.Patern == (short)3) && ClassCall.chkEps(cadRecord1.Xe, cadRecord1.Ye, cadRecord2.Xe, cadRecord2.Ye))
-                    flag3 = true;
-                else if ((int)cadRecord1.Patern == 2 && (int)cadRecord2.Patern == 2 && ClassCall.chkEps(cadRecord1.Xe, cadRecord1.Ye, cadRecord2.Xs, cadRecord2.Ys))
-                    flag3 = true;
-                if (flag3)
+                if ((topRec.Patern == 1 || topRec.Patern == 3) && (endRec.Patern == 1 || endRec.Patern == 3) && ClassCall.chkEps(topRec.Xs, topRec.Ys, endRec.Xe, endRec.Ye))
+                    loopFlag = true;
+                else if ((topRec.Patern == 1 || topRec.Patern == 3) && endRec.Patern == 2 && ClassCall.chkEps(topRec.Xs, topRec.Ys, endRec.Xs, endRec.Ys))
+                    loopFlag = true;
+                else if (topRec.Patern == 2 && (endRec.Patern == 1 || endRec.Patern == 3) && ClassCall.chkEps(topRec.Xe, topRec.Ye, endRec.Xe, endRec.Ye))
+                    loopFlag = true;
+                else if (topRec.Patern == 2 && endRec.Patern == 2 && ClassCall.chkEps(topRec.Xe, topRec.Ye, endRec.Xs, endRec.Ys))
+                    loopFlag = true;
+                if (loopFlag)
                 {
                     // getRLchk gives the winding of the closed loop. When it differs from the
                     // winding requested (Ctrl means true), the chain is reversed, so the loop is
                     // stored in the requested direction.
-                    flag4 = ClassCad.getRLchk(temp);
-                    bool flag5 = false;
-                    if (KeysControl)
-                        flag5 = true;
-                    if (flag5 != flag4)
+                    rlFlag = ClassCad.getRLchk(temp);
+                    if (KeysControl != rlFlag)
                     {
                         this.setRootNot(ref temp);
-                        flag4 = flag5;
+                        rlFlag = KeysControl;
                     }
                 }
             }
-            if (flag1)
+            if (wakuFlag)
             {
                 // An open chain cannot be a frame, so it falls back to a normal registration. In
                 // the Ctrl case no id was listed above, so one is listed here instead.
-                if (!flag3)
+                if (!loopFlag)
                 {
-                    int num = (int)MessageBox.Show("指定した図形は閉じていないため外枠に指定できません\r\n通常のライン登録となります。");
-                    if (flag2)
+                    MessageBox.Show("指定した図形は閉じていないため外枠に指定できません\r\n通常のライン登録となります。");
+                    if (joinFlag)
                     {
-                        ListBox.ObjectCollection items = this.listBox1.Items;
-                        uint maxId;
-                        this.maxID = maxId = this.maxID + 1U;
-                        string str = "ID" + Convert.ToUInt32(maxId).ToString();
-                        items.Add((object)str);
+                        this.maxID++;
+                        this.listBox1.Items.Add("ID" + this.maxID.ToString());
                     }
                 }
-                else if (LaserDraw.Form1.WakuDat2.Count > 0)
+                else if (Form1.WakuDat2.Count > 0)
                 {
-                    for (int index = 0; index < LaserDraw.Form1.WakuDat2.Count; ++index)
+                    for (int index = 0; index < Form1.WakuDat2.Count; ++index)
                     {
-                        MojiCadRecord cadRecord = (MojiCadRecord)LaserDraw.Form1.WakuDat2[index];
-                        cadRecord.RL = (byte)0;
+                        MojiCadRecord cadRecord = (MojiCadRecord)Form1.WakuDat2[index];
+                        cadRecord.RL = 0;
                         cadRecord.Grp = 0U;
-                        Form1.CadData.Add((object)cadRecord);
+                        Form1.CadData.Add(cadRecord);
                     }
-                    LaserDraw.Form1.WakuDat2.Clear();
+                    Form1.WakuDat2.Clear();
                 }
             }
             for (int index = 0; index < temp.Count; ++index)
@@ -233,21 +224,21 @@ namespace LaserDraw
                 // RL codes: 2 means frame or closed loop in one winding, 3 means closed loop in
                 // the other winding, 4 means open path, and 0 means unmarked. cadView picks the
                 // pen color from these codes.
-                if (flag1 && flag3)
-                    cadRecord.RL = (byte)2;
-                else if (flag3 && !flag4)
-                    cadRecord.RL = (byte)2;
-                else if (flag3 && flag4)
-                    cadRecord.RL = (byte)3;
+                if (wakuFlag && loopFlag)
+                    cadRecord.RL = 2;
+                else if (loopFlag && !rlFlag)
+                    cadRecord.RL = 2;
+                else if (loopFlag && rlFlag)
+                    cadRecord.RL = 3;
                 else
-                    cadRecord.RL = (byte)4;
+                    cadRecord.RL = 4;
                 cadRecord.Grp = this.maxID;
                 // Only a closed Shift chain goes to WakuDat2. Everything else is added back to
                 // CadData, at its end.
-                if (flag3 && flag1)
-                    LaserDraw.Form1.WakuDat2.Add((object)cadRecord);
+                if (loopFlag && wakuFlag)
+                    Form1.WakuDat2.Add(cadRecord);
                 else
-                    Form1.CadData.Add((object)cadRecord);
+                    Form1.CadData.Add(cadRecord);
             }
         }
 
@@ -259,19 +250,19 @@ namespace LaserDraw
         private void cadMarkNotSub(int no)
         {
             MojiCadRecord cadData = (MojiCadRecord)Form1.CadData[no];
-            if ((int)cadData.Grp == 0 && cadData.RL == (short)0)
+            if ((int)cadData.Grp == 0 && cadData.RL == 0)
                 return;
             uint grp = cadData.Grp;
-            this.listBox1.Items.Remove((object)("ID" + Convert.ToUInt32(grp).ToString()));
+            this.listBox1.Items.Remove("ID" + grp.ToString());
             for (int index = 0; index < Form1.CadData.Count; ++index)
             {
                 cadData = (MojiCadRecord)Form1.CadData[index];
                 if ((int)cadData.Grp == (int)grp)
                 {
                     cadData.Grp = 0U;
-                    cadData.RL = (byte)0;
+                    cadData.RL = 0;
                     cadData.TopFlag = false;
-                    Form1.CadData[index] = (object)cadData;
+                    Form1.CadData[index] = cadData;
                 }
             }
             this.cadView();
@@ -284,67 +275,67 @@ namespace LaserDraw
         /// </summary>
         private void cadRoopNotSub(int no)
         {
-            int num1 = -1;
-            ArrayList arrayList = new ArrayList();
+            int topNo = -1;
+            ArrayList chain = new ArrayList();
             MojiCadRecord cadData;
             if (((MojiCadRecord)Form1.CadData[no]).TopFlag)
             {
-                num1 = no;
+                topNo = no;
             }
             else
             {
-                // The scan goes backward to the nearest TopFlag. If none is found, num1 stays -1
+                // The scan goes backward to the nearest TopFlag. If none is found, topNo stays -1
                 // and only a repaint happens.
                 for (int index = no - 1; index >= 0; --index)
                 {
                     cadData = (MojiCadRecord)Form1.CadData[index];
                     if (cadData.TopFlag)
                     {
-                        num1 = index;
+                        topNo = index;
                         break;
                     }
                 }
             }
-            if (num1 > -1)
+            if (topNo > -1)
             {
-                for (int index = num1; index < Form1.CadData.Count; ++index)
+                for (int index = topNo; index < Form1.CadData.Count; ++index)
                 {
                     cadData = (MojiCadRecord)Form1.CadData[index];
                     // The chain runs up to the next TopFlag or to the end of CadData.
-                    if (index == num1 || !cadData.TopFlag)
-                        arrayList.Add((object)cadData);
+                    if (index == topNo || !cadData.TopFlag)
+                        chain.Add(cadData);
                     else
                         break;
                 }
             }
-            if (arrayList.Count > 0)
+            if (chain.Count > 0)
             {
                 int index1 = 0;
                 // The records are written back in reverse order. The old last record becomes the
                 // new head, and RL 2 and 3 swap because the winding has flipped.
-                for (int index2 = arrayList.Count - 1; index2 >= 0; --index2)
+                for (int index2 = chain.Count - 1; index2 >= 0; --index2)
                 {
-                    MojiCadRecord cadRecord = (MojiCadRecord)arrayList[index2];
-                    if (index2 == arrayList.Count - 1)
+                    MojiCadRecord cadRecord = (MojiCadRecord)chain[index2];
+                    if (index2 == chain.Count - 1)
                         cadRecord.TopFlag = true;
                     else
                         cadRecord.TopFlag = false;
-                    if ((int)cadRecord.RL == 2)
-                        cadRecord.RL = (byte)3;
-                    else if ((int)cadRecord.RL == 3)
-                        cadRecord.RL = (byte)2;
+                    if (cadRecord.RL == 2)
+                        cadRecord.RL = 3;
+                    else if (cadRecord.RL == 3)
+                        cadRecord.RL = 2;
                     // A line is reversed by swapping its ends. An arc is reversed by swapping
                     // Patern 2 and 3, which is the same way setRootNot does it.
-                    if ((int)cadRecord.Patern == 1)
+                    if (cadRecord.Patern == 1)
                     {
                         ClassCall.swapDouble(ref cadRecord.Xs, ref cadRecord.Xe);
                         ClassCall.swapDouble(ref cadRecord.Ys, ref cadRecord.Ye);
                     }
-                    else if ((int)cadRecord.Patern == 2)
-                        cadRecord.Patern = (byte)3;
-                    else if ((int)cadRecord.Patern == 3)
-                        cadRecord.Patern = (byte)2;
-                    Form1.CadData[num1 + index1++] = (object)cadRecord;
+                    else if (cadRecord.Patern == 2)
+                        cadRecord.Patern = 3;
+                    else if (cadRecord.Patern == 3)
+                        cadRecord.Patern = 2;
+                    Form1.CadData[topNo + index1++] = cadRecord;
                 }
             }
             this.cadView();
@@ -356,7 +347,7 @@ namespace LaserDraw
         /// </summary>
         private void douitusakujyo()
         {
-            int num1 = 0;
+            int dupCount = 0;
             for (int index1 = 0; index1 < Form1.CadData.Count; ++index1)
             {
                 MojiCadRecord cadData1 = (MojiCadRecord)Form1.CadData[index1];
@@ -367,33 +358,33 @@ namespace LaserDraw
                         MojiCadRecord cadData2 = (MojiCadRecord)Form1.CadData[index2];
                         if ((int)cadData1.Patern == (int)cadData2.Patern)
                         {
-                            bool flag = false;
-                            if ((int)cadData1.Patern == 1)
+                            bool dupFlag = false;
+                            if (cadData1.Patern == 1)
                             {
                                 // Two lines are duplicates when their ends match in either order,
                                 // so a line and its reverse count as the same line.
                                 if (ClassCall.lCall(cadData1.Xs, cadData1.Ys, cadData2.Xs, cadData2.Ys) < ClassCall.eps && ClassCall.lCall(cadData1.Xe, cadData1.Ye, cadData2.Xe, cadData2.Ye) < ClassCall.eps || ClassCall.lCall(cadData1.Xs, cadData1.Ys, cadData2.Xe, cadData2.Ye) < ClassCall.eps && ClassCall.lCall(cadData1.Xe, cadData1.Ye, cadData2.Xs, cadData2.Ys) < ClassCall.eps)
-                                    flag = true;
+                                    dupFlag = true;
                             }
-                            else if ((int)cadData1.Patern == 2 || (int)cadData1.Patern == 3)
+                            else if (cadData1.Patern == 2 || cadData1.Patern == 3)
                             {
                                 if (Math.Abs(cadData1.Xs - cadData2.Xs) < ClassCall.eps && Math.Abs(cadData1.Xe - cadData2.Xe) < ClassCall.eps && Math.Abs(cadData1.Cx - cadData2.Cx) < ClassCall.eps && Math.Abs(cadData1.Cy - cadData2.Cy) < ClassCall.eps && Math.Abs(cadData1.Ys - cadData2.Ys) < ClassCall.eps && Math.Abs(cadData1.R - cadData2.R) < ClassCall.eps && Math.Abs(cadData1.Ye - cadData2.Ye) < ClassCall.eps)
-                                    flag = true;
+                                    dupFlag = true;
                             }
-                            else if ((int)cadData1.Patern == 4)
+                            else if (cadData1.Patern == 4)
                             {
                                 // Circles are compared only by center and radius.
                                 if (Math.Abs(cadData1.Cx - cadData2.Cx) < ClassCall.eps && Math.Abs(cadData1.Cy - cadData2.Cy) < ClassCall.eps && Math.Abs(cadData1.R - cadData2.R) < ClassCall.eps)
-                                    flag = true;
+                                    dupFlag = true;
                             }
-                            if (flag)
+                            if (dupFlag)
                             {
                                 cadData2.Chk = true;
-                                Form1.CadData[index2] = (object)cadData2;
-                                // num1 counts flagged copies. A shape that matches several earlier
+                                Form1.CadData[index2] = cadData2;
+                                // dupCount counts flagged copies. A shape that matches several earlier
                                 // ones is flagged again each time but may be counted more than
                                 // once.
-                                ++num1;
+                                ++dupCount;
                             }
                         }
                     }
@@ -401,7 +392,7 @@ namespace LaserDraw
             }
             // Nothing is asked when no duplicates are found. On Cancel, the Chk flags stay set, so
             // the shapes remain highlighted.
-            if (num1 <= 0 || MessageBox.Show(Convert.ToString(num1) + "個の重複図形があります。削除しますか？\r\n削除しない場合は出力時に正しく認識できない場合があります。", "重複線削除", MessageBoxButtons.OKCancel) != DialogResult.OK)
+            if (dupCount <= 0 || MessageBox.Show(Convert.ToString(dupCount) + "個の重複図形があります。削除しますか？\r\n削除しない場合は出力時に正しく認識できない場合があります。", "重複線削除", MessageBoxButtons.OKCancel) != DialogResult.OK)
                 return;
             this.cadDelete2();
         }
@@ -423,29 +414,29 @@ namespace LaserDraw
         /// Reverses a chain in place: the order of its records and the direction of each shape. The
         /// snapshot copy is needed because the list is overwritten while it is being read.
         /// </summary>
-        public void setRootNot(ref ArrayList lineData)
+        public void setRootNot(ref ArrayList dat)
         {
-            ArrayList arrayList = new ArrayList();
-            for (int index = 0; index < lineData.Count; ++index)
-                arrayList.Add(lineData[index]);
-            int index1 = arrayList.Count;
-            // index1 counts down from Count, so slot 0 gets the last item. For example, with 3
+            ArrayList workList = new ArrayList();
+            for (int index = 0; index < dat.Count; ++index)
+                workList.Add(dat[index]);
+            int n = workList.Count;
+            // n counts down from Count, so slot 0 gets the last item. For example, with 3
             // items the slots get items 2, 1 and 0.
-            for (int index2 = 0; index2 < arrayList.Count; ++index2)
-                lineData[index2] = (object)arrayList[index1 = index1 - 1];
-            for (int index2 = 0; index2 < lineData.Count; ++index2)
+            for (int index2 = 0; index2 < workList.Count; ++index2)
+                dat[index2] = workList[n = n - 1];
+            for (int index2 = 0; index2 < dat.Count; ++index2)
             {
-                MojiCadRecord cadRecord = (MojiCadRecord)lineData[index2];
-                if ((int)cadRecord.Patern == 1)
+                MojiCadRecord cadRecord = (MojiCadRecord)dat[index2];
+                if (cadRecord.Patern == 1)
                 {
                     ClassCall.swapDouble(ref cadRecord.Xs, ref cadRecord.Xe);
                     ClassCall.swapDouble(ref cadRecord.Ys, ref cadRecord.Ye);
                 }
-                else if ((int)cadRecord.Patern == 2)
-                    cadRecord.Patern = (byte)3;
-                else if ((int)cadRecord.Patern == 3)
-                    cadRecord.Patern = (byte)2;
-                lineData[index2] = (object)cadRecord;
+                else if (cadRecord.Patern == 2)
+                    cadRecord.Patern = 3;
+                else if (cadRecord.Patern == 3)
+                    cadRecord.Patern = 2;
+                dat[index2] = cadRecord;
             }
         }
 
@@ -459,8 +450,8 @@ namespace LaserDraw
             this.panelNcPath.VerticalScroll.Value = 0;
             this.pictureBox1.Top = 0;
             this.pictureBox1.Left = this.panelNcPath.Left;
-            this.pictureBox1.Width = this.panelNcPath.Width * (int)by;
-            this.pictureBox1.Height = this.panelNcPath.Height * (int)by;
+            this.pictureBox1.Width = this.panelNcPath.Width * by;
+            this.pictureBox1.Height = this.panelNcPath.Height * by;
             // A zero size would make the Bitmap constructor throw, for example while the window is
             // minimized.
             if (this.pictureBox1.Width == 0 || this.pictureBox1.Height == 0)
@@ -471,9 +462,9 @@ namespace LaserDraw
             // The tighter axis sets the scale. For example, a 800×600 box with an output size of
             // 200×100 gives 4 and 6; the width is tighter, so bairitu = 800/(200×1.05) ≈ 3.81.
             if ((float)this.pictureBox1.Width / Form1.outSizeX > (float)this.pictureBox1.Height / Form1.outSizeY)
-                ClassCad.bairitu = (float)((double)this.pictureBox1.Height / ((double)Form1.outSizeY * 1.05));
+                ClassCad.bairitu = (float)(this.pictureBox1.Height / (Form1.outSizeY * 1.05));
             else
-                ClassCad.bairitu = (float)((double)this.pictureBox1.Width / ((double)Form1.outSizeX * 1.05));
+                ClassCad.bairitu = (float)(this.pictureBox1.Width / (Form1.outSizeX * 1.05));
             this.cadView();
         }
 
@@ -484,16 +475,16 @@ namespace LaserDraw
         private void wakuLine(Graphics gr)
         {
             ClassCad.myPen.Color = ClassCad.PenColorWaku;
-            if (Form1.selectMode == 'C' && LaserDraw.Form1.WakuDat2.Count > 0)
+            if (Form1.selectMode == 'C' && Form1.WakuDat2.Count > 0)
             {
-                for (int index = 0; index < LaserDraw.Form1.WakuDat2.Count; ++index)
+                for (int index = 0; index < Form1.WakuDat2.Count; ++index)
                 {
-                    MojiCadRecord cadRecord = (MojiCadRecord)LaserDraw.Form1.WakuDat2[index];
-                    if ((int)cadRecord.Patern == 1)
+                    MojiCadRecord cadRecord = (MojiCadRecord)Form1.WakuDat2[index];
+                    if (cadRecord.Patern == 1)
                         ClassCad.subLinePaint(gr, cadRecord.Xs, cadRecord.Ys, cadRecord.Xe, cadRecord.Ye);
-                    else if ((int)cadRecord.Patern == 2)
+                    else if (cadRecord.Patern == 2)
                         ClassCad.subArcPaintG2(gr, cadRecord.Xe, cadRecord.Ye, cadRecord.Xs, cadRecord.Ys, cadRecord.Cx, cadRecord.Cy, cadRecord.R);
-                    else if ((int)cadRecord.Patern == 3)
+                    else if (cadRecord.Patern == 3)
                         ClassCad.subArcPaintG3(gr, cadRecord.Xs, cadRecord.Ys, cadRecord.Xe, cadRecord.Ye, cadRecord.Cx, cadRecord.Cy, cadRecord.R);
                 }
             }
@@ -502,11 +493,11 @@ namespace LaserDraw
                 for (int index = 0; index < ClassCad.WakuDat.Count; ++index)
                 {
                     WakuRecord wakuRecord = (WakuRecord)ClassCad.WakuDat[index];
-                    if ((int)wakuRecord.Patern == 1)
+                    if (wakuRecord.Patern == 1)
                         ClassCad.subLinePaint(gr, wakuRecord.Xs, wakuRecord.Ys, wakuRecord.Xe, wakuRecord.Ye);
-                    else if ((int)wakuRecord.Patern == 2)
+                    else if (wakuRecord.Patern == 2)
                         ClassCad.subArcPaintG2(gr, wakuRecord.Xe, wakuRecord.Ye, wakuRecord.Xs, wakuRecord.Ys, wakuRecord.Cx, wakuRecord.Cy, wakuRecord.R);
-                    else if ((int)wakuRecord.Patern == 3)
+                    else if (wakuRecord.Patern == 3)
                         ClassCad.subArcPaintG3(gr, wakuRecord.Xs, wakuRecord.Ys, wakuRecord.Xe, wakuRecord.Ye, wakuRecord.Cx, wakuRecord.Cy, wakuRecord.R);
                 }
             }
@@ -518,7 +509,7 @@ namespace LaserDraw
         /// </summary>
         private void cadView()
         {
-            Graphics graphics = Graphics.FromImage((Image)this.bmp);
+            Graphics graphics = Graphics.FromImage(this.bmp);
             graphics.Clear(ClassCad.cadBackColor);
             try
             {
@@ -529,23 +520,23 @@ namespace LaserDraw
                         MojiCadRecord cadData = (MojiCadRecord)Form1.CadData[index];
                         if (cadData.Chk)
                             ClassCad.myPen.Color = ClassCad.getLineColor;
-                        else if (cadData.RL == (short)0)
+                        else if (cadData.RL == 0)
                             ClassCad.myPen.Color = ClassCad.PenColor0;
-                        else if (cadData.RL == (short)2)
+                        else if (cadData.RL == 2)
                             ClassCad.myPen.Color = ClassCad.PenColorR;
-                        else if (cadData.RL == (short)3)
+                        else if (cadData.RL == 3)
                             ClassCad.myPen.Color = ClassCad.PenColorL;
-                        else if (cadData.RL == (short)4)
+                        else if (cadData.RL == 4)
                             ClassCad.myPen.Color = ClassCad.PenColorOpen;
                         else
                             ClassCad.myPen.Color = ClassCad.PenColor0;
-                        if ((int)cadData.Patern == 1)
+                        if (cadData.Patern == 1)
                             ClassCad.subLinePaint(graphics, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye);
-                        else if ((int)cadData.Patern == 2)
+                        else if (cadData.Patern == 2)
                             ClassCad.subArcPaintG2(graphics, cadData.Xe, cadData.Ye, cadData.Xs, cadData.Ys, cadData.Cx, cadData.Cy, cadData.R);
-                        else if ((int)cadData.Patern == 3)
+                        else if (cadData.Patern == 3)
                             ClassCad.subArcPaintG3(graphics, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R);
-                        else if ((int)cadData.Patern == 4)
+                        else if (cadData.Patern == 4)
                             ClassCad.subCacle(graphics, cadData.Cx, cadData.Cy, cadData.R);
                     }
                 }
@@ -559,27 +550,27 @@ namespace LaserDraw
                         // to 19, and open paths (RL 4) are never drawn.
                         if (cadData.Chk)
                         {
-                            if ((int)this.toolSubFlag <= 1 || (int)this.toolSubFlag >= 20)
+                            if (this.toolSubFlag <= 1 || this.toolSubFlag >= 20)
                                 ClassCad.myPen.Color = ClassCad.getLineColor;
                             else
                                 continue;
                         }
-                        else if (cadData.RL != (short)4)
+                        else if (cadData.RL != 4)
                         {
-                            if (cadData.RL == (short)2)
+                            if (cadData.RL == 2)
                                 ClassCad.myPen.Color = ClassCad.PenColorR;
-                            else if (cadData.RL == (short)3)
+                            else if (cadData.RL == 3)
                                 ClassCad.myPen.Color = ClassCad.PenColorL;
                             else
                                 ClassCad.myPen.Color = ClassCad.PenColor0;
                         }
                         else
                             continue;
-                        if ((int)cadData.Patern == 1)
+                        if (cadData.Patern == 1)
                             ClassCad.subLinePaint(graphics, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye);
-                        else if ((int)cadData.Patern == 2)
+                        else if (cadData.Patern == 2)
                             ClassCad.subArcPaintG2(graphics, cadData.Xe, cadData.Ye, cadData.Xs, cadData.Ys, cadData.Cx, cadData.Cy, cadData.R);
-                        else if ((int)cadData.Patern == 3)
+                        else if (cadData.Patern == 3)
                             ClassCad.subArcPaintG3(graphics, cadData.Xs, cadData.Ys, cadData.Xe, cadData.Ye, cadData.Cx, cadData.Cy, cadData.R);
                     }
                 }
@@ -590,7 +581,7 @@ namespace LaserDraw
             }
             finally
             {
-                this.pictureBox1.Image = (Image)this.bmp;
+                this.pictureBox1.Image = this.bmp;
                 graphics.Dispose();
             }
         }
@@ -601,10 +592,10 @@ namespace LaserDraw
         /// </summary>
         private void subGridLine(Graphics gr)
         {
-            float num1 = 0f;
+            float gridPit = 0f;
             try
             {
-                num1 = Convert.ToSingle(this.textBoxGridPit.Text);
+                gridPit = Convert.ToSingle(this.textBoxGridPit.Text);
             }
             catch
             {
@@ -614,47 +605,47 @@ namespace LaserDraw
             // myPen is shared, so the dash style is set back to Solid at the end. Other drawing
             // would stay dashed if that reset were skipped.
             ClassCad.myPen.DashStyle = DashStyle.DashDot;
-            // For example, with outSizeY 100 and a pitch of 10, num2 is 5, which gives the center
+            // For example, with outSizeY 100 and a pitch of 10, nY is 5, which gives the center
             // line plus 5 lines above and 5 below. index > 0 keeps the center line from being
             // drawn twice.
-            int num2 = (int)(Form1.outSizeY / 2f / num1);
-            for (int index = 0; index <= num2; ++index)
+            int nY = (int)(Form1.outSizeY / 2f / gridPit);
+            for (int index = 0; index <= nY; ++index)
             {
-                ClassCad.subLinePaint(gr, Form1.outSizeX / 2f, (float)index * num1, -Form1.outSizeX / 2f, (float)index * num1);
+                ClassCad.subLinePaint(gr, Form1.outSizeX / 2f, (float)index * gridPit, -Form1.outSizeX / 2f, (float)index * gridPit);
                 if (index > 0)
-                    ClassCad.subLinePaint(gr, Form1.outSizeX / 2f, (float)index * -num1, -Form1.outSizeX / 2f, (float)index * -num1);
+                    ClassCad.subLinePaint(gr, Form1.outSizeX / 2f, (float)index * -gridPit, -Form1.outSizeX / 2f, (float)index * -gridPit);
             }
-            int num3 = (int)(Form1.outSizeX / 2f / num1);
-            for (int index = 0; index <= num3; ++index)
+            int nX = (int)(Form1.outSizeX / 2f / gridPit);
+            for (int index = 0; index <= nX; ++index)
             {
-                ClassCad.subLinePaint(gr, (float)index * num1, Form1.outSizeY / 2f, (float)index * num1, -Form1.outSizeY / 2f);
+                ClassCad.subLinePaint(gr, (float)index * gridPit, Form1.outSizeY / 2f, (float)index * gridPit, -Form1.outSizeY / 2f);
                 if (index > 0)
-                    ClassCad.subLinePaint(gr, (float)index * -num1, Form1.outSizeY / 2f, (float)index * -num1, -Form1.outSizeY / 2f);
+                    ClassCad.subLinePaint(gr, (float)index * -gridPit, Form1.outSizeY / 2f, (float)index * -gridPit, -Form1.outSizeY / 2f);
             }
             ClassCad.myPen.DashStyle = DashStyle.Solid;
         }
 
         public void onePaint(MojiCadRecord d)
         {
-            using (Graphics graphics = Graphics.FromImage((Image)this.bmp))
+            using (Graphics graphics = Graphics.FromImage(this.bmp))
             {
                 if (d.Chk)
                     ClassCad.myPen.Color = ClassCad.getLineColor;
-                else if (d.RL == (short)2)
+                else if (d.RL == 2)
                     ClassCad.myPen.Color = ClassCad.PenColorR;
-                else if (d.RL == (short)3)
+                else if (d.RL == 3)
                     ClassCad.myPen.Color = ClassCad.PenColorL;
                 else
                     ClassCad.myPen.Color = ClassCad.PenColor0;
-                if ((int)d.Patern == 1)
+                if (d.Patern == 1)
                     ClassCad.subLinePaint(graphics, d.Xs, d.Ys, d.Xe, d.Ye);
-                else if ((int)d.Patern == 2)
+                else if (d.Patern == 2)
                     ClassCad.subArcPaintG2(graphics, d.Xe, d.Ye, d.Xs, d.Ys, d.Cx, d.Cy, d.R);
-                else if ((int)d.Patern == 3)
+                else if (d.Patern == 3)
                     ClassCad.subArcPaintG3(graphics, d.Xs, d.Ys, d.Xe, d.Ye, d.Cx, d.Cy, d.R);
-                else if ((int)d.Patern == 4)
+                else if (d.Patern == 4)
                     ClassCad.subCacle(graphics, d.Cx, d.Cy, d.R);
-                this.pictureBox1.Image = (Image)this.bmp;
+                this.pictureBox1.Image = this.bmp;
             }
         }
 
@@ -664,19 +655,19 @@ namespace LaserDraw
         /// </summary>
         public void onePaint2(MojiCadRecord d)
         {
-            using (Graphics graphics = Graphics.FromImage((Image)this.bmp))
+            using (Graphics graphics = Graphics.FromImage(this.bmp))
             {
                 ClassCad.myPen.Color = ClassCad.getLineColor;
                 ClassCad.myPen.Width = 3f;
-                if ((int)d.Patern == 1)
+                if (d.Patern == 1)
                     ClassCad.subLinePaint(graphics, d.Xs, d.Ys, d.Xe, d.Ye);
-                else if ((int)d.Patern == 2)
+                else if (d.Patern == 2)
                     ClassCad.subArcPaintG2(graphics, d.Xe, d.Ye, d.Xs, d.Ys, d.Cx, d.Cy, d.R);
-                else if ((int)d.Patern == 3)
+                else if (d.Patern == 3)
                     ClassCad.subArcPaintG3(graphics, d.Xs, d.Ys, d.Xe, d.Ye, d.Cx, d.Cy, d.R);
-                else if ((int)d.Patern == 4)
+                else if (d.Patern == 4)
                     ClassCad.subCacle(graphics, d.Cx, d.Cy, d.R);
-                this.pictureBox1.Image = (Image)this.bmp;
+                this.pictureBox1.Image = this.bmp;
             }
             ClassCad.myPen.Width = 1f;
         }
@@ -690,7 +681,7 @@ namespace LaserDraw
                 if (cadData.Chk)
                 {
                     cadData.Chk = false;
-                    Form1.CadData[index] = (object)cadData;
+                    Form1.CadData[index] = cadData;
                 }
             }
             this.cadView();
@@ -709,14 +700,14 @@ namespace LaserDraw
                 cadData = (MojiCadRecord)Form1.CadData[index];
                 if ((int)cadData.Grp == (int)grp)
                     cadData.Chk = true;
-                Form1.CadData[index] = (object)cadData;
+                Form1.CadData[index] = cadData;
             }
             this.cadView();
         }
 
         private void buttonWakuSet_Click(object sender, EventArgs e)
         {
-            this.setToolButton((byte)0);
+            this.setToolButton(0);
             this.cadChkClear();
             this.wakuLineSet();
         }
@@ -734,47 +725,47 @@ namespace LaserDraw
                 Form1.outSizeY = Convert.ToSingle(this.textBoxMY.Text);
                 // Sizes of 0.1 or less are rejected, so the scale in setCanvas never divides by
                 // zero.
-                if ((double)Form1.outSizeX <= 0.1 || (double)Form1.outSizeY <= 0.1)
+                if (Form1.outSizeX <= 0.1 || Form1.outSizeY <= 0.1)
                 {
-                    int num = (int)MessageBox.Show("幅又は高さが小さすぎます");
+                    MessageBox.Show("幅又は高さが小さすぎます");
                 }
                 else
                 {
-                    double num1 = (double)Form1.outSizeX / 2.0;
-                    double num2 = (double)Form1.outSizeY / 2.0;
+                    double xSi = Form1.outSizeX / 2.0;
+                    double ySi = Form1.outSizeY / 2.0;
                     if (this.comboBoxWaku.SelectedIndex > 1)
                     {
                         if (this.comboBoxWaku.SelectedIndex == 2)
                         {
-                            float num3 = Convert.ToSingle(this.textBoxCR.Text);
+                            float cr = Convert.ToSingle(this.textBoxCR.Text);
                             ClassCad.WakuDat.Clear();
                             // A positive textBoxCR gives arcs (Patern 3) centered inside each
                             // corner, which round the corners. A negative value gives arcs (Patern
                             // 2) centered on the corners themselves, which cut notches of radius
                             // |value|. For example, 100×60 with a value of 10 gives a top edge
                             // from (40,30) to (-40,30).
-                            if ((double)num3 >= 0.0)
+                            if (cr >= 0.0)
                             {
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1 - (double)num3, num2, -num1 + (double)num3, num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, -num1 + (double)num3, num2, -num1, num2 - (double)num3, -num1 + (double)num3, num2 - (double)num3, (double)num3, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2 - (double)num3, -num1, -num2 + (double)num3, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, -num1, -num2 + (double)num3, -num1 + (double)num3, -num2, -num1 + (double)num3, -num2 + (double)num3, (double)num3, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1 + (double)num3, -num2, num1 - (double)num3, -num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, num1 - (double)num3, -num2, num1, -num2 + (double)num3, num1 - (double)num3, -num2 + (double)num3, (double)num3, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2 + (double)num3, num1, num2 - (double)num3, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, num1, num2 - (double)num3, num1 - (double)num3, num2, num1 - (double)num3, num2 - (double)num3, (double)num3, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, xSi - cr, ySi, -xSi + cr, ySi, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(3, -xSi + cr, ySi, -xSi, ySi - cr, -xSi + cr, ySi - cr, (double)cr, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, -xSi, ySi - cr, -xSi, -ySi + cr, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(3, -xSi, -ySi + cr, -xSi + cr, -ySi, -xSi + cr, -ySi + cr, (double)cr, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, -xSi + cr, -ySi, xSi - cr, -ySi, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(3, xSi - cr, -ySi, xSi, -ySi + cr, xSi - cr, -ySi + cr, (double)cr, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, xSi, -ySi + cr, xSi, ySi - cr, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(3, xSi, ySi - cr, xSi - cr, ySi, xSi - cr, ySi - cr, (double)cr, true));
                             }
                             else
                             {
-                                double num4 = (double)-num3;
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1 - num4, num2, -num1 + num4, num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, -num1, num2 - num4, -num1 + num4, num2, -num1, num2, num4, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2 - num4, -num1, -num2 + num4, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, -num1 + num4, -num2, -num1, -num2 + num4, -num1, -num2, num4, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1 + num4, -num2, num1 - num4, -num2, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, num1, -num2 + num4, num1 - num4, -num2, num1, -num2, num4, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2 + num4, num1, num2 - num4, 0.0, 0.0, 0.0, true));
-                                ClassCad.WakuDat.Add((object)new WakuRecord((byte)2, num1 - num4, num2, num1, num2 - num4, num1, num2, num4, true));
+                                double r = (double)-cr;
+                                ClassCad.WakuDat.Add(new WakuRecord(1, xSi - r, ySi, -xSi + r, ySi, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(2, -xSi, ySi - r, -xSi + r, ySi, -xSi, ySi, r, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, -xSi, ySi - r, -xSi, -ySi + r, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(2, -xSi + r, -ySi, -xSi, -ySi + r, -xSi, -ySi, r, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, -xSi + r, -ySi, xSi - r, -ySi, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(2, xSi, -ySi + r, xSi - r, -ySi, xSi, -ySi, r, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(1, xSi, -ySi + r, xSi, ySi - r, 0.0, 0.0, 0.0, true));
+                                ClassCad.WakuDat.Add(new WakuRecord(2, xSi - r, ySi, xSi, ySi - r, xSi, ySi, r, true));
                             }
                         }
                         else if (this.comboBoxWaku.SelectedIndex == 3)
@@ -783,44 +774,44 @@ namespace LaserDraw
                             // four quarter arcs of radius width/2 are built.
                             this.textBoxMY.Text = this.textBoxMX.Text;
                             Form1.outSizeY = Convert.ToSingle(this.textBoxMY.Text);
-                            double num3 = num1;
+                            double r = xSi;
                             ClassCad.WakuDat.Clear();
-                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, 0.0, num3, -num1, 0.0, 0.0, 0.0, num1, true));
-                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, -num1, 0.0, 0.0, -num3, 0.0, 0.0, num1, true));
-                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, 0.0, -num3, num1, 0.0, 0.0, 0.0, num1, true));
-                            ClassCad.WakuDat.Add((object)new WakuRecord((byte)3, num1, 0.0, 0.0, num3, 0.0, 0.0, num1, true));
+                            ClassCad.WakuDat.Add(new WakuRecord(3, 0.0, r, -xSi, 0.0, 0.0, 0.0, xSi, true));
+                            ClassCad.WakuDat.Add(new WakuRecord(3, -xSi, 0.0, 0.0, -r, 0.0, 0.0, xSi, true));
+                            ClassCad.WakuDat.Add(new WakuRecord(3, 0.0, -r, xSi, 0.0, 0.0, 0.0, xSi, true));
+                            ClassCad.WakuDat.Add(new WakuRecord(3, xSi, 0.0, 0.0, r, 0.0, 0.0, xSi, true));
                         }
                         else if (this.comboBoxWaku.SelectedIndex == 4)
                         {
                             float qPit = Convert.ToSingle(this.textBoxCR.Text);
                             // The step angle is limited to between 1 and 30 degrees, which gives
                             // between 360 and 12 segments.
-                            if ((double)qPit < 1.0 || (double)qPit > 30.0)
+                            if (qPit < 1.0 || qPit > 30.0)
                             {
-                                int num3 = (int)MessageBox.Show("分割角度は1度以上30度以下に設定してください");
+                                MessageBox.Show("分割角度は1度以上30度以下に設定してください");
                                 return;
                             }
                             // yl is the height-to-width ratio, so sin·xl·yl in daenSetSub equals
                             // sin·(height/2).
-                            double yl = num2 / num1;
+                            double yl = ySi / xSi;
                             ClassCad.WakuDat.Clear();
-                            this.daenSetSub(num1, yl, qPit);
+                            this.daenSetSub(xSi, yl, qPit);
                         }
                     }
                     else
                     {
                         ClassCad.WakuDat.Clear();
-                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, num2, -num1, num2, 0.0, 0.0, 0.0, true));
-                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2, -num1, -num2, 0.0, 0.0, 0.0, true));
-                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, -num2, num1, -num2, 0.0, 0.0, 0.0, true));
-                        ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2, num1, num2, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add(new WakuRecord(1, xSi, ySi, -xSi, ySi, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add(new WakuRecord(1, -xSi, ySi, -xSi, -ySi, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add(new WakuRecord(1, -xSi, -ySi, xSi, -ySi, 0.0, 0.0, 0.0, true));
+                        ClassCad.WakuDat.Add(new WakuRecord(1, xSi, -ySi, xSi, ySi, 0.0, 0.0, 0.0, true));
                     }
-                    this.setCanvas((byte)1);
+                    this.setCanvas(1);
                 }
             }
             catch
             {
-                int num5 = (int)MessageBox.Show("枠サイズの入力数値が不正です");
+                MessageBox.Show("枠サイズの入力数値が不正です");
             }
         }
 
@@ -830,40 +821,40 @@ namespace LaserDraw
         /// </summary>
         private void cadEriaSet(bool wakuClearFlag)
         {
-            if (wakuClearFlag && LaserDraw.Form1.WakuDat2.Count > 0)
+            if (wakuClearFlag && Form1.WakuDat2.Count > 0)
             {
-                for (int index = 0; index < LaserDraw.Form1.WakuDat2.Count; ++index)
+                for (int index = 0; index < Form1.WakuDat2.Count; ++index)
                 {
-                    MojiCadRecord cadRecord = (MojiCadRecord)LaserDraw.Form1.WakuDat2[index];
-                    cadRecord.RL = (byte)0;
+                    MojiCadRecord cadRecord = (MojiCadRecord)Form1.WakuDat2[index];
+                    cadRecord.RL = 0;
                     cadRecord.Grp = 0U;
-                    Form1.CadData.Add((object)cadRecord);
+                    Form1.CadData.Add(cadRecord);
                 }
-                LaserDraw.Form1.WakuDat2.Clear();
+                Form1.WakuDat2.Clear();
             }
             try
             {
                 Form1.outSizeX = Convert.ToSingle(this.textBoxCX.Text);
                 Form1.outSizeY = Convert.ToSingle(this.textBoxCY.Text);
-                if ((double)Form1.outSizeX <= 0.1 || (double)Form1.outSizeY <= 0.1)
+                if (Form1.outSizeX <= 0.1 || Form1.outSizeY <= 0.1)
                 {
-                    int num = (int)MessageBox.Show("幅又は高さが小さすぎます");
+                    MessageBox.Show("幅又は高さが小さすぎます");
                 }
                 else
                 {
-                    double num1 = (double)Form1.outSizeX / 2.0;
-                    double num2 = (double)Form1.outSizeY / 2.0;
+                    double xSi = Form1.outSizeX / 2.0;
+                    double ySi = Form1.outSizeY / 2.0;
                     ClassCad.WakuDat.Clear();
-                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, num2, -num1, num2, 0.0, 0.0, 0.0, true));
-                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, num2, -num1, -num2, 0.0, 0.0, 0.0, true));
-                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, -num1, -num2, num1, -num2, 0.0, 0.0, 0.0, true));
-                    ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, num1, -num2, num1, num2, 0.0, 0.0, 0.0, true));
-                    this.setCanvas((byte)1);
+                    ClassCad.WakuDat.Add(new WakuRecord(1, xSi, ySi, -xSi, ySi, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add(new WakuRecord(1, -xSi, ySi, -xSi, -ySi, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add(new WakuRecord(1, -xSi, -ySi, xSi, -ySi, 0.0, 0.0, 0.0, true));
+                    ClassCad.WakuDat.Add(new WakuRecord(1, xSi, -ySi, xSi, ySi, 0.0, 0.0, 0.0, true));
+                    this.setCanvas(1);
                 }
             }
             catch
             {
-                int num1 = (int)MessageBox.Show("出力サイズの数値が不正です");
+                MessageBox.Show("出力サイズの数値が不正です");
             }
         }
 
@@ -874,28 +865,28 @@ namespace LaserDraw
         /// </summary>
         private void daenSetSub(double xl, double yl, float qPit)
         {
-            int num = Convert.ToInt32(360f / qPit);
-            double srad = Math.PI * 2.0 / (double)num;
-            for (int index = 0; index < num; ++index)
+            int n = Convert.ToInt32(360f / qPit);
+            double srad = Math.PI * 2.0 / n;
+            for (int index = 0; index < n; ++index)
             {
-                T2Ddata t2Ddata1;
-                t2Ddata1.x = Math.Cos(srad * (double)index) * xl;
-                t2Ddata1.y = Math.Sin(srad * (double)index) * xl * yl;
-                T2Ddata t2Ddata2;
-                t2Ddata2.x = Math.Cos(srad * ((double)index + 1.0)) * xl;
-                t2Ddata2.y = Math.Sin(srad * ((double)index + 1.0)) * xl * yl;
-                T2Ddata t2Ddata3;
-                t2Ddata3.x = Math.Cos(srad * ((double)index + 2.0)) * xl;
-                t2Ddata3.y = Math.Sin(srad * ((double)index + 2.0)) * xl * yl;
-                TFPdata2 tfPdata2 = ClassCall.santen2(t2Ddata1.x, t2Ddata1.y, t2Ddata2.x, t2Ddata2.y, t2Ddata3.x, t2Ddata3.y);
-                ClassCad.WakuDat.Add((object)new WakuRecord((byte)1, t2Ddata1.x, t2Ddata1.y, t2Ddata2.x, t2Ddata2.y, 0.0, 0.0, 0.0, true));
+                T2Ddata p1;
+                p1.x = Math.Cos(srad * index) * xl;
+                p1.y = Math.Sin(srad * index) * xl * yl;
+                T2Ddata p2;
+                p2.x = Math.Cos(srad * (index + 1.0)) * xl;
+                p2.y = Math.Sin(srad * (index + 1.0)) * xl * yl;
+                T2Ddata p3;
+                p3.x = Math.Cos(srad * (index + 2.0)) * xl;
+                p3.y = Math.Sin(srad * (index + 2.0)) * xl * yl;
+                TFPdata2 tfPdata2 = ClassCall.santen2(p1.x, p1.y, p2.x, p2.y, p3.x, p3.y);
+                ClassCad.WakuDat.Add(new WakuRecord(1, p1.x, p1.y, p2.x, p2.y, 0.0, 0.0, 0.0, true));
             }
         }
 
         private void バージョン情報ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             FormVer formVer = new FormVer();
-            int num = (int)formVer.ShowDialog();
+            formVer.ShowDialog();
             formVer.Dispose();
         }
 
@@ -917,7 +908,7 @@ namespace LaserDraw
 
         private void 開くToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool openFlag = true;
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "イメージ用ファイル|*.limc|文字用ファイル|*.lmjc|Cad用ファイル|*.lcac";
             if (openFileDialog.ShowDialog() == DialogResult.OK)
@@ -925,16 +916,16 @@ namespace LaserDraw
                 string extension = new FileInfo(openFileDialog.FileName).Extension;
                 // The extension is lowercased, so ".LCAC" also opens. The file name is recorded
                 // only when one of the three known types matched.
-                string str = extension.ToLower();
-                if (str == ".lmjc")
+                string ext = extension.ToLower();
+                if (ext == ".lmjc")
                     this.openSubMoji(openFileDialog.FileName);
-                else if (str == ".lcac")
+                else if (ext == ".lcac")
                     this.openSubCad(openFileDialog.FileName);
-                else if (str == ".limc")
+                else if (ext == ".limc")
                     this.openSubImage(openFileDialog.FileName);
                 else
-                    flag = false;
-                if (flag)
+                    openFlag = false;
+                if (openFlag)
                 {
                     this.addFileName = openFileDialog.FileName;
                     this.fileNameSet(openFileDialog.FileName);
@@ -973,9 +964,9 @@ namespace LaserDraw
                 saveFileDialog.Filter = "図形用ファイル|*.lcac";
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    string withoutExt = Path.ChangeExtension(saveFileDialog.FileName, ".lcac");
-                    if (this.saveSubCad(withoutExt))
-                        this.fileNameSet(withoutExt);
+                    string path = Path.ChangeExtension(saveFileDialog.FileName, ".lcac");
+                    if (this.saveSubCad(path))
+                        this.fileNameSet(path);
                 }
                 saveFileDialog.Dispose();
             }
@@ -987,9 +978,9 @@ namespace LaserDraw
                 saveFileDialog.Filter = "イメージ用ファイル|*.limc";
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    string withoutExt = Path.ChangeExtension(saveFileDialog.FileName, ".limc");
-                    if (this.saveSubImage(withoutExt))
-                        this.fileNameSet(withoutExt);
+                    string path = Path.ChangeExtension(saveFileDialog.FileName, ".limc");
+                    if (this.saveSubImage(path))
+                        this.fileNameSet(path);
                 }
                 saveFileDialog.Dispose();
             }
