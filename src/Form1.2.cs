@@ -12,7 +12,6 @@ namespace LaserDraw
         #region GL描画
         public void Draw2(int endCount)
         {
-            Color color4 = Color.Silver;
                 DrawFlag = true;
             GARMEREX.GL.glClearColor(get255(panelNcPath.BackColor.R), get255(panelNcPath.BackColor.G), get255(panelNcPath.BackColor.B), 0.0F);
             GARMEREX.GL.glClear(GARMEREX.GL.GL_COLOR_BUFFER_BIT | GARMEREX.GL.GL_DEPTH_BUFFER_BIT);
@@ -20,7 +19,6 @@ namespace LaserDraw
                 int skip=1;
                 try
                 {
-                    skip = 1;
                     // While dragging, only every 30th record is drawn to keep the redraw
                     // responsive. MouseUp clears the flags and redraws in full.
                     if (moveFlag || rotFlag) skip = 30;
@@ -75,7 +73,7 @@ namespace LaserDraw
             endKaku = (float)ClassCall.kakudo_r(xs, ys, xe, ye, cx, cy);
             xq = xs;
             yq = ys;
-            GARMEREX.GL.glVertex3f(xq, yq, (float)0);
+            GARMEREX.GL.glVertex3f(xq, yq, 0);
             // Polyline with 0.1-radian steps, sweeping counter-clockwise from the start angle. The
             // exact start and end points are added explicitly, so the arc closes even when the
             // sweep is not a multiple of the step.
@@ -83,9 +81,9 @@ namespace LaserDraw
             {
                 x = (float)(cx + (Math.Cos(startKaku + (i * addKaku)) * r));
                 y = (float)(cy + (Math.Sin(startKaku + (i * addKaku)) * r));
-                GARMEREX.GL.glVertex3f(x, y, (float)0);
+                GARMEREX.GL.glVertex3f(x, y, 0);
             }
-            GARMEREX.GL.glVertex3f(xe, ye, (float)0);
+            GARMEREX.GL.glVertex3f(xe, ye, 0);
             GARMEREX.GL.glEnd();
         }
         private void viewCacle(byte patern, float cx, float cy, float r)
@@ -96,31 +94,31 @@ namespace LaserDraw
             float y;
             GARMEREX.GL.glBegin(GARMEREX.GL.GL_LINE_STRIP);
             endKaku = (float)Math.PI * 2;
-            GARMEREX.GL.glVertex3f(cx + r, cy, (float)0);
+            GARMEREX.GL.glVertex3f(cx + r, cy, 0);
             // A circle uses 62 intermediate points (2π/0.1 ≈ 62.8) plus a repeated start point to
             // close the loop.
             for (int i = 1; i < (endKaku / addKaku); i++)
             {
                 x = (float)(cx + (Math.Cos(i * addKaku) * r));
                 y = (float)(cy + (Math.Sin(i * addKaku) * r));
-                GARMEREX.GL.glVertex3f(x, y, (float)0);
+                GARMEREX.GL.glVertex3f(x, y, 0);
             }
-            GARMEREX.GL.glVertex3f(cx+r, cy, (float)0);
+            GARMEREX.GL.glVertex3f(cx+r, cy, 0);
             GARMEREX.GL.glEnd();
         }
         private void viewLine(double xs, double ys, double xe, double ye)
         {
             GARMEREX.GL.glBegin(GARMEREX.GL.GL_LINES);
-            GARMEREX.GL.glVertex3f((float)xs, (float)ys, (float)0);
-            GARMEREX.GL.glVertex3f((float)xe, (float)ye, (float)0);
+            GARMEREX.GL.glVertex3f((float)xs, (float)ys, 0);
+            GARMEREX.GL.glVertex3f((float)xe, (float)ye, 0);
             GARMEREX.GL.glEnd();
         }
         private void viewLine(double x, double y)
         {
             glColorSet(1);
             GARMEREX.GL.glBegin(GARMEREX.GL.GL_LINES);
-            GARMEREX.GL.glVertex3f((float)x, (float)y, (float)0);
-            GARMEREX.GL.glVertex3f((float)x, (float)y, (float)20);
+            GARMEREX.GL.glVertex3f((float)x, (float)y, 0);
+            GARMEREX.GL.glVertex3f((float)x, (float)y, 20);
             GARMEREX.GL.glEnd();
         }
         #endregion
@@ -243,7 +241,7 @@ namespace LaserDraw
         }
         private void Form1_MouseWheel(object sender, MouseEventArgs e)
         {
-            float chousei = (float)5;
+            float chousei = 5f;
             if (panelNcPath.Visible)
             {
                 // Wheel events that arrive during a redraw are dropped to avoid re-entering GL
@@ -489,7 +487,7 @@ namespace LaserDraw
                          // down. With zp=100 and zm=0, keisu=100/255, so Z=0 gives 100 and Z=255
                          // gives 0. Z is the darkness (255 for black unless 反転変換), so dark
                          // pixels take zm, the パワー最大値 field.
-                         stream.WriteLine(dirStr+Convert.ToString(Math.Floor(zp - (double)lData.Z * keisu)));
+                         stream.WriteLine(dirStr+Convert.ToString(Math.Floor(zp - lData.Z * keisu)));
                      }
               }
                stream.WriteLine("M30");
@@ -566,7 +564,7 @@ namespace LaserDraw
                         {
                             if (lData.Xs > lData.Xe) dirStr = "<";
                             else dirStr = ">";
-                            sList.Add(dirStr + Convert.ToString(Math.Floor(zp - (double)lData.Z * keisu)));
+                            sList.Add(dirStr + Convert.ToString(Math.Floor(zp - lData.Z * keisu)));
                             nList.Add(NonData);
                         }
                 }

@@ -55,14 +55,14 @@ namespace LaserDraw
 				// The ushort header is read and ignored. The reading order must mirror
 				// saveSubImage: four floats, the invert flag, the feed as UInt32, the origin byte,
 				// then the height and width as Int32 and y*x bytes row by row.
-				ushort mojiCount = br.ReadUInt16();   //レコード数・・・・・値は超時代の遺物　本来はヘッダー・データーサイズが必要
+				br.ReadUInt16();   //レコード数・・・・・値は超時代の遺物　本来はヘッダー・データーサイズが必要
 				textBoxIX.Text = Convert.ToString( br.ReadSingle() ); 	//長さ　描画レンジ
 				textBoxIY.Text = Convert.ToString( br.ReadSingle() ); 	//文字Y描画レンジ
 				textBoxPitX.Text = Convert.ToString( br.ReadSingle() );	//文字ピッチ
 				textBoxPitY.Text = Convert.ToString( br.ReadSingle() );	//文字ピッチ
-				checkBoxInvertFlag.Checked = Convert.ToBoolean(br.ReadBoolean());    //濃淡反転
+				checkBoxInvertFlag.Checked = br.ReadBoolean();    //濃淡反転
 				textBoxFeed.Text = Convert.ToString( br.ReadUInt32() );	//送り速度
-				comboBoxGenten.SelectedIndex = (int)br.ReadByte();		//加工原点
+				comboBoxGenten.SelectedIndex = br.ReadByte();		//加工原点
 				//
 				int y = br.ReadInt32();
 				int x = br.ReadInt32();
@@ -76,8 +76,8 @@ namespace LaserDraw
 				}
 				BitmapGrey bm = new BitmapGrey( new System.Drawing.Bitmap( x, y ) );		//ピットマップグレーイ
 				bm.setDotToBitmapUnsafeFaster( dat );
-				OrignalImage = new Bitmap( (Image)bm.Bitmap );
-				pictureBox1.Image = new Bitmap( (Image)bm.Bitmap );
+				OrignalImage = new Bitmap( bm.Bitmap );
+				pictureBox1.Image = new Bitmap( bm.Bitmap );
 				bm.Dispose();
 				tabControl1.SelectedIndex = 0;
 				return true;
@@ -152,15 +152,15 @@ namespace LaserDraw
 				// Int32 record count, and then fixed-size records. The order here must stay the
 				// same as in saveSubMoji and saveSubCad, field for field.
 				CadData.Clear();
-				ushort mojiCount = br.ReadUInt16();   //レコード数・・・・・値は超時代の遺物　本来はヘッダー・データーサイズが必要
+				br.ReadUInt16();   //レコード数・・・・・値は超時代の遺物　本来はヘッダー・データーサイズが必要
 				textBoxMX.Text = Convert.ToString( br.ReadSingle() ); 	//長さ　描画レンジ
 				textBoxMY.Text = Convert.ToString( br.ReadSingle() ); 	//文字Y描画レンジ
 				textBoxCR.Text = Convert.ToString( br.ReadSingle() );	//電子尺補正係数
-				comboBoxWaku.SelectedIndex = (int)br.ReadByte();		//枠種別
-				comboBoxCutType.SelectedIndex = (int)br.ReadByte();		//加工種別
+				comboBoxWaku.SelectedIndex = br.ReadByte();		//枠種別
+				comboBoxCutType.SelectedIndex = br.ReadByte();		//加工種別
 				textBoxXYPit.Text = Convert.ToString( br.ReadSingle() );	//粗さキャンセル値長さ
 				textBoxFeed.Text = Convert.ToString( br.ReadUInt32() );	//送り速度
-				comboBoxGenten.SelectedIndex = (int)br.ReadByte();		//加工原点
+				comboBoxGenten.SelectedIndex = br.ReadByte();		//加工原点
 
 				wakuLineSet();
 				MojiCadRecord dat = new MojiCadRecord();
@@ -230,7 +230,7 @@ namespace LaserDraw
 				bw.Write( Convert.ToUInt32( textBoxFeed.Text ) );		//送り速度
 				bw.Write( Convert.ToByte( comboBoxGenten.SelectedIndex ) );	//加工原点
 				//	dataを保存
-				bw.Write( Convert.ToInt32( CadData.Count ) );		//データー件数
+				bw.Write( CadData.Count );		//データー件数
 				MojiCadRecord dat;
 				for (int i = 0; i < CadData.Count; i++){
 					dat = (MojiCadRecord)CadData[i];
@@ -270,7 +270,7 @@ namespace LaserDraw
 			}
 			try{
 				CadData.Clear();
-				ushort mojiCount = br.ReadUInt16();   //レコード数・・・・・値は超時代の遺物　本来はヘッダー・データーサイズが必要
+				br.ReadUInt16();   //レコード数・・・・・値は超時代の遺物　本来はヘッダー・データーサイズが必要
 				textBoxCX.Text = Convert.ToString( br.ReadSingle() ); 	//長さ　描画レンジ
 				textBoxCY.Text = Convert.ToString( br.ReadSingle() ); 	//文字Y描画レンジ
 				// These bytes fill the wave/cut-type byte and the float that this file type does
@@ -279,7 +279,7 @@ namespace LaserDraw
 				br.ReadByte();
 				br.ReadSingle();
 				textBoxFeed.Text = Convert.ToString( br.ReadUInt32() );	//送り速度
-				comboBoxGenten.SelectedIndex = (int)br.ReadByte();		//加工原点
+				comboBoxGenten.SelectedIndex = br.ReadByte();		//加工原点
 				cadEriaSet(true);
 				MojiCadRecord dat = new MojiCadRecord();
 				int datCnt = br.ReadInt32();
@@ -349,7 +349,7 @@ namespace LaserDraw
 				bw.Write( Convert.ToUInt32( textBoxFeed.Text ) );		//送り速度
 				bw.Write( Convert.ToByte( comboBoxGenten.SelectedIndex ) );	//加工原点
 				//	dataを保存
-				bw.Write( Convert.ToInt32( CadData.Count ) );		//データー件数
+				bw.Write( CadData.Count );		//データー件数
 				MojiCadRecord dat;
 				for (int i = 0; i < CadData.Count; i++){
 					dat = (MojiCadRecord)CadData[i];
@@ -446,7 +446,7 @@ namespace LaserDraw
 		{
 			if ( panelMsg.Visible ) return;
 			cadChkClear();						//圖形登録のクリア
-			bool err = false;
+			bool found = false;
 			System.Collections.ArrayList dat1 = new System.Collections.ArrayList();
 			for (int i = 0; i < CadData.Count; i++) dat1.Add( CadData[i] );
 			CadData.Clear();
@@ -461,9 +461,7 @@ namespace LaserDraw
 						CadData.Add( dat );
 						dat.Chk = true;
 						dat1[ j ] = dat;
-						// err here means "at least one listed group matched". When it stays false,
-						// nothing is converted.
-						err = true;
+						found = true;
 					}
 				}
 			}
@@ -471,7 +469,7 @@ namespace LaserDraw
 				MojiCadRecord dat = (MojiCadRecord)dat1[ j ];
 				if ( dat.Chk == false ) CadData.Add( dat );
 			}
-			if ( ! err ) {
+			if ( ! found ) {
 				System.Windows.Forms.MessageBox.Show("変換する図形が作成されていません");
 				return;
 			}
@@ -502,7 +500,6 @@ namespace LaserDraw
 			buttonCancel.Focus();
 			System.Windows.Forms.Application.DoEvents();
 			ClassNc.ncData.Clear();
-			ClassNc cNc = new ClassNc();
 			DxfDataRecord d;
 			System.Collections.ArrayList dtl = new System.Collections.ArrayList();
 			for (int i = 0; i < ClassDxf.DxfDat.Count; i++) {
@@ -513,7 +510,7 @@ namespace LaserDraw
 			// found first.
 			double lx = -99999, ly = -99999;
 			while( dtl.Count > 0 ){
-				bool err = false;
+				bool found = false;
 				for (int i = 0; i < dtl.Count; i++) {
 					d = (DxfDataRecord)dtl[i];
 					if (d.Patern < 1 || d.Patern > 4 ) continue;
@@ -525,7 +522,7 @@ namespace LaserDraw
 						lx = d.Cx + d.R;
 						ly = d.Cy;
 						dtl.RemoveAt( i );
-						err = true;
+						found = true;
 						break;
 					}
 					if ( d.Patern == 1 ) {
@@ -534,7 +531,7 @@ namespace LaserDraw
 							lx = d.Xe;
 							ly = d.Ye;
 							dtl.RemoveAt( i );
-							err = true;
+							found = true;
 							break;
 						}
 						// When a line's end point touches the path, its end points are swapped so
@@ -546,7 +543,7 @@ namespace LaserDraw
 							lx = d.Xs;
 							ly = d.Ys;
 							dtl.RemoveAt( i );
-							err = true;
+							found = true;
 							break;
 						}
 					}else if ( d.Patern == 3 ) {
@@ -556,7 +553,7 @@ namespace LaserDraw
 							lx = d.Xs;
 							ly = d.Ys;
 							dtl.RemoveAt( i );
-							err = true;
+							found = true;
 							break;
 						}
 						if ( ClassCall.chkEps( lx, ly, d.Xs, d.Ys ) ) {
@@ -564,12 +561,12 @@ namespace LaserDraw
 							lx = d.Xe;
 							ly = d.Ye;
 							dtl.RemoveAt( i );
-							err = true;
+							found = true;
 							break;
 						}
 					}
 				}
-				if ( ! err ) {
+				if ( ! found ) {
 					d = (DxfDataRecord)dtl[0];
 					ClassNc.ncData.Add( new NcRecord( 0, d.Xs, d.Ys, d.Xs, d.Ys, 0, 0, 0 ) );
 					ClassNc.ncData.Add( new NcRecord( d.Patern, d.Xs, d.Ys, d.Xe, d.Ye, d.Cx, d.Cy, d.R ) );
@@ -632,7 +629,7 @@ namespace LaserDraw
 			// circle is given, xp stays below xm and the extent comes out negative.
 			xp = -9000000; yp = -9000000;
 			xm =  9000000; ym =  9000000;
-			double wxp, wyp, wxm, wym, kaku1, kaku2, st;
+			double wxp, wyp, wxm, wym, st;
 			foreach ( MojiCadRecord d in dat ) {
 				if ( d.Patern == 1 ) {
 					if ( d.Xs > xp ) xp = d.Xs;
@@ -652,8 +649,8 @@ namespace LaserDraw
 					// the top of its circle. The start angle and the swept angle are passed so
 					// that getArcEria can widen the box.
 					st = ClassCall.angleCall_D( d.Xs, d.Ys, d.Cx, d.Cy );
-					double rSv = ClassCall.kakudo_d( d.Xs, d.Ys, d.Xe, d.Ye, d.Cx, d.Cy );
-					ClassCall.getArcEria( ref wxp, ref wyp, ref wxm, ref wym, d.Cx, d.Cy, d.R, st, rSv );
+					double sw = ClassCall.kakudo_d( d.Xs, d.Ys, d.Xe, d.Ye, d.Cx, d.Cy );
+					ClassCall.getArcEria( ref wxp, ref wyp, ref wxm, ref wym, d.Cx, d.Cy, d.R, st, sw );
 					if ( wxp > xp ) xp = wxp;
 					if ( wxp < xm ) xm = wxp;
 					if ( wxm > xp ) xp = wxm;

@@ -392,18 +392,18 @@ namespace LaserDraw
             // only when IX and IY keep the image aspect.
             double ratioY = size.Y / outSizeY;
 
-            // lnY counts cells per scan line and lnX counts line steps. For example, outSizeX 100
-            // and pitX 0.3 give lnY 333.
-            int lnY = Convert.ToInt32(outSizeX / pitX);
-            int lnX = Convert.ToInt32(outSizeY / pitY);
+            // lnX counts cells per scan line and lnY counts line steps. For example, outSizeX 100
+            // and pitX 0.3 give lnX 333.
+            int lnX = Convert.ToInt32(outSizeX / pitX);
+            int lnY = Convert.ToInt32(outSizeY / pitY);
             // sinS and sinP are the real step sizes after rounding to whole cells. With the
             // figures above, sinS = 100 / 333 ≈ 0.3003.
-            double sinS = outSizeX / lnY;
-            double sinP = outSizeY / lnX;
+            double sinS = outSizeX / lnX;
+            double sinP = outSizeY / lnY;
             // The path is centred on the origin: lines start at -outSizeX/2, and rows start at
-            // +outSizeY/2 and move downwards (stX - cyy).
-            double stY = -outSizeX / 2f;
-            double stX = +outSizeY / 2f;
+            // +outSizeY/2 and move downwards (stY - cyy).
+            double stX = -outSizeX / 2f;
+            double stY = +outSizeY / 2f;
 
             int xx = 0;
             int yy = 0;
@@ -416,9 +416,9 @@ namespace LaserDraw
 
             byte epsZ = 4;
 
-            // The bound is inclusive, so lnX + 1 rows are produced and the last row lands on the
+            // The bound is inclusive, so lnY + 1 rows are produced and the last row lands on the
             // bottom edge.
-            for (int cy = 0; cy <= lnX; cy++)
+            for (int cy = 0; cy <= lnY; cy++)
             {
                 // 中止 (buttonCancel_Click) sets Stop; DoEvents lets that click through.
                 if (Stop) return;
@@ -444,14 +444,14 @@ namespace LaserDraw
                         for (int i = 3; i > 0; i--)
                         {
                             cxx = i * sinS;
-                                        subData.Add(new LineRecord(stY - cxx, stX - cyy,
-                                        stY - cxx + pitX, stX - cyy, 0));
+                                        subData.Add(new LineRecord(stX - cxx, stY - cyy,
+                                        stX - cxx + pitX, stY - cyy, 0));
                         }
                     }
 
 
 
-                    for (int cx = 0; cx < lnY; cx++)
+                    for (int cx = 0; cx < lnX; cx++)
                     {
                         cxx = cx * sinS;
 
@@ -460,8 +460,8 @@ namespace LaserDraw
                         if (xx > size.X - 1) xx = size.X - 1;
                         else if (xx < 0) xx = 0;
 
-                        subData.Add(new LineRecord(stY + cxx, stX - cyy,
-                       stY + cxx + pitX, stX - cyy, dot[yy, xx]));
+                        subData.Add(new LineRecord(stX + cxx, stY - cyy,
+                       stX + cxx + pitX, stY - cyy, dot[yy, xx]));
                     }
 
                     if (checkBoxPro.Checked)
@@ -469,9 +469,9 @@ namespace LaserDraw
 
                         for (int i = 0; i < 3; i++)
                         {
-                            cxx = (i + lnY) * sinS;
-                            subData.Add(new LineRecord(stY + cxx, stX - cyy,
-                                stY + cxx + pitX, stX - cyy, 0));
+                            cxx = (i + lnX) * sinS;
+                            subData.Add(new LineRecord(stX + cxx, stY - cyy,
+                                stX + cxx + pitX, stY - cyy, 0));
                         }
                     }
 
@@ -481,20 +481,20 @@ namespace LaserDraw
                 {
 
                     // Odd rows mirror the even rows: the run-in starts past the right edge at
-                    // cells lnY+2 down to lnY. Each record is written end to start, so it runs
+                    // cells lnX+2 down to lnX. Each record is written end to start, so it runs
                     // leftwards.
                     if (checkBoxPro.Checked)
                     {
                         for (int i = 2; i >= 0; i--)
                         {
-                            cxx = (i + lnY) * sinS;
-                            subData.Add(new LineRecord(stY + cxx + pitX, stX - cyy,
-                            stY + cxx, stX - cyy, 0));
+                            cxx = (i + lnX) * sinS;
+                            subData.Add(new LineRecord(stX + cxx + pitX, stY - cyy,
+                            stX + cxx, stY - cyy, 0));
                         }
 
                     }
 
-                    for (int cx = lnY - 1; cx >= 0; cx -= 1)
+                    for (int cx = lnX - 1; cx >= 0; cx -= 1)
                     {
                         cxx = cx * sinS;
 
@@ -502,8 +502,8 @@ namespace LaserDraw
                         if (xx > size.X - 1) xx = size.X - 1;
                         else if (xx < 0) xx = 0;
 
-                        subData.Add(new LineRecord(stY + cxx + pitX,stX - cyy,
-                        stY + cxx, stX - cyy, dot[yy, xx]));
+                        subData.Add(new LineRecord(stX + cxx + pitX,stY - cyy,
+                        stX + cxx, stY - cyy, dot[yy, xx]));
 
                     }
 
@@ -514,8 +514,8 @@ namespace LaserDraw
                         for (int i = 1; i <= 3; i++)
                         {
                             cxx = i * sinS;
-                            subData.Add(new LineRecord(stY - cxx + pitX, stX - cyy,
-                                stY - cxx, stX - cyy, 0));
+                            subData.Add(new LineRecord(stX - cxx + pitX, stY - cyy,
+                                stX - cxx, stY - cyy, 0));
                         }
                     }
                 }
@@ -851,11 +851,10 @@ namespace LaserDraw
 
 
 
-            int l = 0;
             view_W = viewMax;//最大画面サイズ
             // The view height follows the panel aspect, so drawn shapes are not stretched. view_W
             // and view_H are half-extents passed to glOrtho.
-            view_H = (float)panelNcPath.Size.Height / (float)(panelNcPath.Size.Width - l) * view_W;
+            view_H = (float)panelNcPath.Size.Height / (float)panelNcPath.Size.Width * view_W;
             CenterX = 0;
             CenterY = 0;
         }
@@ -865,7 +864,7 @@ namespace LaserDraw
             // The axis marks are one fifth of the half-width: red is X, green is Y and blue is Z.
             float cenLen = (float)(view_W / 5f);
 
-            GARMEREX.GL.glBegin(1); // GL.GL_LINES
+            GARMEREX.GL.glBegin(GARMEREX.GL.GL_LINES);
             GARMEREX.GL.glColor3f(1, 0, 0);
             GARMEREX.GL.glVertex3f(0, 0, 0);
             GARMEREX.GL.glVertex3f(cenLen, 0f, 0);
@@ -886,12 +885,11 @@ namespace LaserDraw
         {
 
 
-            int hi = 0;
 
             GARMEREX.GL.glLoadIdentity();
 
             int pnlHi = panelNcPath.Size.Height;      
-            GARMEREX.GL.glViewport(0, 0, panelNcPath.Size.Width-hi, pnlHi);
+            GARMEREX.GL.glViewport(0, 0, panelNcPath.Size.Width, pnlHi);
             // The depth range of ±viewMax*100 is wide enough that rotated geometry is not clipped
             // by the near and far planes.
             GARMEREX.GL.glOrtho(CenterX - view_W, CenterX + view_W,
@@ -947,14 +945,14 @@ namespace LaserDraw
         {
             // Level 0 draws white and 255 draws black, so the preview looks like burnt areas. For
             // example, z 51 gives 0.8.
-            float d = 1f - (float)z / 255f;
+            float d = 1f - z / 255f;
             GARMEREX.GL.glColor3f(d, d, d);
 
         }
 
         private void glColorSet3(byte z)
         {
-            float d = 1f - (float)z / 255f;
+            float d = 1f - z / 255f;
             GARMEREX.GL.glColor3f(d, 0f, d);
 
         }
@@ -962,12 +960,11 @@ namespace LaserDraw
 
         public void Draw()
         {
-            Color c = Color.Silver;
             DrawFlag = true;
             GARMEREX.GL.glClearColor(get255(panelNcPath.BackColor.R),
                 get255(panelNcPath.BackColor.G), get255(panelNcPath.BackColor.B),
                 0f);
-            GARMEREX.GL.glClear((uint)(GARMEREX.GL.GL_COLOR_BUFFER_BIT | GARMEREX.GL.GL_DEPTH_BUFFER_BIT));
+            GARMEREX.GL.glClear(GARMEREX.GL.GL_COLOR_BUFFER_BIT | GARMEREX.GL.GL_DEPTH_BUFFER_BIT);
             GARMEREX.GL.glLineWidth(1f);
             centerDraw();
             int lp;
@@ -1039,7 +1036,7 @@ namespace LaserDraw
 
 
             DrawFlag = false;
-            GARMEREX.GL.glDisable((uint)GARMEREX.GL.GL_DEPTH_TEST);
+            GARMEREX.GL.glDisable(GARMEREX.GL.GL_DEPTH_TEST);
         }
 
 
