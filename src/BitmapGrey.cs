@@ -15,7 +15,7 @@ namespace LaserDraw
     class BitmapGrey : IDisposable
     {
         private Bitmap bitmap;
-        private int bpp;        // bytes per pixel: 3 or 4
+        private int bytesPerPixel;        // bytes per pixel: 3 or 4
         private bool alpha;     // 32bppArgb: the fourth byte is the alpha
 
         public BitmapGrey(Bitmap bmp)
@@ -34,7 +34,7 @@ namespace LaserDraw
                 }
                 bmp.Dispose();
             }
-            bpp = bitmap.PixelFormat == PixelFormat.Format24bppRgb ? 3 : 4;
+            bytesPerPixel = bitmap.PixelFormat == PixelFormat.Format24bppRgb ? 3 : 4;
             alpha = bitmap.PixelFormat == PixelFormat.Format32bppArgb;
         }
 
@@ -54,11 +54,11 @@ namespace LaserDraw
                 for (int y = 0; y < data.Height; y++)
                 {
                     byte* p = (byte*)data.Scan0 + y * data.Stride;
-                    for (int x = 0; x < data.Width; x++, p += bpp)
+                    for (int x = 0; x < data.Width; x++, p += bytesPerPixel)
                     {
                         byte g = getGrey(p);
                         p[0] = g; p[1] = g; p[2] = g;
-                        if (bpp == 4) p[3] = 255;
+                        if (bytesPerPixel == 4) p[3] = 255;
                     }
                 }
             }
@@ -69,13 +69,13 @@ namespace LaserDraw
         }
 
         /// <summary>
-        /// Reads the grey levels into dot[row, column]. With flag true each level is 255 - grey,
+        /// Reads the grey levels into dot[row, column]. With darkness true each level is 255 - grey,
         /// the darkness: black gives 255, which the path view draws black and the NC writers turn
-        /// into the パワー最大値 end of the power range. With flag false the level is the grey
+        /// into the パワー最大値 end of the power range. With darkness false the level is the grey
         /// itself (white 255), which is what saveSubImage stores and setDotToBitmapUnsafeFaster
         /// turns back into the picture.
         /// </summary>
-        public unsafe void setBitmapToDotUnsafeFaster(out byte[,] dot, bool flag)
+        public unsafe void setBitmapToDotUnsafeFaster(out byte[,] dot, bool darkness)
         {
             dot = new byte[bitmap.Height, bitmap.Width];
             BitmapData data = lockBits(ImageLockMode.ReadOnly);
@@ -84,10 +84,10 @@ namespace LaserDraw
                 for (int y = 0; y < data.Height; y++)
                 {
                     byte* p = (byte*)data.Scan0 + y * data.Stride;
-                    for (int x = 0; x < data.Width; x++, p += bpp)
+                    for (int x = 0; x < data.Width; x++, p += bytesPerPixel)
                     {
                         byte g = getGrey(p);
-                        dot[y, x] = flag ? (byte)(255 - g) : g;
+                        dot[y, x] = darkness ? (byte)(255 - g) : g;
                     }
                 }
             }
@@ -99,7 +99,7 @@ namespace LaserDraw
 
         /// <summary>
         /// Writes dot[row, column] back as an opaque grey picture (level = grey, as stored with
-        /// flag false). dot must have the picture's height and width.
+        /// darkness false). dot must have the picture's height and width.
         /// </summary>
         public unsafe void setDotToBitmapUnsafeFaster(byte[,] dot)
         {
@@ -109,11 +109,11 @@ namespace LaserDraw
                 for (int y = 0; y < data.Height; y++)
                 {
                     byte* p = (byte*)data.Scan0 + y * data.Stride;
-                    for (int x = 0; x < data.Width; x++, p += bpp)
+                    for (int x = 0; x < data.Width; x++, p += bytesPerPixel)
                     {
                         byte g = dot[y, x];
                         p[0] = g; p[1] = g; p[2] = g;
-                        if (bpp == 4) p[3] = 255;
+                        if (bytesPerPixel == 4) p[3] = 255;
                     }
                 }
             }

@@ -25,7 +25,7 @@ namespace LaserDraw.Tests
             "radioButtonUNO", "radioButtonMEGA", "comboBoxGenten", "toolStripMenuItemFile0", "toolStripMenuItemFile1",
             "toolStripMenuItemFile2", "toolStripMenuItemFile3", "toolStripMenuItemFile4", "tabControl1" };
         readonly List<object> saved = new List<object>();
-        readonly ArrayList path;
+        readonly ArrayList savedLineData;
         readonly Image image, original;
         readonly float sizeX = Form1.outSizeX, sizeY = Form1.outSizeY;
 
@@ -33,7 +33,7 @@ namespace LaserDraw.Tests
         public ImageJobTests()
         {
             Ui.Do(() => { foreach (string n in Kept) saved.Add(Prop(n).GetValue(Ui.Get<object>(n), null)); });
-            path = new ArrayList(Ui.Get<ArrayList>("lineData"));
+            savedLineData = new ArrayList(Ui.Get<ArrayList>("lineData"));
             image = Ui.Do(() => Ui.Get<PictureBox>("pictureBox1").Image);
             original = Ui.Get<Image>("OrignalImage");
         }
@@ -51,7 +51,7 @@ namespace LaserDraw.Tests
                 Ui.Set("OrignalImage", original);
                 Ui.Get<PictureBox>("pictureBox1").Image = image;
                 Ui.Get<ArrayList>("lineData").Clear();
-                Ui.Get<ArrayList>("lineData").AddRange(path);
+                Ui.Get<ArrayList>("lineData").AddRange(savedLineData);
             });
             Ui.TakeMessages();
         }

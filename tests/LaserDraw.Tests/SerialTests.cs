@@ -153,7 +153,7 @@ namespace LaserDraw.Tests
 		}
 
 		[Fact]
-		public void AnErrorDuringARunStopsItUntilRestAndStopEndsARun()
+		public void AnErrorDuringARunStopsItUntilResetAndStopEndsARun()
 		{
 			OpenOnPair();
 			Ui.Call("ncFileOpen", NcFile("G00X1", "G00X2", "M30"));

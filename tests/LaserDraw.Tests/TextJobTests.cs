@@ -274,7 +274,7 @@ namespace LaserDraw.Tests
             Ui.Do(() => { AddSquare(1, 10, true); AddSquare(1, 5, false); Ui.Get<CheckBox>("checkBoxWakuChk").Checked = true; });
             List<MojiCadRecord> cad = Cad();
             Func<NcRecord, double[]> xy = n => new[] { n.Xs, n.Ys, n.Xe, n.Ye };
-            Func<double, double> r1 = v => Math.Round(v, 4);
+            Func<double, double> round4 = v => Math.Round(v, 4);
             for (int type = 0; type < 4; type++)
             {
                 Ui.Do(() => Combo("comboBoxCutType").SelectedIndex = type);
@@ -291,14 +291,14 @@ namespace LaserDraw.Tests
                 else if (type == 1)
                 {
                     // Recess: tool 0.1 inside, then 1 mm steps until the rings from outside and hole meet.
-                    Assert.Equal(new[] { 5.1, 6.1, 7.1, 7.9, 8.9, 9.9 }, g1.Select(n => r1(Math.Max(Math.Abs(n.Xs), Math.Abs(n.Ys)))).Distinct().OrderBy(v => v));
+                    Assert.Equal(new[] { 5.1, 6.1, 7.1, 7.9, 8.9, 9.9 }, g1.Select(n => round4(Math.Max(Math.Abs(n.Xs), Math.Abs(n.Ys)))).Distinct().OrderBy(v => v));
                 }
                 else
                 {
                     // Raised square: frame in by 0.1 + pitch/2, square out by 0.6, hole in by 0.6.
                     // Lines every 1 mm from 1 mm inside the frame offset (38.4 / 48.4); at 0.4 they skip the ring.
-                    Func<double, double[][]> at = v => g1.Where(n => type == 2 ? n.Ys == n.Ye && r1(n.Ys) == v : n.Xs == n.Xe && r1(n.Xs) == v)
-                        .Select(n => type == 2 ? new[] { n.Xs, n.Xe } : new[] { n.Ys, n.Ye }).Select(p => new[] { r1(p.Min()), r1(p.Max()) }).OrderBy(p => p[0]).ToArray();
+                    Func<double, double[][]> at = v => g1.Where(n => type == 2 ? n.Ys == n.Ye && round4(n.Ys) == v : n.Xs == n.Xe && round4(n.Xs) == v)
+                        .Select(n => type == 2 ? new[] { n.Xs, n.Xe } : new[] { n.Ys, n.Ye }).Select(p => new[] { round4(p.Min()), round4(p.Max()) }).OrderBy(p => p[0]).ToArray();
                     double e = type == 2 ? 49.4 : 39.4;
                     Assert.Equal(new[] { new[] { -e, -10.6 }, new[] { -4.4, 4.4 }, new[] { 10.6, e } }, at(0.4));
                     foreach (double v in new[] { 20.4, type == 2 ? 38.4 : 48.4 }) Assert.Equal(new[] { new[] { -e, e } }, at(v));
